@@ -66,7 +66,7 @@ namespace SimConnect3
                     // = 0.5 and alpha = 128.
                     double p = t < 30.0
                         ? 0.0
-                        : Math.Clamp((t - 30.0) / 570.0, 0.0, 1.0);
+                        : Math.Min(Math.Max((t - 30.0) / 570.0, 0.0), 1.0);
                     int alpha = (int)Math.Round(255.0 * p);
 
                     // The composite is rebuilt only when the source image or the integer alpha

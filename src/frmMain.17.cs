@@ -202,7 +202,7 @@ namespace SimConnect3
                     _ = Task.Run(async () =>
                     {
                         await Task.Delay(250);
-                        BeginInvoke(delegate { SendDA62FuelValveLeftOff(); });
+                        BeginInvoke((Action)delegate { SendDA62FuelValveLeftOff(); });
                     });
                 }
                 else
@@ -308,7 +308,7 @@ namespace SimConnect3
                     _ = Task.Run(async () =>
                     {
                         await Task.Delay(250);
-                        BeginInvoke(delegate { SendDA62FuelValveLeftOff(); });
+                        BeginInvoke((Action)delegate { SendDA62FuelValveLeftOff(); });
                     });
                 }
                 else
@@ -399,7 +399,7 @@ namespace SimConnect3
                     _ = Task.Run(async () =>
                     {
                         await Task.Delay(250);
-                        BeginInvoke(delegate { SendDA62FuelValveRightOff(); });
+                        BeginInvoke((Action)delegate { SendDA62FuelValveRightOff(); });
                     });
                 }
                 else
@@ -502,7 +502,7 @@ namespace SimConnect3
                     _ = Task.Run(async () =>
                     {
                         await Task.Delay(250);
-                        BeginInvoke(delegate { SendDA62FuelValveRightOff(); });
+                        BeginInvoke((Action)delegate { SendDA62FuelValveRightOff(); });
                     });
                 }
                 else
@@ -559,6 +559,18 @@ namespace SimConnect3
                 }
             }
             InvalidateRotarySwitch("SW_FUEL2", ref _lastFuel2Invalidate);
+        }
+
+        /// <summary>
+        /// Builds the single-engine FUEL_SELECTOR_SET value from both selector positions, as the
+        /// inverse of the single-engine fallback in UpdateFuelSelectorState. Position 1 on selector
+        /// 1 opens the left tank and position 1 on selector 2 opens the right tank, so (1,1) gives 1
+        /// (all), (1,2) gives 2 (left), (0,1) gives 3 (right) and any other pair gives 0 (off).
+        /// </summary>
+        private uint SingleEngineFuelVal(int pos1, int pos2)
+        {
+            bool left = pos1 == 1, right = pos2 == 1;
+            return left ? (right ? 1u : 2u) : (right ? 3u : 0u);
         }
     }
 }

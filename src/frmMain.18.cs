@@ -82,6 +82,39 @@ namespace SimConnect3
             InvalidateRotarySwitch("SW_SE_SELECTOR", ref _lastSeSelectorInvalidate);
         }
 
+        /// <summary>
+        /// Sends selector position 0..2 for the current type. The type checks run in the order of
+        /// SeSelectorLabelText, so the command matches the label drawn for the position, and each
+        /// command is the inverse of that type's read-back. The 400 ms hold keeps the read-backs
+        /// from snapping the switch back before the simulator catches up.
+        /// </summary>
+        void SendSeSelectorCommand(int pos)
+        {
+            if (IsC400() || (IsC172() && _isMsfs2024))
+            {
+                // Read back from FUELSYSTEM JUNCTION SETTING:1, where options 1, 2, 3 are positions 0, 1, 2
+                SendGenericRpn($"1 {pos + 1} (>K:2:FUELSYSTEM_JUNCTION_SET)");
+            }
+            else if (IsC172() || IsBonanzaG36() || IsCirrusSR22() || (IsDA40() && !_isMsfs2024))
+            {
+                // Legacy selector: C172 LEFT/BOTH/RIGHT = 2, 1, 3; the others OFF/LEFT/RIGHT = 0, 2, 3
+                uint[] seVals = IsC172() ? new uint[] { 2, 1, 3 } : new uint[] { 0, 2, 3 };
+                simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FUEL_SELECTOR_SET, seVals[pos], SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            }
+            else if (IsDA40())
+            {
+                // MSFS 2024 DA40: one custom event per position OFF/NORMAL/EMERGENCY
+                var evt = pos switch { 0 => SIMCONNECT_EVENTS.SOLLAVO_DA40_FUELSEL_OFF, 1 => SIMCONNECT_EVENTS.SOLLAVO_DA40_FUELSEL_NORMAL, _ => SIMCONNECT_EVENTS.SOLLAVO_DA40_FUELSEL_EMERGENCY };
+                simconnect?.TransmitClientEvent(0, evt, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            }
+            else if (IsC408())
+            {
+                // C408: the transfer pump pair, read back in UpdateC408SeSelectorFromPumpSwitches
+                TransmitC408FuelTransfer(pos);
+            }
+            _seSelectorIgnoreFollowUntil = DateTime.UtcNow.AddMilliseconds(400);
+        }
+
         bool StarterUsesNormalToggle()
         {
             return !IsCaravan();
@@ -636,7 +669,7 @@ namespace SimConnect3
         /// <summary>
         /// The field is inverted here: de-ice is drawn as on while deiceActive is false.
         /// </summary>
-        bool IsDeiceOn() => !deiceActive;
+        bool IsDeiceDrawnOn() => !deiceActive;
         bool IsCowlFlapAutoClosed() => cowlFlapL == 1;
         bool IsCowlFlapOpen() => cowlFlapL == 2;
         bool IsCowlFlapRightAutoClosed() => cowlFlapR == 1;
@@ -838,6 +871,41 @@ void FuelPump2UpClick()
 {
     if (IsBaronG58() && _isMsfs2024)
         StepFuelPumpBaron(2, +1);
+}
+
+/// <summary>
+/// Steps a 3-state pump switch one position. State 0 is up, 1 centre and 2 down, so a down click
+/// (dir -1) moves toward 2. Clicks within 250 ms on the same pump are dropped, as in
+/// StepCaravanStarter1. The state is kept only locally, so nothing changes without a connection.
+/// </summary>
+void StepFuelPumpBaron(int pump, int dir)
+{
+    if (simconnect == null) return;
+    var now = DateTime.UtcNow;
+    if ((now - (pump == 1 ? _lastPump1ClickUtc : _lastPump2ClickUtc)).TotalMilliseconds < 250) return;
+    if (pump == 1) _lastPump1ClickUtc = now; else _lastPump2ClickUtc = now;
+    int state = pump == 1 ? _fuelPump1State3 : _fuelPump2State3;
+    int next = Math.Max(0, Math.Min(2, state - dir));
+    if (next == state) return;
+
+    if (!_isMsfs2024)
+    {
+        // MSFS 2020 reaches here only for the Caravan (ON/NORM/OFF) and the Cirrus (BOOST/OFF/PRIME).
+        // ELECT_FUEL_PUMP1_SET: 0 = off, 1 = on, 2 = auto; both Cirrus end positions run the pump.
+        int v = IsCirrusSR22() ? (next == 1 ? 0 : 1) : (next == 0 ? 1 : next == 1 ? 2 : 0);
+        SendGenericRpn($"{v} (>K:ELECT_FUEL_PUMP1_SET)");
+    }
+    else
+    {
+        // MSFS 2024: one event per position in up/centre/down order. The Cirrus centre is OFF, so
+        // its states shift by one: BOOST (up) = LOW, OFF, PRIME (down) = HIGH.
+        var evts = IsCaravan() ? new[] { SIMCONNECT_EVENTS.SOLLAVO_CARAVAN_FUELPUMP1_ON, SIMCONNECT_EVENTS.SOLLAVO_CARAVAN_FUELPUMP1_AUTO, SIMCONNECT_EVENTS.SOLLAVO_CARAVAN_FUELPUMP1_OFF }
+                 : pump == 1 ? new[] { SIMCONNECT_EVENTS.SOLLAVO_FUELPUMP1_HIGH, SIMCONNECT_EVENTS.SOLLAVO_FUELPUMP1_LOW, SIMCONNECT_EVENTS.SOLLAVO_FUELPUMP1_OFF }
+                 : new[] { SIMCONNECT_EVENTS.SOLLAVO_FUELPUMP2_HIGH, SIMCONNECT_EVENTS.SOLLAVO_FUELPUMP2_LOW, SIMCONNECT_EVENTS.SOLLAVO_FUELPUMP2_OFF };
+        simconnect.TransmitClientEvent(0, evts[IsCirrusSR22() ? (next + 1) % 3 : next], 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+    }
+    if (pump == 1) _fuelPump1State3 = next; else _fuelPump2State3 = next;
+    pbMain.Invalidate();
 }
 
 bool SupportFuelUp_FromDownPanel_20_281_31_70_470_526()

@@ -79,6 +79,32 @@ namespace SimConnect3
             }
         }
 
+        /// <summary>
+        /// Fonts and colours handed to the row builders below by reference.
+        /// </summary>
+        private struct WelcomeFormRefs
+        {
+            public Font welcomeFont, welcomeBoldFont, welcomeItalicFont;
+            public Color welcomeColor;
+        }
+
+        private struct FlightEndFormRefs
+        {
+            public Font endedFont, endedBoldFont;
+            public Color endedColor;
+        }
+
+        private struct FlightDataFormRefs
+        {
+            public Font bodyFont, bodyBoldFont;
+            public Color bodyColor;
+        }
+
+        private struct CoverCheckRefs
+        {
+            public Rectangle bounds;
+        }
+
         private static FlowLayoutPanel BuildWelcomeLine(
             int marginBottom,
             (string Text, FontStyle Style)[] segments,

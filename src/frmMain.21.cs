@@ -666,6 +666,277 @@ namespace SimConnect3
 
 
         /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi, Pack = 1)]
+        struct AircraftInfoStruct
+        {
+            [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 256)]
+            public string title;
+        };
+
+
+        /// <summary>
+        /// Used for writing to sim
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct XPNDRWrite
+        {
+            public int value;
+        };
+
+
+        /// <summary>
+        /// Used for writing to sim
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct CameraStateWrite
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for writing to sim
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct APTrimStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for writing to sim
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct AileronTrimWriteStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct ThrottleLeverPosStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct BatteryVoltageStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct C400JunctionSettingStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct C172Avionics1LineConnStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct C172Avionics2LineConnStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct C172PanelLightPotStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct CaravanAvionics1LineConnStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct CaravanAvionics2LineConnStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct CaravanAltGen2LineConnStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct C408FuelPump4Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct C408Ignition1Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct C408Ignition2Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct CaravanDeiceStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct BonanzaAntiIcePosStruct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct TbmCrashbar2024Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct TbmElecSource2024Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct TbmElecGenerator2024Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct TbmFuelSelection2024Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct TbmApTrim2024Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct TbmDeiceCycle1_2024Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct TbmDeiceCycle2_2024Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
+        /// Used for reading.
+        /// </summary>
+        [StructLayout(LayoutKind.Sequential, Pack = 1)]
+        struct TbmInertSep2024Struct
+        {
+            public double value;
+        };
+
+
+        /// <summary>
         /// What to request from sim via SimConnect.
         /// </summary>
         private enum REQUESTS
@@ -890,6 +1161,382 @@ namespace SimConnect3
             RequestIsDeiceAirframe2, // = 131
         }
 
+
+        /// <summary>
+        /// Client event ids, mapped to simulator event names in ConnectToSimConnect.
+        /// </summary>
+        private enum SIMCONNECT_EVENTS
+        {
+            NAV_PUSH,
+            NAV_SWITCH,
+            COM_PUSH,
+            COM_SWITCH,
+            COM_INNER_INC,
+            COM_INNER_DEC,
+            COM_OUTER_INC,
+            COM_OUTER_DEC,
+            CRS_PUSH,
+            CRS_INC,
+            CRS_DEC,
+            BARO_INC,
+            BARO_DEC,
+            BARO_STD,
+            BARO_SET,
+            PAN_PUSH,
+            MFD_RANGE_INC,
+            MFD_RANGE_DEC,
+            MFD_PAN_LEFT,
+            MFD_PAN_RIGHT,
+            MFD_PAN_UP,
+            MFD_PAN_DOWN,
+            CDI,
+            CRSR_PFD_PUSH,
+            FMS_PFD_INNER_INC,
+            FMS_PFD_INNER_DEC,
+            FMS_PFD_OUTER_INC,
+            FMS_PFD_OUTER_DEC,
+            CRSR_MDF_PUSH,
+            FMS_MFD_INNER_INC,
+            FMS_MFD_INNER_DEC,
+            FMS_MFD_OUTER_INC,
+            FMS_MFD_OUTER_DEC,
+            HDG_SYNC,
+            XPNDR_IDNT,
+            NAV_INNER_INC,
+            NAV_INNER_DEC,
+            NAV_OUTER_INC,
+            NAV_OUTER_DEC,
+            HDG_BUG_INC,
+            HDG_BUG_DEC,
+            ALT_G1000_INNER_INC,
+            ALT_G1000_INNER_DEC,
+            ALT_G1000_OUTER_INC,
+            ALT_G1000_OUTER_DEC,
+            ADF_INNER_INC,
+            ADF_INNER_DEC,
+            ADF_OUTER_INC,
+            ADF_OUTER_DEC,
+            ADF_SWITCH,
+            XPNDR_DIGIT_1_INC,
+            XPNDR_DIGIT_1_DEC,
+            XPNDR_DIGIT_2_INC,
+            XPNDR_DIGIT_2_DEC,
+            XPNDR_DIGIT_3_INC,
+            XPNDR_DIGIT_3_DEC,
+            XPNDR_DIGIT_4_INC,
+            XPNDR_DIGIT_4_DEC,
+            AP_MASTER,
+            AP_HDG,
+            AP_NAV,
+            AP_APR,
+            AP_VS,
+            AP_FLC,
+            AP_FD,
+            AP_ALT,
+            AP_VNV,
+            AP_BC,
+            AP_UP,
+            AP_DN,
+            PFD_SK_1,
+            PFD_SK_2,
+            PFD_SK_3,
+            PFD_SK_4,
+            PFD_SK_5,
+            PFD_SK_6,
+            PFD_SK_7,
+            PFD_SK_8,
+            PFD_SK_9,
+            PFD_SK_10,
+            PFD_SK_11,
+            PFD_SK_12,
+            G3K_SK_1,
+            G3K_SK_2,
+            G3K_SK_3,
+            G3K_SK_4,
+            G3K_SK_5,
+            G3K_SK_6,
+            G3K_SK_7,
+            G3K_SK_8,
+            G3K_SK_9,
+            G3K_SK_10,
+            G3K_SK_11,
+            G3K_SK_12,
+            G3K_MFD_SK_1,
+            G3K_MFD_SK_2,
+            G3K_MFD_SK_3,
+            G3K_MFD_SK_4,
+            G3K_MFD_SK_5,
+            G3K_MFD_SK_6,
+            G3K_MFD_SK_7,
+            G3K_MFD_SK_8,
+            G3K_MFD_SK_9,
+            G3K_MFD_SK_10,
+            G3K_MFD_SK_11,
+            G3K_MFD_SK_12,
+            G3K_TSC1_SK_1,
+            G3K_TSC1_SK_2,
+            G3K_TSC1_SK_3,
+            G3K_TSC2_SK_1,
+            G3K_TSC2_SK_2,
+            G3K_TSC2_SK_3,
+            G3K_AP_MASTER,
+            G3K_AP_HDG_HOLD,
+            G3K_AP_NAV1_HOLD,
+            G3K_AP_APR_HOLD,
+            G3K_XFR,
+            G3K_AP_VS_HOLD,
+            G3K_AP_FLC,
+            G3K_AP_FD,
+            G3K_AP_ALT,
+            G3K_AP_VNV,
+            G3K_AP_BC,
+            G3K_AP_MACH_TOGGLE,
+            G3K_AP_YAW_DAMPER,
+            G3K_AP_LVL,
+            G3K_AP_BANK_INC,
+            G3K_HDG_SYNC,
+            G3K_CRS1_DIR,
+            G3K_CRS2_DIR,
+            G3K_TSC1_TKP,
+            G3K_TSC1_BKP,
+            G3K_MASTER_WARN,
+            G3K_MASTER_CAUT,
+            G3K_AP_KAP140_UP,
+            G3K_AP_KAP140_DN,
+            G3K_AP_SPD_DEC,
+            G3K_AP_SPD_INC,
+            G3K_AP_VS_VAR_INC,
+            G3K_AP_VS_VAR_DEC,
+            PFD_D_TO,
+            PFD_FPL,
+            PFD_CLR,
+            PFD_MENU,
+            PFD_PROC,
+            PFD_ENT,
+            AUDIO_COM1_MIC,
+            AUDIO_COM1,
+            AUDIO_COM2_MIC,
+            AUDIO_COM2,
+            AUDIO_SPKR,
+            AUDIO_PA,
+            AUDIO_HI_SENS,
+            AUDIO_MKR_MUTE_ON,
+            AUDIO_MKR_MUTE_OFF,
+            AUDIO_NAV1,
+            AUDIO_DME,
+            AUDIO_NAV2,
+            AUDIO_ADF,
+            AUDIO_PLAY,
+            AUDIO_MAN_SQ,
+            AUDIO_PILOT,
+            AUDIO_COPILOT,
+            AUDIO_DISPLAY_BKUP_ON,
+            AUDIO_DISPLAY_BKUP_OFF,
+            MFD_SK_1,
+            MFD_SK_2,
+            MFD_SK_3,
+            MFD_SK_4,
+            MFD_SK_5,
+            MFD_SK_6,
+            MFD_SK_7,
+            MFD_SK_8,
+            MFD_SK_9,
+            MFD_SK_10,
+            MFD_SK_11,
+            MFD_SK_12,
+            MFD_D_TO,
+            MFD_FPL,
+            MFD_CLR,
+            MFD_MENU,
+            MFD_PROC,
+            MFD_ENT,
+            SWITCH_BEACON,
+            SWITCH_LAND,
+            SWITCH_TAXI,
+            SWITCH_NAV,
+            SWITCH_STROBE,
+            SWITCH_RECOGN,
+            SWITCH_PITOTHEAT,
+            SWITCH_PANELLIGHT,
+            SWITCH_DEICE,
+            PROPDEICE_TOGGLE,
+            INERT_SEP_TOGGLE,
+            PITOTHEAT_ON,
+            PITOTHEAT_OFF,
+            PITOTHEAT2_ON,
+            PITOTHEAT2_OFF,
+            WING_LIGHTS_SET,
+            WINDSHIELD_DEICE_SET,
+            COWL_FLAP_L_SET,
+            COWL_FLAP_R_SET,
+            SWITCH_FUELPUMP1,
+            SWITCH_FUELPUMP2,
+            FUELSYSTEM_PUMP_ON,
+            FUELSYSTEM_PUMP_OFF,
+            SOLLAVO_FUELPUMP1_HIGH,
+            SOLLAVO_FUELPUMP1_LOW,
+            SOLLAVO_FUELPUMP1_OFF,
+            SOLLAVO_FUELPUMP2_HIGH,
+            SOLLAVO_FUELPUMP2_LOW,
+            SOLLAVO_FUELPUMP2_OFF,
+            SOLLAVO_CARAVAN_FUELPUMP1_ON,
+            SOLLAVO_CARAVAN_FUELPUMP1_AUTO,
+            SOLLAVO_CARAVAN_FUELPUMP1_OFF,
+            SOLLAVO_FUELSEL_LEFT_OFF,
+            SOLLAVO_FUELSEL_LEFT_ON,
+            SOLLAVO_FUELSEL_LEFT_XFEED,
+            SOLLAVO_FUELSEL_RIGHT_OFF,
+            SOLLAVO_FUELSEL_RIGHT_ON,
+            SOLLAVO_FUELSEL_RIGHT_XFEED,
+            DA62_FUELVALVE_LEFT_SET,
+            SOLLAVO_DA62_FUELVALVE_LEFT_ON,
+            SOLLAVO_DA62_FUELVALVE_LEFT_CROSS,
+            SOLLAVO_DA62_FUELVALVE_LEFT_OFF,
+            SOLLAVO_DA62_FUELVALVE_RIGHT_ON,
+            SOLLAVO_DA62_FUELVALVE_RIGHT_CROSS,
+            SOLLAVO_DA62_FUELVALVE_RIGHT_OFF,
+            SOLLAVO_DA40_FUELSEL_NORMAL,
+            SOLLAVO_DA40_FUELSEL_EMERGENCY,
+            SOLLAVO_DA40_FUELSEL_OFF,
+            SOLLAVO_DA40_FUELSEL_TEST,
+            SOLLAVO_FUELTRIGGER_TEST,
+            SOLLAVO_DA62_AVIONICS_TOGGLE,
+            SOLLAVO_C172_AVIONICS1_SET,
+            SOLLAVO_C172_AVIONICS2_SET,
+            SOLLAVO_CARAVAN_AVIONICS1_SET,
+            SOLLAVO_CARAVAN_AVIONICS2_SET,
+            SOLLAVO_CARAVAN_ALTGEN1_SET,
+            SOLLAVO_CARAVAN_ALTGEN2_SET,
+            FLAPS_SWITCH_UP,
+            FLAPS_SWITCH_DN,
+            TRIM_UP,
+            TRIM_DN,
+            RUDDER_TRIM_LEFT,
+            RUDDER_TRIM_RIGHT,
+            LGEAR_UP,
+            LGEAR_DN,
+            SWITCH_PBRAKE,
+            MASTER_BATTERY_ON,
+            MASTER_BATTERY_OFF,
+            AVIONICS_MASTER_1_ON,
+            AVIONICS_MASTER_1_OFF,
+            AVIONICS_MASTER_2_ON,
+            AVIONICS_MASTER_2_OFF,
+            TOGGLE_ALTERNATOR1,
+            TOGGLE_ALTERNATOR2,
+            TOGGLE_STARTER1,
+            TOGGLE_STARTER2,
+            ENGINE_AUTO_START,
+            ENGINE_AUTO_SHUTDOWN,
+            TURBINE_IGNITION_SWITCH_TOGGLE,
+            TURBINE_IGNITION_SWITCH_SET1,
+            KINGAIR_IGN1_ARM,
+            KINGAIR_IGN1_OFF,
+            KINGAIR_IGN2_ARM,
+            KINGAIR_IGN2_OFF,
+            TBM930_IGN1_ON,
+            TBM930_IGN1_OFF,
+            TBM930_IGN1_AUTO,
+            MAGNETO1_INCR,
+            MAGNETO1_DECR,
+            MAGNETO2_INCR,
+            MAGNETO2_DECR,
+            FUEL_SELECTOR_SET,
+            FUEL_SELECTOR_2_SET,
+            FUELSYSTEM_TRIGGER_ON,
+            FUELSYSTEM_TRIGGER_OFF,
+            ELECT_FUEL_PUMP1_SET,
+            SET_STARTER1_HELD,
+            STARTER1_SET,
+            STARTER2_SET,
+            ENGINE_MASTER_1_SET,
+            ENGINE_MASTER_2_SET,
+            AUTOPILOT_DISENGAGE_TOGGLE,
+            RUDDER_TRIM_DISABLED_SET,
+            AILERON_TRIM_DISABLED_SET,
+            AXIS_AILERONTRIM_SET,
+            AILERON_TRIM_RIGHT,
+            AILERON_TRIM_LEFT,
+            AILERON_TRIM_SET_EX1,
+            TBM930_PULSELIGHT_TOGGLE,
+            TBM930_LIGHT_LDG,
+            TBM930_LIGHT_TAXI,
+            TBM930_LIGHT_OFF,
+            TBM930_FUELSEL_AUTO,
+            TBM930_FUELSEL_MAN,
+            SET_FUEL_VALVE_ENG1,
+            PROP_PITCH1_SET,
+            AXIS_PROPELLER1_SET,
+            PROPELLER_SET,
+            AXIS_PROPELLER_SET,
+            PROPELLER1_SET,
+            PROP_PITCH1_AXIS_SET_EX,
+            CONDITION_LEVER_SET,
+            PROP_PITCH_SET,
+            AXIS_THROTTLE_SET,
+
+            // Mapped in ConnectToSimConnect beside their kin
+            COVER_LEFT_ENGINE_IGNITION,
+            COVER_RIGHT_ENGINE_IGNITION,
+            DA62_L_FUEL_EN_OFF,
+            DA62_L_FUEL_EN_ON,
+            DA62_R_FUEL_EN_OFF,
+            DA62_R_FUEL_EN_ON,
+            ELECT_FUEL_PUMP_OFF,
+            FUEL_PUMP1_SET,
+            FUEL_PUMP1_TOGGLE,
+            OPEN_LEFT_ENGINE_IGNITION,
+            OPEN_RIGHT_ENGINE_IGNITION,
+            PITOTHEAT_L_DISABLED_SET,
+            PITOTHEAT_L_ENABLED_SET,
+            PITOTHEAT_R_DISABLED_SET,
+            PITOTHEAT_R_ENABLED_SET,
+            SFS_CARAVAN_USETANK_LEFT_OFF,
+            SFS_CARAVAN_USETANK_LEFT_ON,
+            SFS_DA62_FUELVALVE2_LEFT_TOGGLE,
+            SFS_DA62_FUELVALVE2_RIGHT_TOGGLE,
+            SFS_DA62_FUELVALVE_LEFT_TOGGLE,
+            SFS_DA62_FUELVALVE_RIGHT_TOGGLE,
+            SFS_FUEL_PUMP1_OFF,
+
+            // Sent under another name than the one mapped: the same id, so the mapped name goes out.
+            // Keep these last, as a member after them would repeat a value.
+            SFS_C172_AVIONICS1_SET = SOLLAVO_C172_AVIONICS1_SET,
+            SFS_C172_AVIONICS2_SET = SOLLAVO_C172_AVIONICS2_SET,
+            SFS_CARAVAN_ALTGEN2_SET = SOLLAVO_CARAVAN_ALTGEN2_SET,
+            SFS_CARAVAN_AVIONICS1_SET = SOLLAVO_CARAVAN_AVIONICS1_SET,
+            SFS_CARAVAN_AVIONICS2_SET = SOLLAVO_CARAVAN_AVIONICS2_SET,
+            SFS_DA62_AVIONICS_TOGGLE = SOLLAVO_DA62_AVIONICS_TOGGLE,
+            SFS_DA62_FUELVALVE_LEFT_OFF = SOLLAVO_DA62_FUELVALVE_LEFT_OFF,
+            SFS_DA62_FUELVALVE_RIGHT_OFF = SOLLAVO_DA62_FUELVALVE_RIGHT_OFF,
+            SFS_FUELPUMP1_OFF = SOLLAVO_FUELPUMP1_OFF,
+            SFS_FUELPUMP2_OFF = SOLLAVO_FUELPUMP2_OFF,
+            SFS_FUELSEL_LEFT_OFF = SOLLAVO_FUELSEL_LEFT_OFF,
+            SFS_FUELSEL_LEFT_ON = SOLLAVO_FUELSEL_LEFT_ON,
+            SFS_FUELSEL_LEFT_XFEED = SOLLAVO_FUELSEL_LEFT_XFEED,
+            SFS_FUELSEL_RIGHT_OFF = SOLLAVO_FUELSEL_RIGHT_OFF,
+            SFS_FUELSEL_RIGHT_ON = SOLLAVO_FUELSEL_RIGHT_ON,
+            SFS_FUELSEL_RIGHT_XFEED = SOLLAVO_FUELSEL_RIGHT_XFEED,
+            AVIONICS1_ON = AVIONICS_MASTER_1_ON,
+            AVIONICS1_OFF = AVIONICS_MASTER_1_OFF,
+            AVIONICS2_ON = AVIONICS_MASTER_2_ON,
+            AVIONICS2_OFF = AVIONICS_MASTER_2_OFF,
+            SFS_MASTER_BATTERY_ON = MASTER_BATTERY_ON,
+            SFS_MASTER_BATTERY_OFF = MASTER_BATTERY_OFF
+        }
+
+        private enum SIMCONNECT_GROUPS
+        {
+            GROUP0
+        }
+
+        /// <summary>
+        /// Client data areas written through SetClientData.
+        /// </summary>
+        private enum CLIENT_DATA_ID
+        {
+            GenericRpnData
+        }
 
         /// <summary>
         /// Used for receiving data from sim via SimConnect

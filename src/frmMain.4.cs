@@ -298,7 +298,7 @@ namespace SimConnect3
                 return;
 
             _lastCaravanStarter1ClickUtc = now;
-            int next = Math.Clamp(_caravanStarter1Pos + direction, 0, 2);
+            int next = Math.Min(Math.Max(_caravanStarter1Pos + direction, 0), 2);
             if (next == _caravanStarter1Pos)
                 return;
 

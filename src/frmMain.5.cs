@@ -15,6 +15,14 @@ namespace SimConnect3
 {
     public partial class frmMain : Form
     {
+        /// <summary>
+        /// Which product these shared texts are built for: this program is the panel.
+        /// </summary>
+        private static class optSub
+        {
+            public const bool panelAIR = true;
+        }
+
         private void ShowNoCompatibleAircraftMessage()
         {
             Form msgForm = new Form

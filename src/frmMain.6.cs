@@ -1346,5 +1346,13 @@ namespace SimConnect3
                 if (!_suppressCloseOnConnectFail) { simReconnectPending = true; simReconnectTimer.Start(); }
             }
         }
+
+        private void DisconnectFromSimConnect()
+        {
+            // Callers test simconnect against null to know whether a connection is up.
+            if (simconnect == null) return;
+            simconnect.Dispose();
+            simconnect = null;
+        }
     }
 }

@@ -224,7 +224,7 @@ namespace SimConnect3
             // Each press moves trim by 328 within ±16383, about 2 percent of full travel. From
             // center, 49 presses reach 16072, and the 50th clamps to 16383. The clamp keeps the
             // stored position from running past either end.
-            _aileronTrimPos = Math.Clamp(_aileronTrimPos + 328, -16383, 16383);
+            _aileronTrimPos = Math.Min(Math.Max(_aileronTrimPos + 328, -16383), 16383);
             SendAileronTrimSet(_aileronTrimPos);
             // The right-trim indicator stays lit for 250 ms after the press, and each new press
             // pushes the deadline forward. UTC keeps local clock changes from stretching or
@@ -233,7 +233,7 @@ namespace SimConnect3
         }
         private void TrimAileronLeft()
         {
-            _aileronTrimPos = Math.Clamp(_aileronTrimPos - 328, -16383, 16383);
+            _aileronTrimPos = Math.Min(Math.Max(_aileronTrimPos - 328, -16383), 16383);
             SendAileronTrimSet(_aileronTrimPos);
             _ailTrimIndLeftUntilUtc = DateTime.UtcNow.AddMilliseconds(250.0);
         }
