@@ -631,6 +631,233 @@ namespace SimConnect3
         private Button closeButton;
         private PictureBox pbMain;
 
+        public frmMain()
+        {
+            InitializeComponent();
+
+            // Start values the code compares against before the first reading arrives.
+            _currentAircraftTitle = "";
+            flapsPoscPalanca_Last = -1;
+            _g3kFlapsPoscLast = -1;
+            _g3kFuelSelAngle = -1;
+            _thrHandleDefaultY = -1;
+            _c408Idx3 = _c408Idx4 = int.MinValue;
+            _lastThrLeverPos = double.NaN;
+
+            // Full mode covers the 3840x2160 panel screen, a non-primary one preferred. Demo mode
+            // is a sizable window, and pbMain follows its size for GetDemoTransform.
+            if (IsDemoMode)
+            {
+                FormBorderStyle = FormBorderStyle.Sizable;
+                StartPosition = FormStartPosition.CenterScreen;
+                ClientSize = new Size(1600, 900);
+                pbMain.Dock = DockStyle.Fill;
+                Shown += FrmMain_ShownDebug;
+                LocationChanged += ApplyRegion_Handler2;
+            }
+            else
+            {
+                Screen panel = Screen.AllScreens.FirstOrDefault(sc => !sc.Primary && sc.Bounds.Width == 3840 && sc.Bounds.Height == 2160)
+                            ?? Screen.AllScreens.First(sc => sc.Bounds.Width == 3840 && sc.Bounds.Height == 2160);
+                Bounds = panel.Bounds;
+            }
+
+            // Drawing and input. PbMain_Paint is hooked before the surface, which paints its
+            // buttons over the background.
+            pbMain.Paint += PbMain_Paint;
+            audioTriangles = new List<AudioTriangle>();
+            overlayImages = new List<OverlayImage>();
+            g3000OverlayImages = new List<OverlayImage>();
+            mainSurface = new UiSurface(pbMain)
+            {
+                SuppressInput = IsCalibrationOrG3000Active,
+                HideAreasWhenActive = IsG3000Active,
+                IsHiddenByCover = IsHiddenByActiveCover,
+                TransformMouse = ToVirtualCoords,
+                OnAnyClick = MarkCommandSent
+            };
+            uiSurfaces = new List<UiSurface> { mainSurface };
+            pbMain.MouseDown += PbMainTranslated_MouseDown;
+            pbMain.MouseMove += PbMainTranslated_MouseMove;
+            pbMain.MouseUp += PbMainTranslated_MouseUp;
+            uiSurfaceTimer = new System.Windows.Forms.Timer { Interval = 30 };
+            uiSurfaceTimer.Tick += uiAnimTimer_Tick;
+            uiSurfaceTimer.Start();
+            calibExportBtnRect = new Rectangle(10, 10, 180, 60);
+            _showAreasBtnPos = new Point(3767, 2087);
+            calibZoomBox = new TextBox { Visible = false, Width = 80 };
+            calibZoomBox.KeyDown += CalibZoomBox_KeyDown;
+            pbMain.Controls.Add(calibZoomBox);
+
+            // Art: blank placeholders until the panel images are added under Resources.
+            _bgImage = LoadOverlayImage("bg_g1000.png");
+            _bgG3000Image = LoadOverlayImage("bg_g3000.png");
+            trimFrames = new Image[26];
+            rudderTrimFrames = new Image[26];
+            for (int i = 0; i < 26; i++)
+            {
+                trimFrames[i] = LoadOverlayImage($"trim_{i:00}.png");
+                rudderTrimFrames[i] = LoadOverlayImage($"rudder_trim_{i:00}.png");
+            }
+
+            // Form events and keys: F12 toggles calibration, ProcessCmdKey takes the arrows.
+            Load += frmMain_Load;
+            Shown += frmMain_Shown;
+            Shown += ApplyRegion_Handler1;
+            SizeChanged += ApplyRegion_Handler2;
+            KeyPreview = true;
+            KeyDown += (s, e) => HandleCalibrationToggleKey(e);
+
+            // The gear button on the form opens the control panel, an owned form over the panel
+            // whose own gear button closes it again.
+            _gearBtn = MakeBtn("⚙");
+            _gearBtn.Location = new Point(ClientSize.Width - 100, 10);
+            _gearBtn.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            _gearBtn.Click += (s, e) => GearBtn_Click_ToggleOverlay();
+            _gearBtn.Paint += GearBtn_Paint_SlashIfEditing;
+            _gearBtn.MouseDown += GearBtn_MouseDown;
+            _gearBtn.MouseMove += GearBtn_MouseMove;
+            _gearBtn.MouseUp += GearBtn_MouseUp;
+            Controls.Add(_gearBtn);
+            _gearBtn.BringToFront();
+
+            _overlayPanel = new Form
+            {
+                FormBorderStyle = FormBorderStyle.None,
+                ShowInTaskbar = false,
+                StartPosition = FormStartPosition.Manual,
+                Bounds = new Rectangle(0, 0, 3840, 2160),
+                BackColor = Color.Black,
+                TransparencyKey = Color.Black,
+                KeyPreview = true
+            };
+            _overlayPanel.Paint += OverlayToggleBtn_Paint;
+            _overlayPanel.KeyDown += (s, e) => HandleCalibrationToggleKey(e);
+            _overlayPanel.VisibleChanged += (s, e) => { if (_overlayPanel.Visible) _overlayPanel.Bounds = RectangleToScreen(ClientRectangle); };
+
+            _overlayGearBtn = MakeBtn("");
+            _overlayGearBtn.Location = new Point(3740, 10);
+            _overlayGearBtn.Click += (s, e) => GearBtn_Click_ToggleOverlay();
+            _overlayGearBtn.Paint += OverlayGearBtn_Paint;
+
+            _configBtn = MakeBtn("🔧");
+            _configBtn.Location = new Point(3640, 10);
+            _configBtn.Click += btnConfig_Click;
+            _configBtn.MouseDown += btnConfig_MouseDown;
+            _configBtn.MouseMove += btnConfig_MouseMove;
+            _configBtn.MouseUp += btnConfig_MouseUp;
+
+            _fsConnPanel = new Panel { Location = new Point(3277, 90), Size = new Size(363, 110), BackColor = Color.FromArgb(40, 40, 40) };
+            _fsConnPanel.Paint += fsConn_Paint;
+            _fsConnPanel.MouseDown += fsConn_MouseDown;
+            _fsConnPanel.MouseMove += fsConn_MouseMove;
+            _fsConnPanel.MouseUp += fsConn_MouseUp;
+            textBox21.Location = new Point(5, 5);
+            _aircraftTitleLbl = new Label { Text = "—", Location = new Point(5, 65), Size = new Size(353, 40), ForeColor = Color.White, TextAlign = ContentAlignment.MiddleCenter };
+            _aircraftTitleLbl.MouseDown += fsConnLabel_MouseDown;
+            _aircraftTitleLbl.MouseUp += fsConnLabel_MouseUp;
+            _fsConnPanel.Controls.Add(textBox21);
+            _fsConnPanel.Controls.Add(_aircraftTitleLbl);
+
+            _appVersionPanel = new Panel { Location = new Point(3650, 90), Size = new Size(180, 40), BackColor = Color.FromArgb(40, 40, 40) };
+            var appVersionLabel = new Label { Text = "v" + AppVersion, Dock = DockStyle.Fill, ForeColor = Color.White, TextAlign = ContentAlignment.MiddleCenter };
+            appVersionLabel.MouseDown += appVersionLabel_MouseDown;
+            appVersionLabel.MouseMove += appVersionLabel_MouseMove;
+            appVersionLabel.MouseUp += appVersionLabel_MouseUp;
+            _appVersionPanel.Controls.Add(appVersionLabel);
+
+            _g1000Btn = MakeBtn("G1000", 170);
+            _g1000Btn.Location = new Point(3470, 220);
+            _g1000Btn.Click += G1000Btn_Click;
+            _g1000Btn.MouseDown += G1000Btn_MouseDown;
+            _g1000Btn.MouseMove += G1000Btn_MouseMove;
+            _g1000Btn.MouseUp += G1000Btn_MouseUp;
+            _g3000Btn = MakeBtn("G3000", 170);
+            _g3000Btn.Location = new Point(3660, 220);
+            _g3000Btn.Click += G3000Btn_Click;
+            _g3000Btn.MouseDown += G3000Btn_MouseDown;
+            _g3000Btn.MouseMove += G3000Btn_MouseMove;
+            _g3000Btn.MouseUp += G3000Btn_MouseUp;
+            _thrQuadrantBtn = MakeBtn("THR");
+            _thrQuadrantBtn.Location = new Point(3740, 300);
+            _thrQuadrantBtn.Visible = false;
+            _thrQuadrantBtn.Click += RefreshBtn_Click;
+
+            _volUpBtn = MakeBtn("🔊");
+            _volDownBtn = MakeBtn("🔉");
+            _volUpBtn.Click += volUpBtn_Click;
+            _volDownBtn.Click += volDownBtn_Click;
+            foreach (var volBtn in new[] { _volUpBtn, _volDownBtn })
+            {
+                volBtn.MouseDown += volGroup_MouseDown;
+                volBtn.MouseMove += volGroup_MouseMove;
+                volBtn.MouseUp += volGroup_MouseUp;
+            }
+            _volGrpAnchor = new Point(3740, 380);
+            RepositionVolButtons();
+
+            _fullscreenBtn = MakeBtn("⛶");
+            _fullscreenBtn.Location = new Point(3640, 380);
+            _fullscreenBtn.Click += fullscreenBtn_Click;
+            _fullscreenBtn.MouseDown += fullscreenBtn_MouseDown;
+            _fullscreenBtn.MouseMove += fullscreenBtn_MouseMove;
+            _fullscreenBtn.MouseUp += fullscreenBtn_MouseUp;
+            _msfsEndBtn = MakeBtn("END");
+            _msfsEndBtn.Location = new Point(3640, 450);
+            _msfsEndBtn.Click += cockpitViewBtn_Click;
+            _msfsEndBtn.MouseDown += msfsEndBtn_MouseDown;
+            _msfsEndBtn.MouseMove += msfsEndBtn_MouseMove;
+            _msfsEndBtn.MouseUp += msfsEndBtn_MouseUp;
+            _focusBtn = MakeBtn("🎯");
+            _focusBtn.Location = new Point(3540, 380);
+            _focusBtn.Click += focusBtn_Click;
+            _focusBtn.MouseDown += focusBtn_MouseDown;
+            _focusBtn.MouseMove += focusBtn_MouseMove;
+            _focusBtn.MouseUp += focusBtn_MouseUp;
+
+            closeButton.MouseDown += CloseBtn_MouseDown;
+            closeButton.MouseMove += CloseBtn_MouseMove;
+            closeButton.MouseUp += CloseBtn_MouseUp;
+
+            foreach (Control c in new Control[] { _overlayGearBtn, _configBtn, _fsConnPanel, _appVersionPanel, _g1000Btn, _g3000Btn,
+                                                  _thrQuadrantBtn, _volUpBtn, _volDownBtn, _fullscreenBtn, _msfsEndBtn, _focusBtn, closeButton })
+            {
+                // Anchored right, so a demo window keeps the group at its right edge.
+                c.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+                _overlayPanel.Controls.Add(c);
+            }
+            UpdateCockpitModeButtons();
+
+            // The message card over the panel, e.g. the TBM930 mod suggestion.
+            _mainOverlayCard = new Panel { Visible = false, BackColor = Color.White, Size = new Size(1400, 560) };
+            _mainOverlayCard.Paint += MainOverlayCard_Paint;
+            _mainOverlayMsgLbl = new Label { Location = new Point(40, 30), Size = new Size(1320, 400), Font = new Font("Segoe UI", 18), ForeColor = Color.Black };
+            _mainOverlayPrimaryBtn = new Button { Location = new Point(760, 460), Size = new Size(360, 63), BackColor = Color.FromArgb(235, 91, 37), ForeColor = Color.White, FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 14, FontStyle.Bold) };
+            _mainOverlayPrimaryBtn.Click += MainOverlayCenterBtn_Click;
+            _mainOverlaySecondaryBtn = new Button { Text = "Close", Location = new Point(1140, 460), Size = new Size(220, 63), FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 14) };
+            _mainOverlaySecondaryBtn.Click += (s, e) => _mainOverlayCard.Visible = false;
+            _mainOverlayCard.Controls.AddRange(new Control[] { _mainOverlayMsgLbl, _mainOverlayPrimaryBtn, _mainOverlaySecondaryBtn });
+            var mainOverlayTimer = new System.Windows.Forms.Timer { Interval = 60000 };
+            mainOverlayTimer.Tick += MainOverlayTimer_Tick;
+            _mainOverlayCard.VisibleChanged += (s, e) =>
+            {
+                mainOverlayTimer.Stop();
+                if (!_mainOverlayCard.Visible) return;
+                _mainOverlayCard.Location = new Point((pbMain.Width - _mainOverlayCard.Width) / 2, (pbMain.Height - _mainOverlayCard.Height) / 2);
+                mainOverlayTimer.Start();
+            };
+            pbMain.Controls.Add(_mainOverlayCard);
+
+            LoadCalibrationPositions();
+
+            // The knob-box reader runs only behind the author's switch.
+            if (enableHidReading)
+            {
+                hidThread5 = new Thread(ReadHidButtons5) { IsBackground = true };
+                hidThread5.Start();
+            }
+        }
+
         [DllImport("user32.dll")]
         private static extern bool ReleaseCapture();
 

@@ -1,10 +1,14 @@
+using System;
+using System.Linq;
 using System.Reflection;
+using System.Windows.Forms;
 using SimConnect3;
 
 namespace panelAIR1000.Tests
 {
     /// <summary>
-    /// Reaches frmMain's private members, as the program's own code does from inside the form.
+    /// Reaches frmMain's private members, as the program's own code does from inside the form,
+    /// and runs the program's message loop until a condition holds.
     /// </summary>
     internal static class Panel
     {
@@ -15,5 +19,33 @@ namespace panelAIR1000.Tests
         public static T Get<T>(this frmMain form, string field) => (T)typeof(frmMain).GetField(field, All).GetValue(form);
 
         public static object Call(this frmMain form, string method, params object[] args) => typeof(frmMain).GetMethod(method, All).Invoke(form, args);
+
+        public static Form OpenForm(string text) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text.Contains(text));
+
+        /// <summary>
+        /// Answers the modal dialog the program is waiting on, if any, as its OK button does.
+        /// </summary>
+        public static void CloseDialog() => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal)?.Close();
+
+        /// <summary>
+        /// Runs start (which enters the message loop) and ends the loop once until holds, or after
+        /// the timeout; returns whether it held.
+        /// </summary>
+        public static bool RunUntil(Action start, Func<bool> until, int timeoutMs = 20000)
+        {
+            bool held = false;
+            var began = DateTime.UtcNow;
+            var poll = new Timer { Interval = 100 };
+            poll.Tick += (s, e) =>
+            {
+                held = until();
+                if (!held && (DateTime.UtcNow - began).TotalMilliseconds < timeoutMs) return;
+                poll.Stop();
+                Application.Exit();
+            };
+            poll.Start();
+            start();
+            return held;
+        }
     }
 }
