@@ -1475,29 +1475,17 @@ namespace SimConnect3
             PROP_PITCH_SET,
             AXIS_THROTTLE_SET,
 
-            // Mapped in ConnectToSimConnect beside their kin
+            // Switch-panel events, mapped in ConnectToSimConnect beside their kin
             COVER_LEFT_ENGINE_IGNITION,
             COVER_RIGHT_ENGINE_IGNITION,
-            DA62_L_FUEL_EN_OFF,
-            DA62_L_FUEL_EN_ON,
-            DA62_R_FUEL_EN_OFF,
-            DA62_R_FUEL_EN_ON,
-            ELECT_FUEL_PUMP_OFF,
-            FUEL_PUMP1_SET,
-            FUEL_PUMP1_TOGGLE,
             OPEN_LEFT_ENGINE_IGNITION,
             OPEN_RIGHT_ENGINE_IGNITION,
-            PITOTHEAT_L_DISABLED_SET,
-            PITOTHEAT_L_ENABLED_SET,
-            PITOTHEAT_R_DISABLED_SET,
-            PITOTHEAT_R_ENABLED_SET,
             SFS_CARAVAN_USETANK_LEFT_OFF,
             SFS_CARAVAN_USETANK_LEFT_ON,
             SFS_DA62_FUELVALVE2_LEFT_TOGGLE,
             SFS_DA62_FUELVALVE2_RIGHT_TOGGLE,
             SFS_DA62_FUELVALVE_LEFT_TOGGLE,
             SFS_DA62_FUELVALVE_RIGHT_TOGGLE,
-            SFS_FUEL_PUMP1_OFF,
 
             // Sent under another name than the one mapped: the same id, so the mapped name goes out.
             // Keep these last, as a member after them would repeat a value.
@@ -1522,7 +1510,19 @@ namespace SimConnect3
             AVIONICS2_ON = AVIONICS_MASTER_2_ON,
             AVIONICS2_OFF = AVIONICS_MASTER_2_OFF,
             SFS_MASTER_BATTERY_ON = MASTER_BATTERY_ON,
-            SFS_MASTER_BATTERY_OFF = MASTER_BATTERY_OFF
+            SFS_MASTER_BATTERY_OFF = MASTER_BATTERY_OFF,
+            DA62_L_FUEL_EN_ON = SOLLAVO_DA62_FUELVALVE_LEFT_ON,
+            DA62_L_FUEL_EN_OFF = SOLLAVO_DA62_FUELVALVE_LEFT_OFF,
+            DA62_R_FUEL_EN_ON = SOLLAVO_DA62_FUELVALVE_RIGHT_ON,
+            DA62_R_FUEL_EN_OFF = SOLLAVO_DA62_FUELVALVE_RIGHT_OFF,
+            ELECT_FUEL_PUMP_OFF = ELECT_FUEL_PUMP1_SET,
+            FUEL_PUMP1_SET = ELECT_FUEL_PUMP1_SET,
+            FUEL_PUMP1_TOGGLE = SWITCH_FUELPUMP1,
+            PITOTHEAT_L_ENABLED_SET = PITOTHEAT_ON,
+            PITOTHEAT_L_DISABLED_SET = PITOTHEAT_OFF,
+            PITOTHEAT_R_ENABLED_SET = PITOTHEAT2_ON,
+            PITOTHEAT_R_DISABLED_SET = PITOTHEAT2_OFF,
+            SFS_FUEL_PUMP1_OFF = SOLLAVO_FUELPUMP1_OFF
         }
 
         private enum SIMCONNECT_GROUPS

@@ -674,6 +674,14 @@ namespace SimConnect3
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SOLLAVO_DA62_FUELVALVE_RIGHT_CROSS, false);
                 simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SOLLAVO_DA62_FUELVALVE_RIGHT_OFF, "SOLLAVO.FuelValveRight_Off");
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SOLLAVO_DA62_FUELVALVE_RIGHT_OFF, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SFS_DA62_FUELVALVE_LEFT_TOGGLE, "SOLLAVO.FuelValveLeft_Toggle");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SFS_DA62_FUELVALVE_LEFT_TOGGLE, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SFS_DA62_FUELVALVE_RIGHT_TOGGLE, "SOLLAVO.FuelValveRight_Toggle");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SFS_DA62_FUELVALVE_RIGHT_TOGGLE, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SFS_DA62_FUELVALVE2_LEFT_TOGGLE, "SOLLAVO.FuelValve2Left_Toggle");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SFS_DA62_FUELVALVE2_LEFT_TOGGLE, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SFS_DA62_FUELVALVE2_RIGHT_TOGGLE, "SOLLAVO.FuelValve2Right_Toggle");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SFS_DA62_FUELVALVE2_RIGHT_TOGGLE, false);
                 simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SOLLAVO_DA40_FUELSEL_NORMAL, "SOLLAVO.FuelSelDA40_Normal");
                 // Each DA40 selector position has its own custom event. The DA40FuelTankSelector
                 // reads return the resulting valve switch positions as doubles.
@@ -706,6 +714,10 @@ namespace SimConnect3
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SOLLAVO_CARAVAN_ALTGEN1_SET, false);
                 simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SOLLAVO_CARAVAN_ALTGEN2_SET, "SOLLAVO.Caravan_AltGen2_Set");
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SOLLAVO_CARAVAN_ALTGEN2_SET, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SFS_CARAVAN_USETANK_LEFT_ON, "SOLLAVO.Caravan_UseTankLeft_On");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SFS_CARAVAN_USETANK_LEFT_ON, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.SFS_CARAVAN_USETANK_LEFT_OFF, "SOLLAVO.Caravan_UseTankLeft_Off");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.SFS_CARAVAN_USETANK_LEFT_OFF, false);
                 // The names follow the switch direction. Moving the flap switch up retracts flaps
                 // and lowers the handle index, so UP sends FLAPS_DECR and DN sends FLAPS_INCR.
                 // Swapping them would make the panel switch run opposite to the cockpit lever.
@@ -781,6 +793,14 @@ namespace SimConnect3
                 // TURBINE_IGNITION_SWITCH_TOGGLE above only flips it.
                 simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.TURBINE_IGNITION_SWITCH_SET1, "TURBINE_IGNITION_SWITCH_SET1");
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.TURBINE_IGNITION_SWITCH_SET1, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.COVER_LEFT_ENGINE_IGNITION, "COVER_LEFT_ENGINE_IGNITION");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.COVER_LEFT_ENGINE_IGNITION, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.OPEN_LEFT_ENGINE_IGNITION, "OPEN_LEFT_ENGINE_IGNITION");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.OPEN_LEFT_ENGINE_IGNITION, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.COVER_RIGHT_ENGINE_IGNITION, "COVER_RIGHT_ENGINE_IGNITION");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.COVER_RIGHT_ENGINE_IGNITION, false);
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.OPEN_RIGHT_ENGINE_IGNITION, "OPEN_RIGHT_ENGINE_IGNITION");
+                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.OPEN_RIGHT_ENGINE_IGNITION, false);
 
                 simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.KINGAIR_IGN1_ARM, "SOLLAVO.KingAir_Ign1_Arm");
                 // Each KingAir ignition position has its own custom event, so the panel sets a
