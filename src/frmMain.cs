@@ -848,6 +848,10 @@ namespace SimConnect3
             };
             pbMain.Controls.Add(_mainOverlayCard);
 
+            // The two layouts, then the positions saved by calibration.
+            BuildG1000Keys();
+            BuildClassicSwitchPanel();
+            BuildG3000Panel();
             LoadCalibrationPositions();
 
             // The knob-box reader runs only behind the author's switch.
