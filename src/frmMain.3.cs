@@ -132,6 +132,14 @@ namespace SimConnect3
         }
 
 
+        // Mono reads a process's name only when asked, and a process that has exited by then has
+        // none (Windows reads the names with the list). Such a process is not the monitor.
+        private static bool IsSfsMonitor(Process p)
+        {
+            try { return p.ProcessName.StartsWith("SFSmonitor"); }
+            catch (InvalidOperationException) { return false; }
+        }
+
         private void frmMain_Load(object sender, EventArgs e)
         {
             if (IsDemoMode)
@@ -643,7 +651,7 @@ namespace SimConnect3
             {
                 // Any process whose name begins with this prefix counts.
                 sfsMonitorRunning = Process.GetProcesses()
-                    .Any(p => p.ProcessName.StartsWith("SFSmonitor"));
+                    .Any(IsSfsMonitor);
 
                 // Auto-launch if not running and a valid path is configured
                 if (!sfsMonitorRunning
@@ -674,7 +682,7 @@ namespace SimConnect3
                 _sfsCheckTimer = new System.Threading.Timer(_ =>
                 {
                     if (IsDisposed || !IsHandleCreated) return;
-                    bool running = Process.GetProcesses().Any(p => p.ProcessName.StartsWith("SFSmonitor"));
+                    bool running = Process.GetProcesses().Any(IsSfsMonitor);
                     try
                     {
                         // Invoke blocks the timer thread until the UI has applied the result.
@@ -723,7 +731,7 @@ namespace SimConnect3
 
             try
             {
-                Process[] processes = Process.GetProcesses().Where(p => p.ProcessName.StartsWith("SFSmonitor")).ToArray();
+                Process[] processes = Process.GetProcesses().Where(IsSfsMonitor).ToArray();
                 foreach (Process p in processes)
                 {
                     // CloseMainWindow only asks each window to close. A failure on one process is
