@@ -710,14 +710,21 @@ namespace SimConnect3
 
             // The gear button on the form opens the control panel, an owned form over the panel
             // whose own gear button closes it again.
-            _gearBtn = MakeBtn("⚙");
-            _gearBtn.Location = new Point(ClientSize.Width - 100, 10);
+            // Each button drags in calibration mode and saves its place on release.
+            Button DragBtn(string text, int x, int y, EventHandler click, MouseEventHandler down, MouseEventHandler move, MouseEventHandler up, int w = 90)
+            {
+                Button b = MakeBtn(text, w);
+                b.Location = new Point(x, y);
+                b.Click += click;
+                b.MouseDown += down;
+                b.MouseMove += move;
+                b.MouseUp += up;
+                return b;
+            }
+
+            _gearBtn = DragBtn("⚙", ClientSize.Width - 100, 10, (s, e) => GearBtn_Click_ToggleOverlay(), GearBtn_MouseDown, GearBtn_MouseMove, GearBtn_MouseUp);
             _gearBtn.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            _gearBtn.Click += (s, e) => GearBtn_Click_ToggleOverlay();
             _gearBtn.Paint += GearBtn_Paint_SlashIfEditing;
-            _gearBtn.MouseDown += GearBtn_MouseDown;
-            _gearBtn.MouseMove += GearBtn_MouseMove;
-            _gearBtn.MouseUp += GearBtn_MouseUp;
             Controls.Add(_gearBtn);
             _gearBtn.BringToFront();
 
@@ -740,12 +747,7 @@ namespace SimConnect3
             _overlayGearBtn.Click += (s, e) => GearBtn_Click_ToggleOverlay();
             _overlayGearBtn.Paint += OverlayGearBtn_Paint;
 
-            _configBtn = MakeBtn("🔧");
-            _configBtn.Location = new Point(3640, 10);
-            _configBtn.Click += btnConfig_Click;
-            _configBtn.MouseDown += btnConfig_MouseDown;
-            _configBtn.MouseMove += btnConfig_MouseMove;
-            _configBtn.MouseUp += btnConfig_MouseUp;
+            _configBtn = DragBtn("🔧", 3640, 10, btnConfig_Click, btnConfig_MouseDown, btnConfig_MouseMove, btnConfig_MouseUp);
 
             _fsConnPanel = new Panel { Location = new Point(3277, 90), Size = new Size(363, 110), BackColor = Color.FromArgb(40, 40, 40) };
             _fsConnPanel.Paint += fsConn_Paint;
@@ -766,18 +768,8 @@ namespace SimConnect3
             appVersionLabel.MouseUp += appVersionLabel_MouseUp;
             _appVersionPanel.Controls.Add(appVersionLabel);
 
-            _g1000Btn = MakeBtn("G1000", 170);
-            _g1000Btn.Location = new Point(3470, 220);
-            _g1000Btn.Click += G1000Btn_Click;
-            _g1000Btn.MouseDown += G1000Btn_MouseDown;
-            _g1000Btn.MouseMove += G1000Btn_MouseMove;
-            _g1000Btn.MouseUp += G1000Btn_MouseUp;
-            _g3000Btn = MakeBtn("G3000", 170);
-            _g3000Btn.Location = new Point(3660, 220);
-            _g3000Btn.Click += G3000Btn_Click;
-            _g3000Btn.MouseDown += G3000Btn_MouseDown;
-            _g3000Btn.MouseMove += G3000Btn_MouseMove;
-            _g3000Btn.MouseUp += G3000Btn_MouseUp;
+            _g1000Btn = DragBtn("G1000", 3470, 220, G1000Btn_Click, G1000Btn_MouseDown, G1000Btn_MouseMove, G1000Btn_MouseUp, 170);
+            _g3000Btn = DragBtn("G3000", 3660, 220, G3000Btn_Click, G3000Btn_MouseDown, G3000Btn_MouseMove, G3000Btn_MouseUp, 170);
             _thrQuadrantBtn = MakeBtn("THR");
             _thrQuadrantBtn.Location = new Point(3740, 300);
             _thrQuadrantBtn.Visible = false;
@@ -796,24 +788,9 @@ namespace SimConnect3
             _volGrpAnchor = new Point(3740, 380);
             RepositionVolButtons();
 
-            _fullscreenBtn = MakeBtn("⛶");
-            _fullscreenBtn.Location = new Point(3640, 380);
-            _fullscreenBtn.Click += fullscreenBtn_Click;
-            _fullscreenBtn.MouseDown += fullscreenBtn_MouseDown;
-            _fullscreenBtn.MouseMove += fullscreenBtn_MouseMove;
-            _fullscreenBtn.MouseUp += fullscreenBtn_MouseUp;
-            _msfsEndBtn = MakeBtn("END");
-            _msfsEndBtn.Location = new Point(3640, 450);
-            _msfsEndBtn.Click += cockpitViewBtn_Click;
-            _msfsEndBtn.MouseDown += msfsEndBtn_MouseDown;
-            _msfsEndBtn.MouseMove += msfsEndBtn_MouseMove;
-            _msfsEndBtn.MouseUp += msfsEndBtn_MouseUp;
-            _focusBtn = MakeBtn("🎯");
-            _focusBtn.Location = new Point(3540, 380);
-            _focusBtn.Click += focusBtn_Click;
-            _focusBtn.MouseDown += focusBtn_MouseDown;
-            _focusBtn.MouseMove += focusBtn_MouseMove;
-            _focusBtn.MouseUp += focusBtn_MouseUp;
+            _fullscreenBtn = DragBtn("⛶", 3640, 380, fullscreenBtn_Click, fullscreenBtn_MouseDown, fullscreenBtn_MouseMove, fullscreenBtn_MouseUp);
+            _msfsEndBtn = DragBtn("END", 3640, 450, cockpitViewBtn_Click, msfsEndBtn_MouseDown, msfsEndBtn_MouseMove, msfsEndBtn_MouseUp);
+            _focusBtn = DragBtn("🎯", 3540, 380, focusBtn_Click, focusBtn_MouseDown, focusBtn_MouseMove, focusBtn_MouseUp);
 
             closeButton.MouseDown += CloseBtn_MouseDown;
             closeButton.MouseMove += CloseBtn_MouseMove;
