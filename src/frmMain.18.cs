@@ -159,6 +159,7 @@ namespace SimConnect3
                 SIMCONNECT_GROUPS.GROUP0,
                 SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY
             );
+            _ = ReleaseStarter1AfterClickAsync();
         }
 
         async Task ReleaseStarter1AfterClickAsync()
@@ -305,6 +306,7 @@ namespace SimConnect3
                 SIMCONNECT_GROUPS.GROUP0,
                 SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY
             );
+            _ = ReleaseStarter2AfterClickAsync();
         }
 
 
