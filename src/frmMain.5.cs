@@ -126,8 +126,8 @@ namespace SimConnect3
         {
             if (simconnect == null)
                 return;
-            // The SR22 is tested before the Caravan. This path stores 1, whereas every other path
-            // in this method stores 2.
+            // The SR22 is tested before the Caravan. Its off is the centre position 1, the
+            // Caravan's the lower position 2.
             if (IsCirrusSR22() && !_isMsfs2024)
             {
                 // RPN: set ELECT_FUEL_PUMP1_SET = 0
@@ -153,7 +153,7 @@ namespace SimConnect3
                 SIMCONNECT_GROUPS.GROUP0,
                 SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY
             );
-            _fuelPump1State3 = 2;
+            _fuelPump1State3 = IsCirrusSR22() ? 1 : 2;
             pbMain.Invalidate();
         }
 

@@ -194,6 +194,7 @@ namespace panelAIR1000.Tests
         [InlineData("Cessna 208B Grand Caravan EX", 11, "GENERIC_RPN 2 (>K:ELECT_FUEL_PUMP1_SET)")]
         [InlineData("Cessna 208B Grand Caravan EX", 12, "EVENT SOLLAVO.FuelPump1_Auto 0")]
         [InlineData("Cirrus SR22 Asobo", 11, "GENERIC_RPN 1 (>K:ELECT_FUEL_PUMP1_SET)")]
+        [InlineData("Cirrus SR22 Asobo", 12, "EVENT SOLLAVO.FuelPump1_Low 0")]
         public void TheUpperHalfOfPump1SendsTheCommandOfTheTypesPumpScheme(string title, int version, string expected)
         {
             string log = Fly($"TITLE={title}|VERSION={version}", (form, _) => Click(form, 1050, 1550), (form, l) => l.Contains(expected));
