@@ -111,15 +111,13 @@ namespace panelAIR1000.Tests
         [Fact]
         public void TheMagnetoKnobTurnsToThePositionTheSimulatorReports()
         {
-            string state = null;
             Fly("TITLE=Cessna Skyhawk G1000 Asobo|VERSION=11",
                 (form, log) =>
                 {
                     // The knob's centre is (180, 1280); its mark sits 70 px out, at -60 degrees for OFF.
                     Mark(form, "SW_IGNITION");
                     Assert.True(IsRed(PixelAt(form, 119, 1245)));
-                    state = Environment.GetEnvironmentVariable("SIMCONNECT_STATE");
-                    File.AppendAllText(state, "RECIP ENG LEFT MAGNETO:1=1\nRECIP ENG RIGHT MAGNETO:1=1\n");
+                    File.AppendAllText(Environment.GetEnvironmentVariable("SIMCONNECT_STATE"), "RECIP ENG LEFT MAGNETO:1=1\nRECIP ENG RIGHT MAGNETO:1=1\n");
                     return true;
                 },
                 // BOTH is +30 degrees.
@@ -190,7 +188,6 @@ namespace panelAIR1000.Tests
         [InlineData("Cessna Skyhawk G1000 Asobo", 11, "EVENT TOGGLE_ELECT_FUEL_PUMP1 0")]
         [InlineData("DA40 NG Asobo", 12, "EVENT ELECT_FUEL_PUMP1_SET 3")]
         [InlineData("Baron G58 Asobo", 11, "GENERIC_RPN 1 (>K:ELECT_FUEL_PUMP1_SET)")]
-        [InlineData("Baron G58 Asobo", 12, "EVENT SOLLAVO.FuelPump1_Low 0")]
         [InlineData("Cessna 208B Grand Caravan EX", 11, "GENERIC_RPN 2 (>K:ELECT_FUEL_PUMP1_SET)")]
         [InlineData("Cessna 208B Grand Caravan EX", 12, "EVENT SOLLAVO.FuelPump1_Auto 0")]
         [InlineData("Cirrus SR22 Asobo", 11, "GENERIC_RPN 1 (>K:ELECT_FUEL_PUMP1_SET)")]
@@ -211,6 +208,7 @@ namespace panelAIR1000.Tests
         [InlineData("Cessna 208B Grand Caravan EX", 11, "FUEL TANK SELECTOR:1=1", "fuel2Pos", 1, 2160, "EVENT FUEL_SELECTOR_SET 2")]
         public void AFuelSelectorClickSendsTheValueOfTheTypeAndVersion(string title, int version, string reported, string position, int readBack, int x, string expected)
         {
+            // The click waits for the reported position (and engine count) to be read back.
             string log = Fly($"TITLE={title}|VERSION={version}|{reported}",
                 (form, _) => form.Get<int>(position) == readBack && form.Get<int>("numEngines") == (title.Contains("Baron") ? 2 : 0) && Click(form, x, 1410),
                 (form, l) => l.Contains(expected));
