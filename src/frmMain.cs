@@ -853,6 +853,7 @@ namespace SimConnect3
             BuildClassicSwitchPanel();
             BuildG3000Panel();
             LoadCalibrationPositions();
+            if (_thrHandleDefaultY < 0) _thrHandleDefaultY = g3000OverlayImages.First(o => o.Name == "G3K_THR_HANDLE").BasePos.Y;
 
             // The knob-box reader runs only behind the author's switch.
             if (enableHidReading)
