@@ -126,7 +126,7 @@ namespace SimConnect3
 
                 // The three zone checks below do not return, so a press where zones overlap starts
                 // every matching drag at once. They only run when no overlay took the press.
-                if (g3kApSliderZone.Contains(e.Location))
+                if (g3kApSliderInputZone.Contains(e.Location))
                 {
                     g3kApSliderDragging = true;
                     g3kApSliderLastMouseY = e.Y;
