@@ -95,9 +95,9 @@ namespace panelAIR1000.Tests
             {
                 PressF12(form);
                 Point from = Pos(Element(form, list, name)), to = new Point(from.X + 40, from.Y + 30);
-                Mouse(form, "OnMouseDown", from);
-                Mouse(form, "OnMouseMove", to);
-                Mouse(form, "OnMouseUp", to);
+                form.Mouse("OnMouseDown", from.X, from.Y);
+                form.Mouse("OnMouseMove", to.X, to.Y);
+                form.Mouse("OnMouseUp", to.X, to.Y);
 
                 Assert.Equal(to, Pos(Element(new frmMain(), list, name)));
             }
@@ -110,12 +110,7 @@ namespace panelAIR1000.Tests
         /// </summary>
         private void Run(string title, Func<frmMain, bool> step)
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            _state = Path.Combine(dir, "state.txt");
-            _log = Path.Combine(dir, "sim.log");
-            File.WriteAllText(_state, $"TITLE={title}\nVERSION=11\n");
-            Environment.SetEnvironmentVariable("SIMCONNECT_STATE", _state);
-            Environment.SetEnvironmentVariable("SIMCONNECT_LOG", _log);
+            (_state, _log) = Panel.Simulator($"TITLE={title}\nVERSION=11\n");
             try
             {
                 var form = new frmMain();
@@ -159,17 +154,10 @@ namespace panelAIR1000.Tests
             foreach (string name in names)
             {
                 Point p = Pos(Element(form, "Buttons", name));
-                Mouse(form, "OnMouseDown", p);
-                Mouse(form, "OnMouseUp", p);
+                form.Mouse("OnMouseDown", p.X, p.Y);
+                form.Mouse("OnMouseUp", p.X, p.Y);
             }
         }
-
-        /// <summary>
-        /// Raises a mouse event on pbMain as Windows Forms does.
-        /// </summary>
-        private static void Mouse(frmMain form, string method, Point p) =>
-            typeof(Control).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form.Get<PictureBox>("pbMain"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
 
         private static void PressF12(frmMain form) =>
             typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { new KeyEventArgs(Keys.F12) });

@@ -22,12 +22,7 @@ namespace panelAIR1000.Tests
 
         private frmMain Start(string state)
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            _state = Path.Combine(dir, "state.txt");
-            _log = Path.Combine(dir, "sim.log");
-            File.WriteAllText(_state, state);
-            Environment.SetEnvironmentVariable("SIMCONNECT_STATE", _state);
-            Environment.SetEnvironmentVariable("SIMCONNECT_LOG", _log);
+            (_state, _log) = Panel.Simulator(state);
             return new frmMain();
         }
 
@@ -68,19 +63,17 @@ namespace panelAIR1000.Tests
             return new Point(r.X + r.Width / 2, r.Y + r.Height / 2);
         }
 
-        /// <summary>
-        /// Raises a left-button mouse event on pbMain as Windows Forms does.
-        /// </summary>
-        private static void Mouse(frmMain form, string what, Point p) =>
-            typeof(Control).GetMethod(what, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form.Get<PictureBox>("pbMain"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, p.X, p.Y, 0) });
-
-        private static void Press(frmMain form, string overlay) => Mouse(form, "OnMouseDown", Centre(form, overlay));
+        private static void Press(frmMain form, string overlay)
+        {
+            Point c = Centre(form, overlay);
+            form.Mouse("OnMouseDown", c.X, c.Y);
+        }
 
         private static void Drag(frmMain form, Point from, int dx, int dy)
         {
-            Mouse(form, "OnMouseDown", from);
-            Mouse(form, "OnMouseMove", new Point(from.X + dx, from.Y + dy));
-            Mouse(form, "OnMouseUp", new Point(from.X + dx, from.Y + dy));
+            form.Mouse("OnMouseDown", from.X, from.Y);
+            form.Mouse("OnMouseMove", from.X + dx, from.Y + dy);
+            form.Mouse("OnMouseUp", from.X + dx, from.Y + dy);
         }
 
         /// <summary>

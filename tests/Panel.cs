@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -19,6 +20,27 @@ namespace panelAIR1000.Tests
         public static T Get<T>(this frmMain form, string field) => (T)typeof(frmMain).GetField(field, All).GetValue(form);
 
         public static object Call(this frmMain form, string method, params object[] args) => typeof(frmMain).GetMethod(method, All).Invoke(form, args);
+
+        /// <summary>
+        /// Points the simulator stand-in at a new state file holding these lines, and a new log;
+        /// returns both paths. Tests clear SIMCONNECT_STATE when done.
+        /// </summary>
+        public static (string State, string Log) Simulator(string lines)
+        {
+            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
+            string state = Path.Combine(dir, "state.txt"), log = Path.Combine(dir, "sim.log");
+            File.WriteAllText(state, lines);
+            Environment.SetEnvironmentVariable("SIMCONNECT_STATE", state);
+            Environment.SetEnvironmentVariable("SIMCONNECT_LOG", log);
+            return (state, log);
+        }
+
+        /// <summary>
+        /// Raises a left-button mouse event (OnMouseDown, OnMouseMove, OnMouseUp) on pbMain, as
+        /// Windows Forms does.
+        /// </summary>
+        public static void Mouse(this frmMain form, string handler, int x, int y) =>
+            typeof(Control).GetMethod(handler, All).Invoke(form.Get<PictureBox>("pbMain"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
 
         public static Form OpenForm(string text) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text.Contains(text));
 

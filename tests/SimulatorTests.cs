@@ -12,10 +12,7 @@ namespace panelAIR1000.Tests
         [Fact]
         public void ATbm930TitleFromTheSimulatorSwitchesThePanelToG3000()
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            File.WriteAllText(Path.Combine(dir, "state.txt"), "TITLE=TBM 930 Asobo\nVERSION=11\n");
-            Environment.SetEnvironmentVariable("SIMCONNECT_STATE", Path.Combine(dir, "state.txt"));
-            Environment.SetEnvironmentVariable("SIMCONNECT_LOG", Path.Combine(dir, "sim.log"));
+            string log = Panel.Simulator("TITLE=TBM 930 Asobo\nVERSION=11\n").Log;
             try
             {
                 var form = new frmMain();
@@ -26,7 +23,7 @@ namespace panelAIR1000.Tests
                 });
 
                 Assert.True(g3000);
-                Assert.Contains("EVENT SOLLAVO.TBM930_FuelSel_Auto 0", File.ReadAllText(Path.Combine(dir, "sim.log")));
+                Assert.Contains("EVENT SOLLAVO.TBM930_FuelSel_Auto 0", File.ReadAllText(log));
             }
             finally { Environment.SetEnvironmentVariable("SIMCONNECT_STATE", null); }
         }

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using SimConnect3;
 using Xunit;
@@ -18,11 +17,7 @@ namespace panelAIR1000.Tests
         /// </summary>
         static string Fly(string state, params Func<frmMain, string, bool>[] steps)
         {
-            string dir = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
-            string statePath = Path.Combine(dir, "state.txt"), log = Path.Combine(dir, "sim.log");
-            File.WriteAllText(statePath, state.Replace("|", "\n") + "\n");
-            Environment.SetEnvironmentVariable("SIMCONNECT_STATE", statePath);
-            Environment.SetEnvironmentVariable("SIMCONNECT_LOG", log);
+            string log = Panel.Simulator(state.Replace("|", "\n") + "\n").Log;
             try
             {
                 var form = new frmMain();
@@ -40,14 +35,10 @@ namespace panelAIR1000.Tests
             finally { Environment.SetEnvironmentVariable("SIMCONNECT_STATE", null); }
         }
 
-        static void Mouse(frmMain form, string handler, int x, int y) =>
-            typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(form.Get<PictureBox>("pbMain"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
-
         static bool Click(frmMain form, int x, int y)
         {
-            Mouse(form, "OnMouseDown", x, y);
-            Mouse(form, "OnMouseUp", x, y);
+            form.Mouse("OnMouseDown", x, y);
+            form.Mouse("OnMouseUp", x, y);
             return true;
         }
 
@@ -143,12 +134,12 @@ namespace panelAIR1000.Tests
                 (form, _) =>
                 {
                     // 16 px up on the elevator wheel is two steps; 50 px right on the rudder wheel one.
-                    Mouse(form, "OnMouseDown", 2590, 1800);
-                    Mouse(form, "OnMouseMove", 2590, 1784);
-                    Mouse(form, "OnMouseUp", 2590, 1784);
-                    Mouse(form, "OnMouseDown", 2900, 2040);
-                    Mouse(form, "OnMouseMove", 2950, 2040);
-                    Mouse(form, "OnMouseUp", 2950, 2040);
+                    form.Mouse("OnMouseDown", 2590, 1800);
+                    form.Mouse("OnMouseMove", 2590, 1784);
+                    form.Mouse("OnMouseUp", 2590, 1784);
+                    form.Mouse("OnMouseDown", 2900, 2040);
+                    form.Mouse("OnMouseMove", 2950, 2040);
+                    form.Mouse("OnMouseUp", 2950, 2040);
                     return true;
                 },
                 (form, l) => l.Contains("RUDDER_TRIM_RIGHT"));
