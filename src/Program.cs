@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Windows.Forms;
 
 namespace SimConnect3
@@ -15,7 +14,7 @@ namespace SimConnect3
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            frmMain.IsDemoMode = !Screen.AllScreens.Any(s => s.Bounds.Width == 3840 && s.Bounds.Height == 2160);
+            frmMain.IsDemoMode = frmMain.FindPanelScreen() == null;
             Application.Run(new frmMain());
         }
     }

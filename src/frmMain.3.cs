@@ -341,8 +341,7 @@ namespace SimConnect3
                 if (!ftdiFound || !rtkFound || !rotFound)
                 {
                     // Look for the 3840x2160 panel screen, preferring a non-primary one.
-                    Screen? target = Screen.AllScreens.FirstOrDefault(s => !s.Primary && s.Bounds.Width == 3840 && s.Bounds.Height == 2160)
-                                    ?? Screen.AllScreens.FirstOrDefault(s => s.Bounds.Width == 3840 && s.Bounds.Height == 2160);
+                    Screen? target = FindPanelScreen();
                     // Not in a using block. The finally below disposes it after ShowDialog
                     // returns.
                     Form verifyFailedForm = new Form

@@ -631,6 +631,11 @@ namespace SimConnect3
         private Button closeButton;
         private PictureBox pbMain;
 
+        // The 3840x2160 panel screen, a non-primary one preferred; null when there is none.
+        internal static Screen FindPanelScreen() =>
+            Screen.AllScreens.FirstOrDefault(sc => !sc.Primary && sc.Bounds.Width == 3840 && sc.Bounds.Height == 2160)
+            ?? Screen.AllScreens.FirstOrDefault(sc => sc.Bounds.Width == 3840 && sc.Bounds.Height == 2160);
+
         public frmMain()
         {
             InitializeComponent();
@@ -657,9 +662,7 @@ namespace SimConnect3
             }
             else
             {
-                Screen panel = Screen.AllScreens.FirstOrDefault(sc => !sc.Primary && sc.Bounds.Width == 3840 && sc.Bounds.Height == 2160)
-                            ?? Screen.AllScreens.First(sc => sc.Bounds.Width == 3840 && sc.Bounds.Height == 2160);
-                Bounds = panel.Bounds;
+                Bounds = FindPanelScreen().Bounds;
             }
 
             // Drawing and input. PbMain_Paint is hooked before the surface, which paints its
