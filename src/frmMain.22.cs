@@ -44,8 +44,9 @@ namespace SimConnect3
                 ("MFD_ENT", MfdEntButton)
             });
 
-            // Autopilot keys in the column between the screens, next to the MFD.
-            AddG1000KeyGrid(new Point(2040, 130), new (string, Action)[]
+            // Autopilot keys in the column between the screens, next to the MFD, below the
+            // SFS-monitor warning and above the trial countdown.
+            AddG1000KeyGrid(new Point(2040, 430), new (string, Action)[]
             {
                 ("AP_AP", PerformApMaster), ("AP_FD", PerformApFd),
                 ("AP_HDG", PerformApHdg), ("AP_ALT", PerformApAlt),
@@ -57,7 +58,7 @@ namespace SimConnect3
 
             // Audio panel in the column next to the PFD. Each key but DISPLAY BACKUP has a
             // triangle of the same name just above it, clear of the key so calibration can pick
-            // it.
+            // it. Its rows match the autopilot keys.
             var audioKeys = new (string Name, Action OnClick, Func<bool> IsActive)[]
             {
                 ("AUD_COM1MIC", Com1MicButton, IsCom1Active), ("AUD_COM1", Com1Button, IsCom1Receiving),
@@ -67,7 +68,7 @@ namespace SimConnect3
                 ("AUD_NAV2", Nav2Button, IsNav2Active), ("AUD_ADF", AdfButton, IsAdfMuted),
                 ("AUD_DISP_BKUP", DisplayBackupButton, null)
             };
-            AddG1000KeyGrid(new Point(1700, 130), Array.ConvertAll(audioKeys, k => (k.Name, k.OnClick)));
+            AddG1000KeyGrid(new Point(1700, 430), Array.ConvertAll(audioKeys, k => (k.Name, k.OnClick)));
             foreach (var k in audioKeys)
             {
                 if (k.IsActive == null) continue;

@@ -39,12 +39,12 @@ namespace SimConnect3
                 Art(name + "_OFF", "G3K_SWITCH", "g3k_switch_off.png", x, 1895, toggle, off);
             }
 
-            // Annunciators and autopilot panel above the displays. The paint code draws each
-            // key's lamp just right of it.
+            // Annunciators and autopilot panel above the displays, below the SFS-monitor warning
+            // at the top centre. The paint code draws each key's lamp just right of it.
             Art("G3K_MASTER_WARN", "G3K_MASTER", "g3k_master_warn.png", 300, 320, AcknowledgeMasterWarning, IsMasterWarningActive);
             Art("G3K_MASTER_CAUT", "G3K_MASTER", "g3k_master_caut.png", 500, 320, AcknowledgeMasterCaution, IsMasterCautionActive);
             Art("G3K_CRS1_PUSH", "G3K_ROUNDKEY", "g3k_round_key.png", 760, 327, SetCourse1Direct, round: true);
-            Art("G3K_HDG_SYNC", "G3K_ROUNDKEY", "g3k_round_key.png", 1165, 215, SyncHeadingBug, round: true);
+            Art("G3K_HDG_SYNC", "G3K_ROUNDKEY", "g3k_round_key.png", 3290, 327, SyncHeadingBug, round: true);
             (string name, Action click)[] apKeys =
             {
                 ("G3K_AP_MASTER", ToggleApMaster), ("G3K_AP_FD", ToggleFlightDirector), ("G3K_AP_HDG_HOLD", ToggleApHeadingHold),
@@ -56,11 +56,11 @@ namespace SimConnect3
             };
             // Seven keys above the PFD and seven above the MFD, with the AP wheel between them.
             for (int i = 0; i < apKeys.Length; i++)
-                Art(apKeys[i].name, "G3K_APKEY", "g3k_ap_key.png", i < 7 ? 880 + 135 * i : 2040 + 135 * (i - 7), 330, apKeys[i].click);
+                Art(apKeys[i].name, "G3K_APKEY", "g3k_ap_key.png", i < 7 ? 880 + 135 * i : 2040 + 135 * (i - 7), 365, apKeys[i].click);
             Art("G3K_XFR", "G3K_ROUNDKEY", "g3k_round_key.png", 3010, 327, PressTransfer, round: true);
             Art("G3K_CRS2_PUSH", "G3K_ROUNDKEY", "g3k_round_key.png", 3150, 327, SetCourse2Direct, round: true);
-            Hotspot("G3K_AP_WHEEL_UP", "G3K_APWHEEL_HOT", 1885, 120, 70, 60, G3KTelem_AP_KAP140_AP_VS);
-            Hotspot("G3K_AP_WHEEL_DN", "G3K_APWHEEL_HOT", 1885, 500, 70, 60, G3KTelem_AP_KAP140_AP_VS2);
+            Hotspot("G3K_AP_WHEEL_UP", "G3K_APWHEEL_HOT", 1885, 365, 70, 60, G3KTelem_AP_KAP140_AP_VS);
+            Hotspot("G3K_AP_WHEEL_DN", "G3K_APWHEEL_HOT", 1885, 745, 70, 60, G3KTelem_AP_KAP140_AP_VS2);
 
             // Softkeys under the PFD and the MFD (PFD2), twelve to a screen.
             Action[] pfd1Keys = { G3kSoftKey1, G3kSoftKey2, PressPfdSoftkey3, PressPfdSoftkey4, PressPfdSoftkey5, PressPfdSoftkey6,
@@ -90,19 +90,19 @@ namespace SimConnect3
             Art("G3K_AILTRIM_R", "G3K_AILTRIM", "g3k_ailtrim_r.png", 110, 1330, TrimAileronRight, IsAileronTrimRightIndicated);
 
             // Between PFD and MFD: flaps and gear levers, each with up and down halves, the gear
-            // lamps and the parking brake.
-            Art("G3K_FLAPS_SW", "G3K_FLAPS_SW", "g3k_flaps_lever.png", 1840, 720);
-            Hotspot("G3K_FLAPS_UP", "G3K_LEVER_HOT", 1830, 655, 100, 100, FlapsUp);
-            Hotspot("G3K_FLAPS_DN", "G3K_LEVER_HOT", 1830, 755, 100, 100, FlapsDown);
-            Art("G3K_LGEAR_SW", "G3K_LGEAR_SW", "g3k_gear_lever.png", 1840, 1030);
-            Hotspot("G3K_LGEAR_UP", "G3K_LEVER_HOT", 1830, 980, 100, 110, GearUp);
-            Hotspot("G3K_LGEAR_DN", "G3K_LEVER_HOT", 1830, 1090, 100, 110, GearDown);
-            Art("G3K_GEAR_N_LT", "G3K_LAMP", "g3k_lamp.png", 1960, 1000, showWhen: IsNoseGearDown);
-            Art("G3K_GEAR_L_LT", "G3K_LAMP", "g3k_lamp.png", 1935, 1050, showWhen: IsLeftGearDown);
-            Art("G3K_GEAR_R_LT", "G3K_LAMP", "g3k_lamp.png", 1985, 1050, showWhen: IsRightGearDown);
-            Art("G3K_GEAR_TRANSIT_LT", "G3K_LAMP", "g3k_lamp.png", 1960, 1100, showWhen: IsGearInTransit);
-            Art("G3K_PBRAKE_SW", "G3K_PBRAKE_SW", "g3k_pbrake.png", 1845, 1260, ToggleParkingBrake);
-            Art("G3K_PBRAKE_LT", "G3K_LAMP", "g3k_lamp.png", 1965, 1285, showWhen: IsParkingBrakeSet);
+            // lamps and the parking brake, the gear clear of the trial countdown.
+            Art("G3K_FLAPS_SW", "G3K_FLAPS_SW", "g3k_flaps_lever.png", 1840, 835);
+            Hotspot("G3K_FLAPS_UP", "G3K_FLAPS_HOT", 1830, 805, 100, 100, FlapsUp);
+            Hotspot("G3K_FLAPS_DN", "G3K_FLAPS_HOT", 1830, 905, 100, 100, FlapsDown);
+            Art("G3K_LGEAR_SW", "G3K_LGEAR_SW", "g3k_gear_lever.png", 1840, 1195);
+            Hotspot("G3K_LGEAR_UP", "G3K_LEVER_HOT", 1830, 1140, 100, 110, GearUp);
+            Hotspot("G3K_LGEAR_DN", "G3K_LEVER_HOT", 1830, 1250, 100, 110, GearDown);
+            Art("G3K_GEAR_N_LT", "G3K_LAMP", "g3k_lamp.png", 1960, 1150, showWhen: IsNoseGearDown);
+            Art("G3K_GEAR_L_LT", "G3K_LAMP", "g3k_lamp.png", 1935, 1200, showWhen: IsLeftGearDown);
+            Art("G3K_GEAR_R_LT", "G3K_LAMP", "g3k_lamp.png", 1985, 1200, showWhen: IsRightGearDown);
+            Art("G3K_GEAR_TRANSIT_LT", "G3K_LAMP", "g3k_lamp.png", 1960, 1250, showWhen: IsGearInTransit);
+            Art("G3K_PBRAKE_SW", "G3K_PBRAKE_SW", "g3k_pbrake.png", 1845, 1370, ToggleParkingBrake);
+            Art("G3K_PBRAKE_LT", "G3K_LAMP", "g3k_lamp.png", 1965, 1395, showWhen: IsParkingBrakeSet);
 
             // Electrical panel under the PFD. The crashbar image shows while it is off, over the
             // source and generator switches.
@@ -167,16 +167,16 @@ namespace SimConnect3
             _g3kRudderTrimZone = new Rectangle(_g3kRudderTrimZoneBaseX, _g3kRudderTrimZoneBaseY, 385, 76);
             _g3kRudderTrimIndY = 2075;
             g3kApSliderBaseX = 1905;
-            g3kApSliderBaseY = 240;
+            g3kApSliderBaseY = 485;
             g3kApSliderZone = new Rectangle(g3kApSliderBaseX, g3kApSliderBaseY, 30, 200);
             g3kApSliderInputBaseX = 1885;
-            g3kApSliderInputBaseY = 190;
+            g3kApSliderInputBaseY = 435;
             g3kApSliderInputZone = new Rectangle(g3kApSliderInputBaseX, g3kApSliderInputBaseY, 70, 300);
             // The flaps track starts at Y 450 plus the offset.
             _g3kFlapsIndX = 1985;
-            _g3kFlapsIndYOffset = 250;
+            _g3kFlapsIndYOffset = 360;
             _apLvlIndBaseX = 2955;
-            _apLvlIndBaseY = 335;
+            _apLvlIndBaseY = 370;
             _apLvlIndW = 12;
             _apLvlIndH = 53;
             _apLvlIndRect = new Rectangle(_apLvlIndBaseX, _apLvlIndBaseY, _apLvlIndW, _apLvlIndH);
