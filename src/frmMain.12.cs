@@ -467,9 +467,10 @@ namespace SimConnect3
                 }
                 foreach (var o in overlayImages)
                 {
-                    // A null OnClickEnabled counts as enabled. Only the first matching overlay
-                    // runs, and it stops the trim checks below.
-                    if (o.OnClick != null && (o.OnClickEnabled?.Invoke() ?? true) && o.Bounds.Contains(e.Location))
+                    // A null OnClickEnabled counts as enabled, and a shown cover keeps the overlay
+                    // under it from being pressed. Only the first matching overlay runs, and it
+                    // stops the trim checks below.
+                    if (o.OnClick != null && (o.OnClickEnabled?.Invoke() ?? true) && o.Bounds.Contains(e.Location) && !IsHiddenByActiveCover(o.Bounds))
                     {
                         o.OnClick();
                         MarkCommandSent();

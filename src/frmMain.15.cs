@@ -133,9 +133,10 @@ namespace SimConnect3
             (REQUESTS.RequestGearRight,          DEFINITIONS.GearRightRead),
             (REQUESTS.RequestGearHandle,         DEFINITIONS.GearHandleRead),
             (REQUESTS.RequestDisplayBackupActive,DEFINITIONS.DisplayBackupActiveRead),
+            // The crashbar first: the source and generator replies are checked against it.
+            (REQUESTS.RequestElecCrashbarState,  DEFINITIONS.ElecCrashbarStateRead),
             (REQUESTS.RequestElecSourceSwitch,   DEFINITIONS.ElecSourceSwitchRead),
             (REQUESTS.RequestElecGeneratorSwitch,DEFINITIONS.ElecGeneratorSwitchRead),
-            (REQUESTS.RequestElecCrashbarState,  DEFINITIONS.ElecCrashbarStateRead),
             (REQUESTS.RequestKap140State,        DEFINITIONS.Kap140StateRead),
             (REQUESTS.RequestApMaxBank,          DEFINITIONS.ApMaxBankRead),
             (REQUESTS.RequestGyro,               DEFINITIONS.GyroRead),

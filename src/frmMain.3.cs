@@ -102,12 +102,13 @@ namespace SimConnect3
             Point pbScreenOrigin = pbMain.PointToScreen(Point.Empty);
             int chromeDx = pbScreenOrigin.X - this.Location.X;
             int chromeDy = pbScreenOrigin.Y - this.Location.Y;
-            // Maps a virtual-screen rect into window coordinates, and the int casts truncate
-            // toward zero. For example, with scale 0.5, offX 0, offY 0, chromeDx 8 and chromeDy
-            // 31, the PFD rect (238,47,1323,992) becomes (111,-8,661,496).
+            // Maps a virtual-screen rect into window coordinates: where the demo transform draws
+            // it in pbMain, plus pbMain's offset in the window. The int casts truncate toward
+            // zero. For example, with scale 0.5, offX 0, offY 0, chromeDx 8 and chromeDy 31, the
+            // PFD rect (238,47,1323,992) becomes (127,54,661,496).
             Func<Rectangle, Rectangle> virtToForm = r => new Rectangle(
-                (int)((r.X - offX) * scale) - chromeDx,
-                (int)((r.Y - offY) * scale) - chromeDy,
+                (int)(offX + r.X * scale) + chromeDx,
+                (int)(offY + r.Y * scale) + chromeDy,
                 (int)(r.Width  * scale),
                 (int)(r.Height * scale));
 

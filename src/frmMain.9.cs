@@ -75,6 +75,8 @@ namespace SimConnect3
         // depend on type changes instead.
         if (!titleChanged)
           return;
+        // The labels and covers drawn depend on the aircraft type.
+        this.pbMain.Invalidate();
         this.SyncFlapsNumPosOnce();
         this.SyncFlapsHandleIndexOnce();
         this.SyncElevatorTrimOnce();
@@ -1368,9 +1370,9 @@ namespace SimConnect3
         {
           // Caravan ignition counts as on only at 1.5 or above.
           bool flag = num >= 1.5;
-          if (flag != this.ignition1Active)
+          if (flag != this._caravanIgnitionOn)
           {
-            this.ignition1Active = flag;
+            this._caravanIgnitionOn = flag;
             this.pbMain.Invalidate();
           }
         }

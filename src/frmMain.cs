@@ -646,7 +646,7 @@ namespace SimConnect3
             _g3kFlapsPoscLast = -1;
             _g3kFuelSelAngle = -1;
             _thrHandleDefaultY = -1;
-            _c408Idx3 = _c408Idx4 = int.MinValue;
+            _c408Idx3 = _c408Idx4 = _fuelTankSelector1 = int.MinValue;
             _lastThrLeverPos = double.NaN;
 
             // Full mode covers the 3840x2160 panel screen, a non-primary one preferred. Demo mode
@@ -760,6 +760,7 @@ namespace SimConnect3
             textBox21.Location = new Point(5, 5);
             _aircraftTitleLbl = new Label { Text = "—", Location = new Point(5, 65), Size = new Size(353, 40), ForeColor = Color.White, TextAlign = ContentAlignment.MiddleCenter };
             _aircraftTitleLbl.MouseDown += fsConnLabel_MouseDown;
+            _aircraftTitleLbl.MouseMove += fsConn_MouseMove;
             _aircraftTitleLbl.MouseUp += fsConnLabel_MouseUp;
             _fsConnPanel.Controls.Add(textBox21);
             _fsConnPanel.Controls.Add(_aircraftTitleLbl);

@@ -68,7 +68,8 @@ namespace SimConnect3
         private void fsConn_MouseMove(object s, MouseEventArgs e)
         {
             if (!_tb21Dragging) return;
-            Point screenPos  = _fsConnPanel.PointToScreen(e.Location);
+            // The sender is the panel or its title label, and e.Location is in its coordinates.
+            Point screenPos  = ((Control)s).PointToScreen(e.Location);
             Point overlayPos = _overlayPanel.PointToClient(screenPos);
             _fsConnPanel.Location = new Point(overlayPos.X - _tb21DragOffset.X,
                                               overlayPos.Y - _tb21DragOffset.Y);
@@ -79,14 +80,14 @@ namespace SimConnect3
             try { ExportCalibrationPositions(true); } catch { }
         }
         /// <summary>
-        /// The label shares the panel's drag flag and offset, so grabbing either one moves
-        /// _fsConnPanel.
+        /// The label shares the panel's drag flag, offset and move handler, so grabbing either one
+        /// moves _fsConnPanel. The offset is kept in panel coordinates.
         /// </summary>
         private void fsConnLabel_MouseDown(object s, MouseEventArgs e)
         {
             if (!calibrationMode) return;
             _tb21Dragging   = true;
-            _tb21DragOffset = e.Location;
+            _tb21DragOffset = e.Location + (Size)_aircraftTitleLbl.Location;
         }
         private void fsConnLabel_MouseUp(object s, MouseEventArgs e)
         {

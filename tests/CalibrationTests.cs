@@ -1,4 +1,5 @@
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using SimConnect3;
 using Xunit;
@@ -20,6 +21,31 @@ namespace panelAIR1000.Tests
 
             Assert.Equal(new Point(1234, 567), next.Get<Button>("_gearBtn").Location);
             Assert.Equal(new Point(2000, 370), next.Get<Button>("_volDownBtn").Location);
+        }
+
+        [Fact]
+        public void TheAircraftTitleDragsTheConnectionBox()
+        {
+            var form = new frmMain();
+            var box = form.Get<System.Windows.Forms.Panel>("_fsConnPanel");
+            var title = form.Get<Label>("_aircraftTitleLbl");
+            Point from = Point.Empty, to = Point.Empty;
+
+            bool dragged = Panel.RunUntil(() => Application.Run(form), () =>
+            {
+                Panel.CloseDialog();
+                if (!form.Visible) return false;
+                // The control panel open, as the gear button opens it, and in calibration.
+                if (!box.Visible) { form.Call("GearBtn_Click_ToggleOverlay"); form.Set("calibrationMode", true); return false; }
+                from = box.Location;
+                foreach (var (handler, x, y) in new[] { ("OnMouseDown", 10, 10), ("OnMouseMove", 60, 30), ("OnMouseUp", 60, 30) })
+                    typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(title, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                to = box.Location;
+                return true;
+            });
+
+            Assert.True(dragged);
+            Assert.Equal(new Point(from.X + 50, from.Y + 20), to);
         }
     }
 }

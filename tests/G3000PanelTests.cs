@@ -82,11 +82,16 @@ namespace panelAIR1000.Tests
         /// </summary>
         private static int MasterLamp(frmMain form)
         {
-            var pb = form.Get<PictureBox>("pbMain");
             Rectangle r = Bounds(form, "G3K_AP_MASTER");
+            return Pixel(form, new Point(r.Right + 2 + 3, r.Y + 2 + 20)).ToArgb();
+        }
+
+        private static Color Pixel(frmMain form, Point p)
+        {
+            var pb = form.Get<PictureBox>("pbMain");
             using var bmp = new Bitmap(pb.Width, pb.Height);
             pb.DrawToBitmap(bmp, pb.ClientRectangle);
-            return bmp.GetPixel(r.Right + 2 + 3, r.Y + 2 + 20).ToArgb();
+            return bmp.GetPixel(p.X, p.Y);
         }
 
         [Fact]
@@ -153,22 +158,44 @@ namespace panelAIR1000.Tests
         }
 
         [Fact]
-        public void OpeningTheCrashbarForcesSourceAndGeneratorOffAndHoldsTheSourceOff()
+        public void APoweredTbmStaysOnAtConnectAndOpeningTheCrashbarForcesSourceAndGeneratorOff()
         {
             var form = Start(Tbm2020 + "L:XMLVAR_Elec_CrashBar_State=1\nL:XMLVAR_Elec_Source_Switch_State=1\nL:XMLVAR_Elec_Generator_Switch_State=1\n");
+            string atConnect = null;
 
             bool done = Run(form,
                 () => form.Get<bool>("_g3000Active") && form.Get<double>("_elecSourceSwitch") >= 0.5 && form.Get<double>("_elecGeneratorSwitch") >= 0.5,
-                () => { Press(form, "G3K_CRASHBAR_A"); return true; },
+                () => { atConnect = File.Exists(_log) ? File.ReadAllText(_log) : ""; Press(form, "G3K_CRASHBAR_A"); return true; },
                 () => form.Get<double>("_elecCrashbar") < 0.5 && form.Get<double>("_elecSourceSwitch") < 0.5,
                 () => { Press(form, "G3K_SOURCE_UP"); return true; });
 
             string log = File.ReadAllText(_log);
             Assert.True(done);
+            Assert.DoesNotContain("Switch_State=0", atConnect);
             Assert.Contains("SET L:XMLVAR_Elec_CrashBar_State=0", log);
             Assert.Contains("SET L:XMLVAR_Elec_Source_Switch_State=0", log);
             Assert.Contains("SET L:XMLVAR_Elec_Generator_Switch_State=0", log);
             Assert.DoesNotContain("SET L:XMLVAR_Elec_Source_Switch_State=1", log);
+        }
+
+        [Fact]
+        public void TheAreasDisplayShowsTheSoftkeysUnderTheSwitchPanelsCovers()
+        {
+            var form = Start(Tbm2020);
+            Color area = Color.Empty;
+
+            bool shown = Run(form,
+                () => form.Get<bool>("_g3000Active"),
+                () =>
+                {
+                    object surface = form.Get<object>("mainSurface");
+                    surface.GetType().GetField("ShowAllAreas").SetValue(surface, true);
+                    area = Pixel(form, Centre(form, "G3K_PFD1_SK1"));
+                    return true;
+                });
+
+            Assert.True(shown);
+            Assert.True(area.R > area.B, area.ToString());
         }
 
         [Fact]
@@ -230,10 +257,10 @@ namespace panelAIR1000.Tests
         [Fact]
         public void TheFuelSelectorSendsThePositionPressedAndTurnsToTheReportedOne()
         {
-            var form = Start(Tbm2020 + "FUEL TANK SELECTOR:1=3\n");
+            var form = Start(Tbm2020 + "FUEL TANK SELECTOR:1=0\n");
 
             bool turned = Run(form,
-                () => form.Get<bool>("_g3000Active") && form.Get<float>("_g3kFuelSelAngle") == 113f,
+                () => form.Get<bool>("_g3000Active") && form.Get<float>("_g3kFuelSelAngle") == 0f,
                 () => { Press(form, "G3K_FSEL_LEFT"); return true; });
 
             Assert.True(turned);

@@ -1,3 +1,4 @@
+using System.Drawing;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -25,19 +26,27 @@ namespace panelAIR1000.Tests
         }
 
         [Fact]
-        public void WithoutThePanelTheDemoRunsInASizableWindow()
+        public void WithoutThePanelTheDemoRunsInASizableWindowWithHolesOverItsScreens()
         {
             frmMain.IsDemoMode = true;
             try
             {
                 var form = new frmMain();
+                var pb = form.Get<PictureBox>("pbMain");
+                // Letterboxed: the 3840x2160 panel is drawn 0.4167 to scale, 150 px down.
+                Point pfdLowerPart = new Point(899 * 5 / 12, 1000 * 5 / 12 + 150);
+                bool resized = false, hole = false;
                 bool countdown = Panel.RunUntil(() => Application.Run(form), () =>
                 {
                     Panel.CloseDialog();
-                    return Panel.OpenForm("DEMO version") != null && form.Visible;
+                    if (!resized && form.Visible) { form.ClientSize = new Size(1600, 1200); resized = true; }
+                    if (Panel.OpenForm("DEMO version") == null || !form.Visible || pb.Height != 1200) return false;
+                    hole = !form.Region.IsVisible(pb.PointToScreen(pfdLowerPart) - (Size)form.Location);
+                    return true;
                 });
 
                 Assert.True(countdown);
+                Assert.True(hole);
                 Assert.Equal(FormBorderStyle.Sizable, form.FormBorderStyle);
                 Assert.Equal(DockStyle.Fill, form.Get<PictureBox>("pbMain").Dock);
             }

@@ -177,7 +177,7 @@ namespace panelAIR1000.Tests
 
         [Theory]
         [InlineData("Cessna Skyhawk G1000 Asobo", 11, "EVENT TOGGLE_ELECT_FUEL_PUMP1 0")]
-        [InlineData("DA40 NG Asobo", 12, "EVENT ELECT_FUEL_PUMP1_SET 3")]
+        [InlineData("DA40 NG Asobo", 12, "EVENT FUELSYSTEM_PUMP_ON 3")]
         [InlineData("Baron G58 Asobo", 11, "GENERIC_RPN 1 (>K:ELECT_FUEL_PUMP1_SET)")]
         [InlineData("Cessna 208B Grand Caravan EX", 11, "GENERIC_RPN 2 (>K:ELECT_FUEL_PUMP1_SET)")]
         [InlineData("Cessna 208B Grand Caravan EX", 12, "EVENT SOLLAVO.FuelPump1_Auto 0")]
@@ -188,6 +188,49 @@ namespace panelAIR1000.Tests
             string log = Fly($"TITLE={title}|VERSION={version}", (form, _) => Click(form, 1050, 1550), (form, l) => l.Contains(expected));
 
             Assert.Contains(expected, log);
+        }
+
+        [Theory]
+        [InlineData("", false, "EVENT FUELSYSTEM_PUMP_ON 2")]
+        [InlineData("|FUELSYSTEM PUMP SWITCH:2=1", true, "EVENT FUELSYSTEM_PUMP_OFF 2")]
+        public void OnMsfs2024TheTwoStatePump2SwitchesPump2(string reported, bool on, string expected)
+        {
+            string log = Fly("TITLE=Cessna Skyhawk G1000 Asobo|VERSION=12" + reported,
+                (form, _) => form.Get<bool>("fuelpump2Active") == on && Click(form, 1240, 1590),
+                (form, l) => l.Contains(expected));
+
+            Assert.Contains(expected, log);
+        }
+
+        [Fact]
+        public void TheCaravanIgnitionSwitchFollowsTheSimulator()
+        {
+            string log = Fly("TITLE=Cessna 208B Grand Caravan EX|VERSION=11|TURB ENG IGNITION SWITCH EX1:1=2",
+                // The switch's art shows ON once the reported ignition is read.
+                (form, _) => !(bool)form.Call("IsStarter1IgnitionOn") && Click(form, 370, 1590),
+                (form, l) => l.Contains("TURBINE_IGNITION_SWITCH_SET1"));
+
+            Assert.Contains("GENERIC_RPN 1 (>K:TURBINE_IGNITION_SWITCH_SET1)", log);
+        }
+
+        [Fact]
+        public void AShownCoverTakesTheClickAndACoverNotShownHidesNoArea()
+        {
+            Color pump2Area = Color.Empty;
+            string log = Fly("TITLE=Cessna Skyhawk G1000 Asobo|VERSION=11",
+                (form, _) =>
+                {
+                    // The C172's alternator-2 cover is shown; the Caravan's pump-2 cover is not.
+                    Click(form, 710, 1280);
+                    object surface = form.Get<object>("mainSurface");
+                    surface.GetType().GetField("ShowAllAreas").SetValue(surface, true);
+                    pump2Area = PixelAt(form, 1240, 1590);
+                    return Click(form, 370, 1280);
+                },
+                (form, l) => l.Contains("MASTER_BATTERY"));
+
+            Assert.DoesNotContain("ALTERNATOR2", log);
+            Assert.True(pump2Area.R > pump2Area.B, pump2Area.ToString());
         }
 
         [Theory]
