@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Reflection;
 using System.Windows.Forms;
 using SimConnect3;
 using Xunit;
@@ -38,8 +37,9 @@ namespace panelAIR1000.Tests
                 // The control panel open, as the gear button opens it, and in calibration.
                 if (!box.Visible) { form.Call("GearBtn_Click_ToggleOverlay"); form.Set("calibrationMode", true); return false; }
                 from = box.Location;
-                foreach (var (handler, x, y) in new[] { ("OnMouseDown", 10, 10), ("OnMouseMove", 60, 30), ("OnMouseUp", 60, 30) })
-                    typeof(Control).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(title, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+                title.Mouse("OnMouseDown", 10, 10);
+                title.Mouse("OnMouseMove", 60, 30);
+                title.Mouse("OnMouseUp", 60, 30);
                 to = box.Location;
                 return true;
             });

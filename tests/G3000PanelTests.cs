@@ -188,8 +188,8 @@ namespace panelAIR1000.Tests
                 () => form.Get<bool>("_g3000Active"),
                 () =>
                 {
-                    object surface = form.Get<object>("mainSurface");
-                    surface.GetType().GetField("ShowAllAreas").SetValue(surface, true);
+                    // The 👆 button in the bottom right corner.
+                    form.Mouse("OnMouseDown", 3790, 2110);
                     area = Pixel(form, Centre(form, "G3K_PFD1_SK1"));
                     return true;
                 });

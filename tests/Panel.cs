@@ -36,11 +36,13 @@ namespace panelAIR1000.Tests
         }
 
         /// <summary>
-        /// Raises a left-button mouse event (OnMouseDown, OnMouseMove, OnMouseUp) on pbMain, as
-        /// Windows Forms does.
+        /// Raises a left-button mouse event (OnMouseDown, OnMouseMove, OnMouseUp) on pbMain, or on
+        /// another control, as Windows Forms does.
         /// </summary>
-        public static void Mouse(this frmMain form, string handler, int x, int y) =>
-            typeof(Control).GetMethod(handler, All).Invoke(form.Get<PictureBox>("pbMain"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        public static void Mouse(this frmMain form, string handler, int x, int y) => form.Get<PictureBox>("pbMain").Mouse(handler, x, y);
+
+        public static void Mouse(this Control control, string handler, int x, int y) =>
+            typeof(Control).GetMethod(handler, All).Invoke(control, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
 
         public static Form OpenForm(string text) => Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Text.Contains(text));
 

@@ -222,8 +222,8 @@ namespace panelAIR1000.Tests
                 {
                     // The C172's alternator-2 cover is shown; the Caravan's pump-2 cover is not.
                     Click(form, 710, 1280);
-                    object surface = form.Get<object>("mainSurface");
-                    surface.GetType().GetField("ShowAllAreas").SetValue(surface, true);
+                    // The 👆 button in the bottom right corner.
+                    Click(form, 3790, 2110);
                     pump2Area = PixelAt(form, 1240, 1590);
                     return Click(form, 370, 1280);
                 },
