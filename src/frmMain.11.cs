@@ -38,7 +38,7 @@ namespace SimConnect3
                     // The clip is replaced with the whole client area, so every demo frame
                     // repaints completely, including the black bars outside the scaled panel, and
                     // not only the invalidated rectangle.
-                    e.Graphics.Clip = new Region(pbMain.ClientRectangle);
+                    e.Graphics.SetClip(pbMain.ClientRectangle);
                     e.Graphics.Clear(Color.Black);
                     // The translate is applied before the scale. Because GDI+ prepends each
                     // transform, a design point is scaled first and then offset, so dtx and dty

@@ -365,6 +365,7 @@ namespace SimConnect3
                         calibSelectedBtn = b;
                         calibSelectedTri = null;
                         calibSelectedOverlay = null;
+                        calibZoomBox.Visible = false;
                         calibResizeBtnStartW = b.W;
                         calibResizeBtnStartH = b.H;
                         calibResizeBtnStartMouseX = e.X;
@@ -421,6 +422,8 @@ namespace SimConnect3
                         calibDragOffset = new Point(e.X - b.BasePos.X, e.Y - b.BasePos.Y);
                         calibSelectedBtn = b;
                         calibSelectedTri = null;
+                        calibSelectedOverlay = null;
+                        calibZoomBox.Visible = false;
                         pbMain.Invalidate();
                         return;
                     }
@@ -436,6 +439,8 @@ namespace SimConnect3
                         calibDragOffset = new Point(e.X - t.BasePos.X, e.Y - t.BasePos.Y);
                         calibSelectedTri = t;
                         calibSelectedBtn = null;
+                        calibSelectedOverlay = null;
+                        calibZoomBox.Visible = false;
                         pbMain.Invalidate();
                         return;
                     }

@@ -535,8 +535,10 @@ namespace SimConnect3
 			using (var stream = assembly.GetManifestResourceStream($"panelAIR1000.Resources.{filename}"))
 			{
 				// Returns null when the resource name is not embedded, so callers must check the
-				// result.
-				return stream != null ? Image.FromStream(stream) : null;
+				// result. The image is copied, as an image read from a stream needs that stream
+				// for as long as it lives.
+				if (stream == null) return null;
+				using (var img = Image.FromStream(stream)) return new Bitmap(img);
 			}
 		}
 

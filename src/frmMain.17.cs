@@ -99,7 +99,7 @@ namespace SimConnect3
                     // LOOKUP INDEX, which picks the bus the read refers to. The index must be set
                     // again before every read, because the previous write may have selected a
                     // different bus.
-                    string rpn = $"{essBusTarget} 1 (>A:BUS LOOKUP INDEX, Number) " +
+                    string rpn = "1 1 (>A:BUS LOOKUP INDEX, Number) " +
                         "(A:BUS CONNECTION ON:2, Bool) == if{ 2 1 (>K:2:ELECTRICAL_BUS_TO_BUS_CONNECTION_TOGGLE) } " +
                         $"{essBusTarget} if{{ 1 (>A:BUS LOOKUP INDEX, Number) (A:BUS CONNECTION ON:3, Bool) if{{ 1 3 (>K:2:ELECTRICAL_BUS_TO_BUS_CONNECTION_TOGGLE) }} " +
                         "2 (>A:BUS LOOKUP INDEX, Number) (A:BUS CONNECTION ON:3, Bool) ! if{ 2 3 (>K:2:ELECTRICAL_BUS_TO_BUS_CONNECTION_TOGGLE) } } " +
@@ -528,9 +528,9 @@ namespace SimConnect3
                 fuel2Pos = newPos2;
                 _fuelSel2IgnoreFollowUntil = DateTime.UtcNow.AddMilliseconds(400);
             }
-            else if (_isMsfs2024 && IsBaronG58())
+            else if (_isMsfs2024 && numEngines >= 2)
             {
-                // MSFS 2024 Baron: per-tank fuel selector
+                // MSFS 2024 two-engine: per-tank fuel selector
                 var evt = newPos2 switch { 1 => SIMCONNECT_EVENTS.SFS_FUELSEL_RIGHT_ON, 2 => SIMCONNECT_EVENTS.SFS_FUELSEL_RIGHT_OFF, _ => SIMCONNECT_EVENTS.SFS_FUELSEL_RIGHT_XFEED };
                 simconnect?.TransmitClientEvent(0, evt, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                 fuel2Pos = newPos2;

@@ -693,7 +693,7 @@ namespace SimConnect3
                             else         ShowSfsWarning();
                         }));
                     }
-                    catch (ObjectDisposedException) { /* form closed — nothing to do */ }
+                    catch (Exception ex) when (ex is ObjectDisposedException || ex is InvalidOperationException) { /* form closed — nothing to do */ }
                 }, null, 3000, 3000);
             }
 

@@ -481,7 +481,7 @@ namespace SimConnect3
                 Font = new Font("Segoe UI", 18f),
                 ForeColor = Color.FromArgb(55, 32, 42),
                 Location = new Point(12, 20),
-                Size = new Size(form.ClientSize.Width - RUDDER_TRIM_TICK_PIXELS, 110)
+                Size = new Size(form.ClientSize.Width - 24, 110)
             };
             form.Controls.Add(msgLbl);
             var closeBtn = new Button

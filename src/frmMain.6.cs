@@ -209,10 +209,6 @@ namespace SimConnect3
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.XPNDR_DIGIT_4_INC, false);
                 simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.XPNDR_DIGIT_4_DEC, "XPNDR_1_DEC");
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.XPNDR_DIGIT_4_DEC, false);
-                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.XPNDR_DIGIT_3_INC, false);
-                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.XPNDR_DIGIT_3_DEC, false);
-                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.XPNDR_DIGIT_4_INC, false);
-                simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.XPNDR_DIGIT_4_DEC, false);
 
 
                 // Autopilot Master
@@ -424,7 +420,7 @@ namespace SimConnect3
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.G3K_HDG_SYNC, false);
                 simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.G3K_CRS1_DIR, "SOLLAVO.G3000_PFD1_CRS_Push");
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.G3K_CRS1_DIR, false);
-                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.G3K_CRS2_DIR, "SOLLAVO.G3000_PFD1_CRS_Push");
+                simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.G3K_CRS2_DIR, "SOLLAVO.G3000_PFD2_CRS_Push");
                 simconnect.AddClientEventToNotificationGroup(SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENTS.G3K_CRS2_DIR, false);
                 // G3000 TSC events
                 simconnect.MapClientEventToSimEvent(SIMCONNECT_EVENTS.G3K_TSC1_TKP, "SOLLAVO.G3000_TSC1_TopKnob_Push");

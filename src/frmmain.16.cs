@@ -466,8 +466,7 @@ namespace SimConnect3
         }
         private void PerformComSwitch()
         {
-            // This sends NAV_SWITCH, the same event as PerformNavSwitch.
-            simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.NAV_SWITCH, 0,
+            simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.COM_SWITCH, 0,
                 SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PerformApEnable()

@@ -142,6 +142,21 @@ namespace panelAIR1000.Tests
             Assert.Equal(Color.FromArgb(255, 255, 220).ToArgb(), lit);
         }
 
+        [Fact]
+        public void EachCoursePushGoesToItsOwnPfd()
+        {
+            var form = Start(Tbm2020);
+
+            bool pressed = Run(form,
+                () => form.Get<bool>("_g3000Active"),
+                () => { Press(form, "G3K_CRS1_PUSH"); Press(form, "G3K_CRS2_PUSH"); return true; });
+
+            Assert.True(pressed);
+            string log = File.ReadAllText(_log);
+            Assert.Contains("EVENT SOLLAVO.G3000_PFD1_CRS_Push", log);
+            Assert.Contains("EVENT SOLLAVO.G3000_PFD2_CRS_Push", log);
+        }
+
         [Theory]
         [InlineData(11, "L:XMLVAR_Elec_CrashBar_State", "SET L:XMLVAR_Elec_Source_Switch_State=1")]
         [InlineData(12, "L:1:TBM_Elec_CrashBar_State", "CLIENTDATA SOLLAVO_LINK.GENERIC_RPN 1 (>B:ELECTRICAL_SOURCE_SWITCH_Set)")]

@@ -203,6 +203,16 @@ namespace panelAIR1000.Tests
         }
 
         [Fact]
+        public void OnMsfs2020TheDa40Alternator2SwitchOpensTheBusLinkOnlyWhileItIsConnected()
+        {
+            string log = Fly("TITLE=DA40 NG Asobo|VERSION=11|L:ELECTRICAL_EssentialBus_2=1",
+                (form, _) => !form.Get<bool>("altGen2Off") && Click(form, 710, 1280),
+                (form, l) => l.Contains("(>L:ELECTRICAL_EssentialBus_2)"));
+
+            Assert.Contains("GENERIC_RPN 1 1 (>A:BUS LOOKUP INDEX, Number) (A:BUS CONNECTION ON:2, Bool) == if{ 2 1 (>K:2:ELECTRICAL_BUS_TO_BUS_CONNECTION_TOGGLE) } 0 if{", log);
+        }
+
+        [Fact]
         public void TheCaravanIgnitionSwitchFollowsTheSimulator()
         {
             string log = Fly("TITLE=Cessna 208B Grand Caravan EX|VERSION=11|TURB ENG IGNITION SWITCH EX1:1=2",
