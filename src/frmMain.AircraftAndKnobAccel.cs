@@ -52,15 +52,15 @@ namespace SimConnect3
                     // A 40 ms gap is 25 Hz and gives 7 clicks; 50 ms gives 20 Hz and 4; 80 ms
                     // gives 12.5 Hz and 2.
                     double hz = 1000.0 / gapMs;  // how fast the knob is spinning
-                    if (hz >= 22) m = 7;          // max
-                    else if (hz >= 19) m = 4;
-                    else if (hz >= 11) m = 2;
-                    else m = 1;                   // slow / single firm click = no scaling
+                    if (hz >= ACCEL_MAX_CPS) m = ACCEL_STEP_L4;          // max
+                    else if (hz >= ACCEL_W3_CPS) m = ACCEL_STEP_L3;
+                    else if (hz >= ACCEL_W2_CPS) m = ACCEL_STEP_L2;
+                    else m = ACCEL_STEP_L1;                   // slow / single firm click = no scaling
                 }
             }
 
             // open a fresh window if none, or the last one lapsed
-            if (windowStart == DateTime.MinValue || (now - windowStart).TotalMilliseconds > 230)
+            if (windowStart == DateTime.MinValue || (now - windowStart).TotalMilliseconds > ACCEL_WINDOW_MS)
             {
                 windowStart = now;
                 appliedInWindow = 0;

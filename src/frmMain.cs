@@ -695,9 +695,9 @@ namespace SimConnect3
             // Art: blank placeholders until the panel images are added under Resources.
             _bgImage = LoadOverlayImage("bg_g1000.png");
             _bgG3000Image = LoadOverlayImage("bg_g3000.png");
-            trimFrames = new Image[26];
-            rudderTrimFrames = new Image[26];
-            for (int i = 0; i < 26; i++)
+            trimFrames = new Image[TRIM_FRAME_COUNT];
+            rudderTrimFrames = new Image[RUDDER_TRIM_FRAME_COUNT];
+            for (int i = 0; i < TRIM_FRAME_COUNT; i++)
             {
                 trimFrames[i] = LoadOverlayImage($"trim_{i:00}.png");
                 rudderTrimFrames[i] = LoadOverlayImage($"rudder_trim_{i:00}.png");
