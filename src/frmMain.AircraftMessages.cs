@@ -47,8 +47,8 @@ namespace SimConnect3
                 Font = new Font("Segoe UI", 32, FontStyle.Bold),
                 ForeColor = Color.FromArgb(235, 32, 42),
                 TextAlign = ContentAlignment.MiddleCenter,
-                Location = new Point(G3K_AP_SLIDER_TICK_PIXELS, 30),
-                Size = new Size(msgForm.ClientSize.Width - G3K_AP_SLIDER_TICK_PIXELS * 2, BTN_SHADOW_W)
+                Location = new Point(40, 30),
+                Size = new Size(msgForm.ClientSize.Width - 40 * 2, 70)
             };
             msgForm.Controls.Add(titleLbl);
 
@@ -60,8 +60,8 @@ namespace SimConnect3
                 Font = new Font("Segoe UI", 16),
                 ForeColor = Color.FromArgb(102, 114, 127),
                 TextAlign = ContentAlignment.MiddleCenter,
-                Location = new Point(G3K_AP_SLIDER_TICK_PIXELS, 110),
-                Size = new Size(msgForm.ClientSize.Width - G3K_AP_SLIDER_TICK_PIXELS * 2, 140)
+                Location = new Point(40, 110),
+                Size = new Size(msgForm.ClientSize.Width - 40 * 2, 140)
             };
             msgForm.Controls.Add(bodyLbl);
 

@@ -534,7 +534,7 @@ namespace SimConnect3
             _dataPollTimer.Tick += (s3, ev3) => PollLowFrequencySimData();
 
             // DEMO-mode periodic redraw while no sim is connected.
-            _demoDisconnectedRefreshTimer = new System.Windows.Forms.Timer { Interval = BTN_SHADOW_H };
+            _demoDisconnectedRefreshTimer = new System.Windows.Forms.Timer { Interval = 50 };
             _demoDisconnectedRefreshTimer.Tick += (s3b, ev3b) =>
             {
                 // The timer always runs, but it redraws only in demo mode while no sim is
@@ -544,7 +544,7 @@ namespace SimConnect3
             };
             _demoDisconnectedRefreshTimer.Start();
 
-            _flapsActiveReadTimer = new System.Windows.Forms.Timer { Interval = BTN_SHADOW_H };
+            _flapsActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
             _flapsActiveReadTimer.Tick += (s3c, ev3c) =>
             {
                 // The timer turns itself off once the deadline has passed. Until then, each tick
@@ -557,7 +557,7 @@ namespace SimConnect3
                 SyncFlapsHandleIndexOnce();
             };
 
-            _elevatorTrimActiveReadTimer = new System.Windows.Forms.Timer { Interval = BTN_SHADOW_H };
+            _elevatorTrimActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
             _elevatorTrimActiveReadTimer.Tick += (s3d, ev3d) =>
             {
                 // This tick never stops its own timer, unlike the flaps, fuel selector and
@@ -565,7 +565,7 @@ namespace SimConnect3
                 SyncElevatorTrimOnce();
             };
 
-            _rudderTrimActiveReadTimer = new System.Windows.Forms.Timer { Interval = BTN_SHADOW_H };
+            _rudderTrimActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
             _rudderTrimActiveReadTimer.Tick += (s3e, ev3e) =>
             {
                 // Same as the elevator trim tick: this tick has no deadline check of its own.
@@ -619,7 +619,7 @@ namespace SimConnect3
                 pbMain.Invalidate(ToRealInvalidateRect(inv));
             };
 
-            _fuelTankSelectorActiveReadTimer = new System.Windows.Forms.Timer { Interval = BTN_SHADOW_H };
+            _fuelTankSelectorActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
             _fuelTankSelectorActiveReadTimer.Tick += (s11, ev11) =>
             {
                 if (DateTime.UtcNow >= _fuelTankSelectorActiveReadUntilUtc)
@@ -632,7 +632,7 @@ namespace SimConnect3
             };
 
             // Throttle lever active-read tick; auto-stops at the deadline.
-            _thrLeverActiveReadTimer = new System.Windows.Forms.Timer { Interval = BTN_SHADOW_H };
+            _thrLeverActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
             _thrLeverActiveReadTimer.Tick += (s13, ev13) =>
             {
                 if (DateTime.UtcNow >= _thrLeverActiveReadUntilUtc)
