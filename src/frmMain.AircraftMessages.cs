@@ -145,10 +145,10 @@ namespace SimConnect3
             }
             // Fallback for the 2024 simulator and other aircraft: the SR22 uses its own pump
             // event, and everything else uses the generic electric pump event.
-            int evt = IsCirrusSR22() ? (int)SIMCONNECT_EVENTS.SFS_FUEL_PUMP1_OFF : (int)SIMCONNECT_EVENTS.ELECT_FUEL_PUMP_OFF;
+            SIMCONNECT_EVENTS evt = IsCirrusSR22() ? SIMCONNECT_EVENTS.SFS_FUEL_PUMP1_OFF : SIMCONNECT_EVENTS.ELECT_FUEL_PUMP_OFF;
             simconnect.TransmitClientEvent(
                 0,
-                (SIMCONNECT_EVENTS)evt,
+                evt,
                 0,
                 SIMCONNECT_GROUPS.GROUP0,
                 SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY
@@ -179,7 +179,7 @@ namespace SimConnect3
             // The 2024 simulator gets an RPN string with a whole number. Math.Round rounds halves
             // to even, so 0.6 sends 1 and 0.5 sends 0.
             if (_isMsfs2024)
-                SendGenericRpn(((int)Math.Round(value)).ToString() + " (>B:ELECTRICAL_GENERATOR_SWITCH_Set)");
+                SendGenericRpn((int)Math.Round(value) + " (>B:ELECTRICAL_GENERATOR_SWITCH_Set)");
             else
                 simconnect.SetDataOnSimObject(DEFINITIONS.ElecGenWrite,
                     SimConnect.SIMCONNECT_OBJECT_ID_USER,

@@ -527,15 +527,15 @@ namespace SimConnect3
             simReconnectTimer = new System.Windows.Forms.Timer { Interval = 5000 };
             // Created here but started only below, when SimConnect is missing at startup. Ticks do
             // nothing unless a reconnect is pending.
-            simReconnectTimer.Tick += (s2, ev2) => { if (simReconnectPending) TryReconnectSim(); };
+            simReconnectTimer.Tick += (s, ev) => { if (simReconnectPending) TryReconnectSim(); };
 
             // Low-frequency SimVar timer — reads every 1000ms
             _dataPollTimer = new System.Windows.Forms.Timer { Interval = 1000 };
-            _dataPollTimer.Tick += (s3, ev3) => PollLowFrequencySimData();
+            _dataPollTimer.Tick += (s, ev) => PollLowFrequencySimData();
 
             // DEMO-mode periodic redraw while no sim is connected.
             _demoDisconnectedRefreshTimer = new System.Windows.Forms.Timer { Interval = 50 };
-            _demoDisconnectedRefreshTimer.Tick += (s3b, ev3b) =>
+            _demoDisconnectedRefreshTimer.Tick += (s, ev) =>
             {
                 // The timer always runs, but it redraws only in demo mode while no sim is
                 // connected.
@@ -545,7 +545,7 @@ namespace SimConnect3
             _demoDisconnectedRefreshTimer.Start();
 
             _flapsActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
-            _flapsActiveReadTimer.Tick += (s3c, ev3c) =>
+            _flapsActiveReadTimer.Tick += (s, ev) =>
             {
                 // The timer turns itself off once the deadline has passed. Until then, each tick
                 // re-reads the flaps handle.
@@ -558,7 +558,7 @@ namespace SimConnect3
             };
 
             _elevatorTrimActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
-            _elevatorTrimActiveReadTimer.Tick += (s3d, ev3d) =>
+            _elevatorTrimActiveReadTimer.Tick += (s, ev) =>
             {
                 // This tick never stops its own timer, unlike the flaps, fuel selector and
                 // throttle ticks.
@@ -566,14 +566,14 @@ namespace SimConnect3
             };
 
             _rudderTrimActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
-            _rudderTrimActiveReadTimer.Tick += (s3e, ev3e) =>
+            _rudderTrimActiveReadTimer.Tick += (s, ev) =>
             {
                 // Same as the elevator trim tick: this tick has no deadline check of its own.
                 SyncRudderTrimOnce();
             };
 
             _flapsAnimTimerG1000 = new System.Windows.Forms.Timer { Interval = 33 };
-            _flapsAnimTimerG1000.Tick += (s4, ev4) =>
+            _flapsAnimTimerG1000.Tick += (s, ev) =>
             {
                 // Stop condition: when no transition is still animating, kill the timer.
                 if (flapsAnimDurationSec <= 0f) { _flapsAnimTimerG1000.Stop(); return; }
@@ -582,20 +582,19 @@ namespace SimConnect3
                 pbMain.Invalidate(ToRealInvalidateRect(inv));
             };
             _flapsAnimTimerG3000 = new System.Windows.Forms.Timer { Interval = 33 };
-            _flapsAnimTimerG3000.Tick += (s5, ev5) =>
+            _flapsAnimTimerG3000.Tick += (s, ev) =>
             {
                 if (_g3kFlapsAnimDurationSec <= 0f) { _flapsAnimTimerG3000.Stop(); return; }
-                int yG = 450 + _g3kFlapsIndYOffset;
                 // Same narrow-band invalidation as the G1000 tick above, for
                 // the G3000 flaps indicator.
-                Rectangle inv = new Rectangle(_g3kFlapsIndX - 20, yG - 20, 57, 250);
+                Rectangle inv = new Rectangle(_g3kFlapsIndX - 20, 450 + _g3kFlapsIndYOffset - 20, 57, 250);
                 pbMain.Invalidate(ToRealInvalidateRect(inv));
             };
 
             // G3000 fuel-tank-selector animation: invalidates the selector
             // sprite until it reaches its target angle.
             _g3kFuelSelAnimTimer = new System.Windows.Forms.Timer { Interval = 33 };
-            _g3kFuelSelAnimTimer.Tick += (s10, ev10) =>
+            _g3kFuelSelAnimTimer.Tick += (s, ev) =>
             {
                 // The timer stops only on exact equality with the target angle.
                 if (_g3kFuelSelAngle == _g3kFuelSelTargetAngle)
@@ -620,7 +619,7 @@ namespace SimConnect3
             };
 
             _fuelTankSelectorActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
-            _fuelTankSelectorActiveReadTimer.Tick += (s11, ev11) =>
+            _fuelTankSelectorActiveReadTimer.Tick += (s, ev) =>
             {
                 if (DateTime.UtcNow >= _fuelTankSelectorActiveReadUntilUtc)
                 {
@@ -633,7 +632,7 @@ namespace SimConnect3
 
             // Throttle lever active-read tick; auto-stops at the deadline.
             _thrLeverActiveReadTimer = new System.Windows.Forms.Timer { Interval = 50 };
-            _thrLeverActiveReadTimer.Tick += (s13, ev13) =>
+            _thrLeverActiveReadTimer.Tick += (s, ev) =>
             {
                 if (DateTime.UtcNow >= _thrLeverActiveReadUntilUtc)
                 {
