@@ -709,7 +709,7 @@ namespace SimConnect3
             Text = "fenleFen";
             // Hooked at the end of Load, so the closing cleanup applies only to a form that
             // finished loading.
-            FormClosing += Form1_FormClosing;
+            FormClosing += frmMain_FormClosing;
 
             // RotAIR status — re-reads every second so indicator reflects plug/unplug without restart
             var rotStatusTimer = new System.Windows.Forms.Timer { Interval = 1000 };
@@ -717,7 +717,7 @@ namespace SimConnect3
             rotStatusTimer.Start();
         }
 
-        private void Form1_FormClosing(object? sender, FormClosingEventArgs e)
+        private void frmMain_FormClosing(object? sender, FormClosingEventArgs e)
         {
             // The stop flags are only set here. Nothing in this handler waits for the HID threads
             // to exit.
