@@ -20,12 +20,12 @@ namespace SimConnect3
             // setup there.
             try
             {
-                // The window handle and message id 0x0402 tell SimConnect which window to post to
-                // when data is waiting. The form's message handling must watch for this same id
-                // and call ReceiveMessage, or none of the handlers below ever run. The constructor
+                // The window handle and message id WM_USER_SIMCONNECT tell SimConnect which window
+                // to post to when data is waiting. The form's message handling must watch for this
+                // same id and call ReceiveMessage, or none of the handlers below ever run. The constructor
                 // throws COMException when the simulator is not running, and that sends control to
                 // the catch at the end of this method.
-                simconnect = new Microsoft.FlightSimulator.SimConnect.SimConnect("MSFS2020 SimConnect WinForms", this.Handle, 0x0402, null, 0);
+                simconnect = new Microsoft.FlightSimulator.SimConnect.SimConnect("MSFS2020 SimConnect WinForms", this.Handle, WM_USER_SIMCONNECT, null, 0);
 
                 // Handlers are attached before the first request. Replies to the requests below
                 // arrive later through ReceiveMessage, and by then every handler is already in
@@ -1337,12 +1337,12 @@ namespace SimConnect3
                 // Generic RPN client data
                 simconnect.MapClientDataNameToID("SOLLAVO_LINK.GENERIC_RPN", CLIENT_DATA_ID.GenericRpnData);
                 // The name mapped just above must match the client data area name used inside the
-                // simulator exactly, or writes go to a different area. Offset 0 and size 1024 * 1
-                // = 1024 bytes make the whole area one block. GenericRpnStruct must therefore
+                // simulator exactly, or writes go to a different area. Offset 0 and size 1024
+                // bytes make the whole area one block. GenericRpnStruct must therefore
                 // marshal to exactly 1024 bytes, or the definition and the struct disagree.
                 // Growing the buffer means changing this size and the struct together, and the
                 // area behind the name must be at least this large for a write to succeed.
-                simconnect.AddToClientDataDefinition(DEFINITIONS.GenericRpnClientDataDef, 0, 1024 * 1, 0.0f, SimConnect.SIMCONNECT_UNUSED);
+                simconnect.AddToClientDataDefinition(DEFINITIONS.GenericRpnClientDataDef, 0, 1024, 0.0f, SimConnect.SIMCONNECT_UNUSED);
                 // This registration lets writes and replies for GenericRpnClientDataDef be
                 // marshalled to and from GenericRpnStruct. Any field added to the struct has to
                 // fit inside the 1024 bytes declared on the line above.
