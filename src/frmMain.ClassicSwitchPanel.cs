@@ -175,13 +175,13 @@ namespace SimConnect3
             trimIndX = 2690;
             trimZoneBaseX = 2540; trimZoneBaseY = 1500;
             trimZone = new Rectangle(trimZoneBaseX, trimZoneBaseY, 100, 507);
-            trimArrowUpPos = new Point(trimZoneBaseX + BTN_SHADOW_H, trimZoneBaseY + 465);
-            trimArrowDownPos = new Point(trimZoneBaseX + BTN_SHADOW_H, trimZoneBaseY + 42);
+            trimArrowUpPos = new Point(trimZoneBaseX + 50, trimZoneBaseY + 465);
+            trimArrowDownPos = new Point(trimZoneBaseX + 50, trimZoneBaseY + 42);
             rudderTrimIndY = 1950;
             rudderTrimZoneBaseX = 2732; rudderTrimZoneBaseY = 1990;
             rudderTrimZone = new Rectangle(rudderTrimZoneBaseX, rudderTrimZoneBaseY, 507, 100);
-            rudderTrimArrowLeftPos = new Point(rudderTrimZoneBaseX + 42, rudderTrimZoneBaseY + BTN_SHADOW_H);
-            rudderTrimArrowRightPos = new Point(rudderTrimZoneBaseX + 465, rudderTrimZoneBaseY + BTN_SHADOW_H);
+            rudderTrimArrowLeftPos = new Point(rudderTrimZoneBaseX + 42, rudderTrimZoneBaseY + 50);
+            rudderTrimArrowRightPos = new Point(rudderTrimZoneBaseX + 465, rudderTrimZoneBaseY + 50);
         }
     }
 }
