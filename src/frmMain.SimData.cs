@@ -23,7 +23,7 @@ namespace SimConnect3
     /// </summary>
     private void Simconnect_OnRecvSimobjectData(SimConnect sender, SIMCONNECT_RECV_SIMOBJECT_DATA data)
     {
-      if (data.dwRequestID == 0U)
+      if (data.dwRequestID == (uint) REQUESTS.RequestAircraftTitle)
       {
         string title = ((AircraftInfoStruct) data.dwData[0]).title ?? "";
         bool titleChanged = title != this._currentAircraftTitle;
@@ -85,7 +85,7 @@ namespace SimConnect3
         this.SyncAllLightsOnce();
         this.PollFuelTankSelectors();
       }
-      else if (data.dwRequestID == 1U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFlapsNumPos)
       {
         FlapsNumPosStruct currentFlapsNumPosStruct = (FlapsNumPosStruct) data.dwData[0];
         if (this.flapsNumPositions == currentFlapsNumPosStruct.value)
@@ -93,7 +93,7 @@ namespace SimConnect3
         this.flapsNumPositions = currentFlapsNumPosStruct.value;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 2U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFlapsHandleIndex)
       {
         FlapsHandleIndexStruct currentHandleIndexStruct = (FlapsHandleIndexStruct) data.dwData[0];
         if (this.flapsPoscPalanca == currentHandleIndexStruct.value)
@@ -107,7 +107,7 @@ namespace SimConnect3
           flapsActiveReadTimer.Start();
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 3U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestElevatorTrimPos)
       {
         ElevatorTrimStruct elevatorTrimStruct = (ElevatorTrimStruct) data.dwData[0];
         if (this.elevatorTrim == elevatorTrimStruct.value)
@@ -141,7 +141,7 @@ namespace SimConnect3
           this.pbMain.Invalidate(this.ToRealInvalidateRect(Rectangle.Union(r1, r2)));
         }
       }
-      else if (data.dwRequestID == 4U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestRudderTrimPos)
       {
         // The raw value is divided by 100 before it is compared and stored, so rudderTrim and the
         // frame step use the scaled value. For example, a raw change of 2 becomes 0.02 and moves
@@ -165,7 +165,7 @@ namespace SimConnect3
         Rectangle r2 = Rectangle.Inflate(this._g3kRudderTrimZone, 80 /*0x50*/, 80 /*0x50*/);
         this.pbMain.Invalidate(this.ToRealInvalidateRect(Rectangle.Union(r1, r2)));
       }
-      else if (data.dwRequestID == 5U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelTankSelector1)
       {
         FuelTankSelector1Struct currentSelector1Struct = (FuelTankSelector1Struct) data.dwData[0];
         if (this._fuelTankSelector1 == currentSelector1Struct.value)
@@ -179,7 +179,7 @@ namespace SimConnect3
           return;
         tankSelectorActiveReadTimer.Start();
       }
-      else if (data.dwRequestID == 6U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelTankSelector2)
       {
         FuelTankSelector2Struct currentSelector2Struct = (FuelTankSelector2Struct) data.dwData[0];
         if (this._fuelTankSelector2 == currentSelector2Struct.value)
@@ -192,7 +192,7 @@ namespace SimConnect3
           return;
         tankSelectorActiveReadTimer.Start();
       }
-      else if (data.dwRequestID == 7U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestThrottleLeverPos)
       {
         ThrottleLeverPosStruct currentLeverPosStruct = (ThrottleLeverPosStruct) data.dwData[0];
         if (this._thrLeverPos == currentLeverPosStruct.value)
@@ -204,7 +204,7 @@ namespace SimConnect3
           thrLeverActiveReadTimer.Start();
         this.UpdateThrHandleFromLeverPos(false);
       }
-      else if (data.dwRequestID == 8U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightBeacon)
       {
         // Only bit 0 of the reply counts. Higher bits are ignored.
         bool flag = (((LightBoolStruct) data.dwData[0]).value & 1) != 0;
@@ -213,7 +213,7 @@ namespace SimConnect3
         this.beaconActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 9U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightLand)
       {
         bool flag = (((LightBoolStruct) data.dwData[0]).value & 1) != 0;
         if (flag == this.landActive)
@@ -221,7 +221,7 @@ namespace SimConnect3
         this.landActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 10U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightTaxi)
       {
         bool flag = (((LightBoolStruct) data.dwData[0]).value & 1) != 0;
         if (flag == this.taxiActive)
@@ -229,7 +229,7 @@ namespace SimConnect3
         this.taxiActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 11U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightNav)
       {
         bool flag = (((LightBoolStruct) data.dwData[0]).value & 1) != 0;
         if (flag == this.navActive)
@@ -237,7 +237,7 @@ namespace SimConnect3
         this.navActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 12U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightStrobe)
       {
         bool flag = (((LightBoolStruct) data.dwData[0]).value & 1) != 0;
         if (flag == this.strobeActive)
@@ -245,7 +245,7 @@ namespace SimConnect3
         this.strobeActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 13U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightRecogn)
       {
         bool flag = (((LightBoolStruct) data.dwData[0]).value & 1) != 0;
         if (flag == this.recognActive)
@@ -253,7 +253,7 @@ namespace SimConnect3
         this.recognActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 14U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightPanel)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         // On the 2020 simulator the C172 keeps its current panel light value, which request 32
@@ -265,12 +265,12 @@ namespace SimConnect3
         this.panelLightActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 15U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightLogo)
       {
         // This value is stored without a redraw.
         this._lightLogo = ((LightBoolStruct) data.dwData[0]).value;
       }
-      else if (data.dwRequestID == 16U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightingLogo1)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (num == this._lightingLogo1)
@@ -278,11 +278,11 @@ namespace SimConnect3
         this._lightingLogo1 = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 17U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestLightingWing1)
       {
         this._lightingWing1 = ((LightNumberStruct) data.dwData[0]).value;
       }
-      else if (data.dwRequestID == 58U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestMasterBattery)
       {
         // The battery counts as off only when the reply is exactly 0.
         bool flag = ((LightBoolStruct) data.dwData[0]).value == 0;
@@ -291,7 +291,7 @@ namespace SimConnect3
         this.masterBatteryOff = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 59U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestAvionics1)
       {
         // On the 2024 simulator, avionics1Off for the DA62, C172 and Caravan comes from requests
         // 29, 30 and 33. This generic reply would fight with those, so it is skipped.
@@ -303,7 +303,7 @@ namespace SimConnect3
         this.avionics1Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 60U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestAvionics2)
       {
         // On the 2024 simulator, avionics2Off for the C172 and Caravan comes from requests 31 and
         // 34. This reply is also skipped for the SR22 and DA40 on the 2020 simulator.
@@ -315,7 +315,7 @@ namespace SimConnect3
         this.avionics2Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 61U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestAltGen1)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value == 0;
         if (flag == this.altGen1Off)
@@ -323,7 +323,7 @@ namespace SimConnect3
         this.altGen1Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 62U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestAltGen2)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value == 0;
         // On the 2024 simulator the Caravan's altGen2Off comes from request 35, and the DA40's
@@ -333,66 +333,66 @@ namespace SimConnect3
         this.altGen2Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 63U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestIgn1Left)
       {
         // The ignition parts are stored raw with no change check. They are combined in
         // UpdateIgnition1State on every reply.
         this._ign1Left = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateIgnition1State();
       }
-      else if (data.dwRequestID == 64U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestIgn1Right)
       {
         this._ign1Right = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateIgnition1State();
       }
-      else if (data.dwRequestID == 65U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestIgn1Starter)
       {
         this._ign1Starter = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateIgnition1State();
       }
-      else if (data.dwRequestID == 66U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestIgn2Left)
       {
         this._ign2Left = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateIgnition2State();
       }
-      else if (data.dwRequestID == 67U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestIgn2Right)
       {
         this._ign2Right = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateIgnition2State();
       }
-      else if (data.dwRequestID == 68U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestIgn2Starter)
       {
         this._ign2Starter = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateIgnition2State();
       }
-      else if (data.dwRequestID == 69U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelPump1)
       {
         // The 2020 and 2024 pump replies all feed one state update. The update decides which
         // readings apply.
         this._readFuelpump1 = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateFuelPumpState();
       }
-      else if (data.dwRequestID == 70U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelPump2)
       {
         this._readFuelpump2 = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateFuelPumpState();
       }
-      else if (data.dwRequestID == 71U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelPump1_2024)
       {
         this._readFuelpump1_2024 = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateFuelPumpState();
       }
-      else if (data.dwRequestID == 72U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelPump2_2024)
       {
         this._readFuelpump2_2024 = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateFuelPumpState();
       }
-      else if (data.dwRequestID == 73U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelPumpIdx3_2024)
       {
         this._readFuelpumpIdx3_2024 = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateFuelPumpState();
       }
-      else if (data.dwRequestID == 74U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCom1)
       {
         // Active and transmit are always set together. A redraw happens if either one differs.
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
@@ -401,7 +401,7 @@ namespace SimConnect3
         this.com1Active = this.com1Tx = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 75U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCom2)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (!(flag != this.com2Active) && !(flag != this.com2Tx))
@@ -409,7 +409,7 @@ namespace SimConnect3
         this.com2Active = this.com2Tx = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 76U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestComReceiveAll)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.comReceiveAll)
@@ -417,7 +417,7 @@ namespace SimConnect3
         this.comReceiveAll = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 77U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDmeSound)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.dmeActive)
@@ -425,7 +425,7 @@ namespace SimConnect3
         this.dmeActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 78U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestSpkrSound)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.spkrActive)
@@ -433,7 +433,7 @@ namespace SimConnect3
         this.spkrActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 79U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestMkrMute)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.mkrMute)
@@ -441,7 +441,7 @@ namespace SimConnect3
         this.mkrMute = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 80U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestNav1Sound)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.nav1Active)
@@ -449,7 +449,7 @@ namespace SimConnect3
         this.nav1Active = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 81U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestAdfSound)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.adfMute)
@@ -457,7 +457,7 @@ namespace SimConnect3
         this.adfMute = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 82U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestNav2Sound)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.nav2Active)
@@ -465,7 +465,7 @@ namespace SimConnect3
         this.nav2Active = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 83U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApVsHold)
       {
         // Autopilot modes are kept as the raw int, not reduced to a bool. Any change in the number
         // triggers a redraw.
@@ -475,7 +475,7 @@ namespace SimConnect3
         this._apVsHold = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 84U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApFlcActive)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apFlcActive)
@@ -483,7 +483,7 @@ namespace SimConnect3
         this._apFlcActive = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 85U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApWingLeveler)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apWingLeveler)
@@ -491,7 +491,7 @@ namespace SimConnect3
         this._apWingLeveler = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 86U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApHdgLock)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apHdgLock)
@@ -499,7 +499,7 @@ namespace SimConnect3
         this._apHdgLock = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 87U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApAprHold)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apAprHold)
@@ -507,7 +507,7 @@ namespace SimConnect3
         this._apAprHold = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 88U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApGsHold)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apGsHold)
@@ -515,7 +515,7 @@ namespace SimConnect3
         this._apGsHold = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 89U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApNav1Lock)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apNav1Lock)
@@ -523,7 +523,7 @@ namespace SimConnect3
         this._apNav1Lock = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 90U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApFdActive)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apFdActive)
@@ -531,7 +531,7 @@ namespace SimConnect3
         this._apFdActive = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 91U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApAltLock)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apAltLock)
@@ -539,7 +539,7 @@ namespace SimConnect3
         this._apAltLock = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 92U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApVnavBtn)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apVnavBtn)
@@ -547,7 +547,7 @@ namespace SimConnect3
         this._apVnavBtn = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 93U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApYawDamper)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apYawDamper)
@@ -555,7 +555,7 @@ namespace SimConnect3
         this._apYawDamper = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 94U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApBcHold)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apBcHold)
@@ -563,7 +563,7 @@ namespace SimConnect3
         this._apBcHold = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 95U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestXfrPushL)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._xfrPushL)
@@ -571,7 +571,7 @@ namespace SimConnect3
         this._xfrPushL = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 96U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestMasterCautionActive)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._masterCautionActive)
@@ -579,7 +579,7 @@ namespace SimConnect3
         this._masterCautionActive = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 97U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestMasterWarningActive)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._masterWarningActive)
@@ -587,7 +587,7 @@ namespace SimConnect3
         this._masterWarningActive = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 98U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestElecStarter)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (num == this._elecStarter)
@@ -595,7 +595,7 @@ namespace SimConnect3
         this._elecStarter = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 99U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestElecIgnition)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (num == this._elecIgnition)
@@ -603,23 +603,23 @@ namespace SimConnect3
         this._elecIgnition = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 100U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApDisengaged)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         // These three flags are stored without a redraw.
         this._apDisengaged = num;
       }
-      else if (data.dwRequestID == 101U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestRudderTrimDisabled)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         this._rudderTrimDisabled = num;
       }
-      else if (data.dwRequestID == 102U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestAileronTrimDisabled)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         this._aileronTrimDisabled = num;
       }
-      else if (data.dwRequestID == 103U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestPropDeice)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         // Prop deice is always tracked. On the 2024 simulator the same value also drives
@@ -634,7 +634,7 @@ namespace SimConnect3
         this.deiceActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 104U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestWindshieldDeice)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.windshieldDeiceActive)
@@ -642,7 +642,7 @@ namespace SimConnect3
         this.windshieldDeiceActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 105U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestPitot1)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.pitotHeatLActive)
@@ -650,7 +650,7 @@ namespace SimConnect3
         this.pitotHeatLActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 106U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestPitot2)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.pitotHeatRActive)
@@ -658,7 +658,7 @@ namespace SimConnect3
         this.pitotHeatRActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 107U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestAntiIce1)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         // On the 2024 simulator the TBM's antiIceEng1Active comes from request 57.
@@ -667,7 +667,7 @@ namespace SimConnect3
         this.antiIceEng1Active = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 108U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestGearCenter)
       {
         // The cast truncates toward zero, so 99.9 percent is stored as 99.
         int num = (int) ((LightNumberStruct) data.dwData[0]).value;
@@ -676,7 +676,7 @@ namespace SimConnect3
         this.gearNosePercent = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 109U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestGearLeft)
       {
         int num = (int) ((LightNumberStruct) data.dwData[0]).value;
         if (num == this.gearLeftPercent)
@@ -684,7 +684,7 @@ namespace SimConnect3
         this.gearLeftPercent = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 110U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestGearRight)
       {
         int num = (int) ((LightNumberStruct) data.dwData[0]).value;
         if (num == this.gearRightPercent)
@@ -692,7 +692,7 @@ namespace SimConnect3
         this.gearRightPercent = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 111U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestGearHandle)
       {
         // The handle counts as up when bit 0 is clear.
         bool flag = (((LightBoolStruct) data.dwData[0]).value & 1) == 0;
@@ -701,7 +701,7 @@ namespace SimConnect3
         this.lgearHandleUp = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 112U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDisplayBackupActive)
       {
         bool flag = ((LightNumberStruct) data.dwData[0]).value > 0.5;
         if (flag == this.displayBackupActive_bool)
@@ -709,7 +709,7 @@ namespace SimConnect3
         this.displayBackupActive_bool = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 113U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestElecSourceSwitch)
       {
         // On the 2024 simulator the TBM takes the source switch from request 51. The crashbar
         // consistency check still runs after every reply, even when the value here is ignored.
@@ -724,7 +724,7 @@ namespace SimConnect3
         }
         this.EnforceElecCrashbarConsistency();
       }
-      else if (data.dwRequestID == 114U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestElecGeneratorSwitch)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (!this.IsTBM930() || !this._isMsfs2024)
@@ -737,7 +737,7 @@ namespace SimConnect3
         }
         this.EnforceElecCrashbarConsistency();
       }
-      else if (data.dwRequestID == 115U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestElecCrashbarState)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (!this.IsTBM930() || !this._isMsfs2024)
@@ -750,7 +750,7 @@ namespace SimConnect3
         }
         this.EnforceElecCrashbarConsistency();
       }
-      else if (data.dwRequestID == 116U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestKap140State)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._kap140State)
@@ -758,7 +758,7 @@ namespace SimConnect3
         this._kap140State = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 117U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApMaxBank)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (num == this._apMaxBank)
@@ -766,7 +766,7 @@ namespace SimConnect3
         this._apMaxBank = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 118U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestGyro)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (num == this._headingIndicator)
@@ -774,7 +774,7 @@ namespace SimConnect3
         this._headingIndicator = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 119U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDeice)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         // deiceActive has one writer per type. The SR22 uses 42. The Caravan uses 42 on the 2024
@@ -785,7 +785,7 @@ namespace SimConnect3
         this.deiceActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 120U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestPitotHeatSwitch)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
         if (flag == this.pitotheatActive)
@@ -793,7 +793,7 @@ namespace SimConnect3
         this.pitotheatActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 121U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestNumEngines)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this.numEngines)
@@ -801,7 +801,7 @@ namespace SimConnect3
         this.numEngines = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 122U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCowlFlapL)
       {
         double index = ((LightNumberStruct) data.dwData[0]).value;
         // The value is mapped to three bands: below 10 gives 0, 10 up to 70 gives 1, and 70 or
@@ -812,7 +812,7 @@ namespace SimConnect3
         this.cowlFlapL = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 123U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCowlFlapR)
       {
         double index = ((LightNumberStruct) data.dwData[0]).value;
         int num = index < 10.0 ? 0 : (index < 70.0 ? 1 : 2);
@@ -821,12 +821,12 @@ namespace SimConnect3
         this.cowlFlapR = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 124U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCameraState)
       {
         // The camera state is stored without a redraw.
         this._cameraState = ((LightNumberStruct) data.dwData[0]).value;
       }
-      else if (data.dwRequestID == 125U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestElecFuelPump)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (num == this._elecFuelPump)
@@ -834,19 +834,19 @@ namespace SimConnect3
         this._elecFuelPump = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 126U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestPropLeverPos)
       {
         // The prop lever and fuel valve are cached without a change check. The handle is
         // recomputed on every reply.
         this._propLeverPosCached = ((LightNumberStruct) data.dwData[0]).value;
         this.UpdateThrHandleFromLeverPos(true);
       }
-      else if (data.dwRequestID == 127U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelValve)
       {
         this._fuelValveCached = ((LightBoolStruct) data.dwData[0]).value;
         this.UpdateThrHandleFromLeverPos(true);
       }
-      else if (data.dwRequestID == 128U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestApMaster)
       {
         int num = ((LightBoolStruct) data.dwData[0]).value;
         if (num == this._apMaster)
@@ -860,7 +860,7 @@ namespace SimConnect3
           this.StopElevatorTrimActiveReadIfNotNeeded();
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 129U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestAileronTrimFrac)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (num == this._aileronTrimFrac)
@@ -868,7 +868,7 @@ namespace SimConnect3
         this._aileronTrimFrac = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 130U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestIsDeiceAirframe)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         // On the 2024 simulator the TBM's airframe deice comes from requests 55 and 56.
@@ -877,7 +877,7 @@ namespace SimConnect3
         this._isDeiceAirframe = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 131U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestIsDeiceAirframe2)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         if (this.IsTBM930() && this._isMsfs2024 || num == this._isDeiceAirframe2)
@@ -885,7 +885,7 @@ namespace SimConnect3
         this._isDeiceAirframe2 = num;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 18U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestParkingBrake)
       {
         // Only bit 0 of the reply counts.
         bool flag = (((ParkingBrakeStruct) data.dwData[0]).value & 1) != 0;
@@ -894,7 +894,7 @@ namespace SimConnect3
         this.pbrakeActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 19U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestBatteryVoltage)
       {
         BatteryVoltageStruct currentVoltageStruct = (BatteryVoltageStruct) data.dwData[0];
         // The reply is compared with the last stored value, not the previous reply, so slow drift
@@ -905,7 +905,7 @@ namespace SimConnect3
         this.mainBusVolts = currentVoltageStruct.value;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 20U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelSelLeft)
       {
         FuelSelLeftStruct currentSelLeftStruct = (FuelSelLeftStruct) data.dwData[0];
         // The debug value is updated before the type filters, so it follows every aircraft. It
@@ -927,7 +927,7 @@ namespace SimConnect3
         this.fuel1Pos = pos;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 21U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestFuelSelRight)
       {
         FuelSelRightStruct currentSelRightStruct = (FuelSelRightStruct) data.dwData[0];
         if (this.IsDA62() || this.IsC408() || this.IsCaravan())
@@ -940,15 +940,15 @@ namespace SimConnect3
         this.fuel2Pos = pos;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 22U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestPropRpm1)
       {
         this._propRpm1 = ((PropRpm1Struct) data.dwData[0]).value;
       }
-      else if (data.dwRequestID == 23U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestPropRpm2)
       {
         this._propRpm2 = ((PropRpm2Struct) data.dwData[0]).value;
       }
-      else if (data.dwRequestID == 24U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA40FuelTankSelector)
       {
         double num = ((DA40FuelTankSelectorStruct) data.dwData[0]).value;
         // The raw value is cached for every type, but only on steps larger than 0.5. Only the
@@ -963,7 +963,7 @@ namespace SimConnect3
         this.fuel1Pos = index;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 25U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA40FuelTankSelector2)
       {
         double num = ((DA40FuelTankSelector2Struct) data.dwData[0]).value;
         // Requests 25 and 26 only cache their values, with the same 0.5 step filter.
@@ -971,14 +971,14 @@ namespace SimConnect3
           return;
         this._daFuelTankSelector2 = num;
       }
-      else if (data.dwRequestID == 26U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA40FuelTankSelector3)
       {
         double num = ((DA40FuelTankSelector3Struct) data.dwData[0]).value;
         if (Math.Abs(num - this._daFuelTankSelector3) <= 0.5)
           return;
         this._daFuelTankSelector3 = num;
       }
-      else if (data.dwRequestID == 27U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA40FuelTankSelector4)
       {
         double num = ((DA40FuelTankSelector4Struct) data.dwData[0]).value;
         if (Math.Abs(num - this._daFuelTankSelector4) > 0.5)
@@ -991,7 +991,7 @@ namespace SimConnect3
         this.fuel2Pos = index;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 28U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestC400JunctionSetting)
       {
         double num = ((C400JunctionSettingStruct) data.dwData[0]).value;
         // The value is cached before the type checks, so it is kept for every aircraft.
@@ -1052,7 +1052,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 29U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA62AvionicsLineConn)
       {
         double num = ((DA62AvionicsLineConnStruct) data.dwData[0]).value;
         if (num != this._da62AvionicsLineConn)
@@ -1066,7 +1066,7 @@ namespace SimConnect3
         this.avionics1Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 30U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestC172Avionics1LineConn)
       {
         double num = ((C172Avionics1LineConnStruct) data.dwData[0]).value;
         if (num != this._c172Avionics1LineConn)
@@ -1079,7 +1079,7 @@ namespace SimConnect3
         this.avionics1Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 31U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestC172Avionics2LineConn)
       {
         double num = ((C172Avionics2LineConnStruct) data.dwData[0]).value;
         if (num != this._c172Avionics2LineConn)
@@ -1092,7 +1092,7 @@ namespace SimConnect3
         this.avionics2Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 32U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestC172PanelLightPot)
       {
         double num = ((C172PanelLightPotStruct) data.dwData[0]).value;
         if (!this.IsC172() || this._isMsfs2024)
@@ -1105,7 +1105,7 @@ namespace SimConnect3
         this.panelLightActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 33U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCaravanAvionics1LineConn)
       {
         double num = ((CaravanAvionics1LineConnStruct) data.dwData[0]).value;
         if (num != this._caravanAvionics1LineConn)
@@ -1118,7 +1118,7 @@ namespace SimConnect3
         this.avionics1Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 34U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCaravanAvionics2LineConn)
       {
         double num = ((CaravanAvionics2LineConnStruct) data.dwData[0]).value;
         if (num != this._caravanAvionics2LineConn)
@@ -1131,7 +1131,7 @@ namespace SimConnect3
         this.avionics2Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 35U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCaravanAltGen2LineConn)
       {
         double num = ((CaravanAltGen2LineConnStruct) data.dwData[0]).value;
         if (num != this._caravanAltGen2LineConn)
@@ -1144,7 +1144,7 @@ namespace SimConnect3
         this.altGen2Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 36U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA62EngineMaster1)
       {
         double num = ((DA62EngineMaster1Struct) data.dwData[0]).value;
         if (num != this._da62EngineMaster1)
@@ -1156,7 +1156,7 @@ namespace SimConnect3
         this.da62EngineMaster1On = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 37U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA62EngineMaster2)
       {
         double num = ((DA62EngineMaster2Struct) data.dwData[0]).value;
         if (num != this._da62EngineMaster2)
@@ -1167,7 +1167,7 @@ namespace SimConnect3
         this.da62EngineMaster2On = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 38U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA40EssentialBus2)
       {
         double num = ((DA40EssentialBus2Struct) data.dwData[0]).value;
         if (num != this._da40EssentialBus2)
@@ -1180,13 +1180,13 @@ namespace SimConnect3
         this.altGen2Off = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 39U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA40BusConnOn3)
       {
         double num = ((DA40BusConnOn3Struct) data.dwData[0]).value;
         // This value is stored on every reply without a redraw.
         this._da40BusConnOn3 = num;
       }
-      else if (data.dwRequestID == 40U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA40CircuitSwitch7)
       {
         double num = ((DA40CircuitSwitch7Struct) data.dwData[0]).value;
         if (num != this._da40CircuitSwitchOn7)
@@ -1201,7 +1201,7 @@ namespace SimConnect3
         this._da40FuelTransferOn = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 41U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestDA40EngineMaster1)
       {
         double num = ((DA40EngineMaster1Struct) data.dwData[0]).value;
         if (num != this._da40EngineMaster1)
@@ -1212,7 +1212,7 @@ namespace SimConnect3
         this.da40EngineMaster1On = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 42U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCirrusDeiceMaster)
       {
         double num = ((CirrusDeiceMasterStruct) data.dwData[0]).value;
         if (num != this._cirrusDeiceMaster)
@@ -1226,7 +1226,7 @@ namespace SimConnect3
         this.deiceActive = flag;
         this.pbMain.Invalidate();
       }
-      else if (data.dwRequestID == 50U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestTbmCrashbar2024)
       {
         // Requests 50 to 57 apply only to the TBM on the 2024 simulator. Requests 113 to 115, 107,
         // 130 and 131 skip that case, so each field keeps a single writer.
@@ -1241,7 +1241,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 51U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestTbmElecSource2024)
       {
         if (this.IsTBM930() && this._isMsfs2024)
         {
@@ -1253,7 +1253,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 52U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestTbmElecGenerator2024)
       {
         if (this.IsTBM930() && this._isMsfs2024)
         {
@@ -1265,7 +1265,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 53U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestTbmFuelSelection2024)
       {
         if (this.IsTBM930() && this._isMsfs2024)
         {
@@ -1278,7 +1278,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 54U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestTbmApTrim2024)
       {
         if (this.IsTBM930() && this._isMsfs2024)
         {
@@ -1290,7 +1290,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 55U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestTbmDeiceCycle1_2024)
       {
         if (this.IsTBM930() && this._isMsfs2024)
         {
@@ -1302,7 +1302,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 56U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestTbmDeiceCycle2_2024)
       {
         if (this.IsTBM930() && this._isMsfs2024)
         {
@@ -1314,7 +1314,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 57U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestTbmInertSep2024)
       {
         if (this.IsTBM930() && this._isMsfs2024)
         {
@@ -1326,7 +1326,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 43U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestC408FuelPump4)
       {
         // The pump switch is reduced to 0 or 1 with no type check. The selector is recomputed only
         // when that bit flips.
@@ -1337,7 +1337,7 @@ namespace SimConnect3
           this.UpdateC408SeSelectorFromPumpSwitches();
         }
       }
-      else if (data.dwRequestID == 44U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestC408Ignition1)
       {
         double num = ((C408Ignition1Struct) data.dwData[0]).value;
         if (this.IsC408())
@@ -1350,7 +1350,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 45U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestC408Ignition2)
       {
         double num = ((C408Ignition2Struct) data.dwData[0]).value;
         if (this.IsC408())
@@ -1363,7 +1363,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 46U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCaravanIgnition1)
       {
         double num = ((CaravanIgnition1Struct) data.dwData[0]).value;
         if (this.IsCaravan())
@@ -1377,7 +1377,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 47U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCaravanStarter1)
       {
         double num = ((CaravanStarter1Struct) data.dwData[0]).value;
         if (this.IsCaravan())
@@ -1396,7 +1396,7 @@ namespace SimConnect3
           }
         }
       }
-      else if (data.dwRequestID == 48U)
+      else if (data.dwRequestID == (uint) REQUESTS.RequestCaravanDeice)
       {
         double num = ((CaravanDeiceStruct) data.dwData[0]).value;
         if (!this.IsCaravan() || this._isMsfs2024)
@@ -1412,7 +1412,7 @@ namespace SimConnect3
       else
       {
         // Any request ID not handled above is ignored.
-        if (data.dwRequestID != 49U)
+        if (data.dwRequestID != (uint) REQUESTS.RequestBonanzaAntiIcePos)
           return;
         double num = ((BonanzaAntiIcePosStruct) data.dwData[0]).value;
         if (!this.IsBonanzaG36() || this._isMsfs2024)
