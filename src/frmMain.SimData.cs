@@ -38,8 +38,7 @@ namespace SimConnect3
         bool wasTbm = this.IsTBM930();
         // From here on the Is* checks see the new aircraft.
         this._currentAircraftTitle = title;
-        Control aircraftTitleLbl = this._aircraftTitleLbl;
-        if (aircraftTitleLbl != null && aircraftTitleLbl.Text != title)
+        if (this._aircraftTitleLbl != null && this._aircraftTitleLbl.Text != title)
           this._aircraftTitleLbl.Text = title;
         // This is an else-if chain, so at most one forced reset runs per reply. It runs only on
         // entering a type. Staying in the same type, or getting the same title again, does not
@@ -102,9 +101,7 @@ namespace SimConnect3
         // Any handle change opens a 2 s window of active reads. The timer may be null before the
         // form has set it up, so starting it is skipped in that case.
         this._flapsActiveReadUntilUtc = DateTime.UtcNow.AddSeconds(2.0);
-        System.Windows.Forms.Timer flapsActiveReadTimer = this._flapsActiveReadTimer;
-        if (flapsActiveReadTimer != null)
-          flapsActiveReadTimer.Start();
+        this._flapsActiveReadTimer?.Start();
         this.pbMain.Invalidate();
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestElevatorTrimPos)
@@ -120,15 +117,15 @@ namespace SimConnect3
         {
           // The wheel animation has 26 frames. A trim change of delta moves (delta/2)*26*35
           // frames. For example, delta 0.02 gives 0.01*910 = 9.1 frames.
-          float frameDelta = (float) (delta / 2.0) * 26f * 35f;
+          float frameDelta = (float) (delta / 2.0) * TRIM_FRAME_COUNT * 35f;
           this.trimFramePos -= frameDelta;
           // In C#, % keeps the sign of the dividend, so the second pass folds negatives into [0,
           // 26). For example, -3 becomes (-3+26)%26 = 23, and -29 becomes (-3+26)%26 = 23.
-          this.trimFramePos = (this.trimFramePos % 26f + 26f) % 26f;
+          this.trimFramePos = (this.trimFramePos % TRIM_FRAME_COUNT + TRIM_FRAME_COUNT) % TRIM_FRAME_COUNT;
         }
-        // While dragging, redraws are limited to one per BTN_SHADOW_H ms. Otherwise the limit is
+        // While dragging, redraws are limited to one per 50 ms. Otherwise the limit is
         // one per 200 ms.
-        double invalidateIntervalMs = this.trimDragging || this._g3kTrimDragging ? BTN_SHADOW_H : 200;
+        double invalidateIntervalMs = this.trimDragging || this._g3kTrimDragging ? 50 : 200;
         // No redraw is made before the picture box has a handle. A redraw skipped by the rate
         // limit is not retried here. The stored value is drawn on the next repaint.
         if (this.pbMain.IsHandleCreated && (DateTime.UtcNow - this._lastElevatorTrimInvalidate).TotalMilliseconds >= invalidateIntervalMs)
@@ -153,9 +150,9 @@ namespace SimConnect3
         this.rudderTrim = value;
         if (!this.rudderTrimDragging && !this._g3kRudderTrimDragging)
         {
-          float frameDelta = (float) (delta / 2.0) * 26f * 35f;
+          float frameDelta = (float) (delta / 2.0) * RUDDER_TRIM_FRAME_COUNT * 35f;
           this.rudderTrimFramePos -= frameDelta;
-          this.rudderTrimFramePos = (this.rudderTrimFramePos % 26f + 26f) % 26f;
+          this.rudderTrimFramePos = (this.rudderTrimFramePos % RUDDER_TRIM_FRAME_COUNT + RUDDER_TRIM_FRAME_COUNT) % RUDDER_TRIM_FRAME_COUNT;
         }
         // Rudder trim redraws use a fixed 50 ms limit, whether or not a drag is in progress.
         if (!this.pbMain.IsHandleCreated || (DateTime.UtcNow - this._lastRudderTrimInvalidate).TotalMilliseconds < 50.0)
@@ -174,10 +171,7 @@ namespace SimConnect3
         // The selector state is recomputed before the 2 s active-read window opens.
         this.UpdateFuelSelectorState();
         this._fuelTankSelectorActiveReadUntilUtc = DateTime.UtcNow.AddSeconds(2.0);
-        System.Windows.Forms.Timer tankSelectorActiveReadTimer = this._fuelTankSelectorActiveReadTimer;
-        if (tankSelectorActiveReadTimer == null)
-          return;
-        tankSelectorActiveReadTimer.Start();
+        this._fuelTankSelectorActiveReadTimer?.Start();
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestFuelTankSelector2)
       {
@@ -187,10 +181,7 @@ namespace SimConnect3
         this._fuelTankSelector2 = currentSelector2Struct.value;
         this.UpdateFuelSelectorState();
         this._fuelTankSelectorActiveReadUntilUtc = DateTime.UtcNow.AddSeconds(2.0);
-        System.Windows.Forms.Timer tankSelectorActiveReadTimer = this._fuelTankSelectorActiveReadTimer;
-        if (tankSelectorActiveReadTimer == null)
-          return;
-        tankSelectorActiveReadTimer.Start();
+        this._fuelTankSelectorActiveReadTimer?.Start();
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestThrottleLeverPos)
       {
@@ -199,9 +190,7 @@ namespace SimConnect3
           return;
         this._thrLeverPos = currentLeverPosStruct.value;
         this._thrLeverActiveReadUntilUtc = DateTime.UtcNow.AddSeconds(2.0);
-        System.Windows.Forms.Timer thrLeverActiveReadTimer = this._thrLeverActiveReadTimer;
-        if (thrLeverActiveReadTimer != null)
-          thrLeverActiveReadTimer.Start();
+        this._thrLeverActiveReadTimer?.Start();
         this.UpdateThrHandleFromLeverPos(false);
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestLightBeacon)
@@ -396,7 +385,7 @@ namespace SimConnect3
       {
         // Active and transmit are always set together. A redraw happens if either one differs.
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
-        if (!(flag != this.com1Active) && !(flag != this.com1Tx))
+        if (flag == this.com1Active && flag == this.com1Tx)
           return;
         this.com1Active = this.com1Tx = flag;
         this.pbMain.Invalidate();
@@ -404,7 +393,7 @@ namespace SimConnect3
       else if (data.dwRequestID == (uint) REQUESTS.RequestCom2)
       {
         bool flag = ((LightBoolStruct) data.dwData[0]).value != 0;
-        if (!(flag != this.com2Active) && !(flag != this.com2Tx))
+        if (flag == this.com2Active && flag == this.com2Tx)
           return;
         this.com2Active = this.com2Tx = flag;
         this.pbMain.Invalidate();
@@ -605,19 +594,16 @@ namespace SimConnect3
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestApDisengaged)
       {
-        int num = ((LightBoolStruct) data.dwData[0]).value;
         // These three flags are stored without a redraw.
-        this._apDisengaged = num;
+        this._apDisengaged = ((LightBoolStruct) data.dwData[0]).value;
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestRudderTrimDisabled)
       {
-        int num = ((LightBoolStruct) data.dwData[0]).value;
-        this._rudderTrimDisabled = num;
+        this._rudderTrimDisabled = ((LightBoolStruct) data.dwData[0]).value;
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestAileronTrimDisabled)
       {
-        int num = ((LightBoolStruct) data.dwData[0]).value;
-        this._aileronTrimDisabled = num;
+        this._aileronTrimDisabled = ((LightBoolStruct) data.dwData[0]).value;
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestPropDeice)
       {
@@ -803,10 +789,10 @@ namespace SimConnect3
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestCowlFlapL)
       {
-        double index = ((LightNumberStruct) data.dwData[0]).value;
+        double percent = ((LightNumberStruct) data.dwData[0]).value;
         // The value is mapped to three bands: below 10 gives 0, 10 up to 70 gives 1, and 70 or
         // more gives 2. For example, 45 gives 1.
-        int num = index < 10.0 ? 0 : (index < 70.0 ? 1 : 2);
+        int num = percent < 10.0 ? 0 : (percent < 70.0 ? 1 : 2);
         if (num == this.cowlFlapL)
           return;
         this.cowlFlapL = num;
@@ -814,8 +800,8 @@ namespace SimConnect3
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestCowlFlapR)
       {
-        double index = ((LightNumberStruct) data.dwData[0]).value;
-        int num = index < 10.0 ? 0 : (index < 70.0 ? 1 : 2);
+        double percent = ((LightNumberStruct) data.dwData[0]).value;
+        int num = percent < 10.0 ? 0 : (percent < 70.0 ? 1 : 2);
         if (num == this.cowlFlapR)
           return;
         this.cowlFlapR = num;
@@ -1017,10 +1003,9 @@ namespace SimConnect3
               mappedPos = 0;
               break;
           }
-          int newPos = mappedPos;
-          if (newPos != this.seSelectorPos && DateTime.UtcNow >= this._seSelectorIgnoreFollowUntil)
+          if (mappedPos != this.seSelectorPos && DateTime.UtcNow >= this._seSelectorIgnoreFollowUntil)
           {
-            this.seSelectorPos = newPos;
+            this.seSelectorPos = mappedPos;
             this.pbMain.Invalidate();
           }
         }
@@ -1044,10 +1029,9 @@ namespace SimConnect3
               c172Pos = 1;
               break;
           }
-          int newC172Pos = c172Pos;
-          if (newC172Pos != this.seSelectorPos && DateTime.UtcNow >= this._seSelectorIgnoreFollowUntil)
+          if (c172Pos != this.seSelectorPos && DateTime.UtcNow >= this._seSelectorIgnoreFollowUntil)
           {
-            this.seSelectorPos = newC172Pos;
+            this.seSelectorPos = c172Pos;
             this.pbMain.Invalidate();
           }
         }
@@ -1182,9 +1166,8 @@ namespace SimConnect3
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestDA40BusConnOn3)
       {
-        double num = ((DA40BusConnOn3Struct) data.dwData[0]).value;
         // This value is stored on every reply without a redraw.
-        this._da40BusConnOn3 = num;
+        this._da40BusConnOn3 = ((DA40BusConnOn3Struct) data.dwData[0]).value;
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestDA40CircuitSwitch7)
       {
