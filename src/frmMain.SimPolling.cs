@@ -30,7 +30,7 @@ namespace SimConnect3
                 return;
 
             string staticMsg   = "Please activate the ";
-            string hilightWord = "SFSmonitor";
+            string highlightWord = "SFSmonitor";
             string trailingMsg = " plugin to complete the functionality of this panelAIR App.";
 
             // Dark dialog form, fixed size
@@ -58,7 +58,7 @@ namespace SimConnect3
                 ScrollBars      = RichTextBoxScrollBars.None, // ← disable scrollbars
                 TabStop         = false,
                 WordWrap        = false,
-                Text            = staticMsg + hilightWord + trailingMsg
+                Text            = staticMsg + highlightWord + trailingMsg
             };
 
             _sfsMissingForm.Controls.Add(rtb);
@@ -74,10 +74,10 @@ namespace SimConnect3
                 rtb.SelectionColor     = Color.White;
                 rtb.SelectionAlignment = HorizontalAlignment.Center;
 
-                string text   = staticMsg + hilightWord + trailingMsg;
+                string text   = staticMsg + highlightWord + trailingMsg;
                 // The word must occur in the text. A -1 index would make Select throw.
-                int idx = text.IndexOf(hilightWord);
-                rtb.Select(idx, hilightWord.Length);
+                int idx = text.IndexOf(highlightWord);
+                rtb.Select(idx, highlightWord.Length);
                 rtb.SelectionFont  = bf;
                 rtb.SelectionColor = Color.DeepSkyBlue;
 
@@ -89,7 +89,7 @@ namespace SimConnect3
             // 1920-wide screen at X 0 gives (1920 - 1640) / 2 = 140.
             _sfsMissingForm.Location = new Point(
                 sc.X + (sc.Width - _sfsMissingForm.Width) / 2,
-                sc.Y + 0);
+                sc.Y);
 
             _sfsMissingForm.Show(this);
         }
@@ -180,9 +180,9 @@ namespace SimConnect3
                         simReconnectPending = true;
                         simReconnectTimer.Start();
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
-                        try { System.IO.File.AppendAllText("panelAIR_App_crash.txt", $"\r\n[SIMCONNECT Dispatch] {ex2}"); } catch { }
+                        try { System.IO.File.AppendAllText("panelAIR_App_crash.txt", $"\r\n[SIMCONNECT Dispatch] {ex}"); } catch { }
                     }
                 }
             }
@@ -336,18 +336,18 @@ private void UpdateThrHandleFromLeverPos(bool includeRightRailCheck)
             {
                 int    lever      = (int)_thrLeverPos;
                 int    railCenter = _thrHandleLeftRailCenterY;
-                int rnd;
+                int unclampedY;
                 // Positive lever values scale 0..16383 onto 0..375 px above the rail centre and
                 // negative values scale 0..-2048 onto 0..250 px below it. For example, lever 8192
                 // gives 8192*375/16383 = 187, so the handle is drawn 187 px above centre, and
                 // lever -1024 gives 125 px below.
                 if (lever >= 0)
-                    rnd = railCenter - (int)(lever * 375L / 16383L);
+                    unclampedY = railCenter - (int)(lever * 375L / 16383L);
                 else
-                    rnd = railCenter - (int)(lever * 250L / 2048L);
+                    unclampedY = railCenter - (int)(lever * 250L / 2048L);
                 // Clamp to the full travel of railCenter-375..railCenter+250, so any lever value
                 // past either end holds the handle at that end.
-                int handleDrawY = Math.Max(railCenter - 375, Math.Min(railCenter + 250, rnd));
+                int handleDrawY = Math.Max(railCenter - 375, Math.Min(railCenter + 250, unclampedY));
                 handleImg.BasePos = new Point(3694, handleDrawY);
 
                 // Repaints at most once every 50 ms. BasePos is still updated on every call, so
@@ -550,11 +550,11 @@ private void UpdateFuelSelectorState()
     {
         int f1 = fuel1Pos, f2 = fuel2Pos;
         if (_fuelTankSelector1 == 0) f1 = 0;
-        else if (_fuelTankSelector1 == ACCEL_W3_CPS) f1 = 1;
+        else if (_fuelTankSelector1 == 19) f1 = 1;
         else if (_fuelTankSelector1 == 20) f1 = 2;
         // else keep current fuel1Pos (animation state)
 
-        if (_fuelTankSelector2 == ACCEL_W3_CPS) f2 = 0;
+        if (_fuelTankSelector2 == 19) f2 = 0;
         else if (_fuelTankSelector2 == 20) f2 = 1;
         else if (_fuelTankSelector2 == 0)  f2 = 2;
         // else keep current fuel2Pos (animation state)
@@ -593,7 +593,7 @@ private void UpdateFuelSelectorState()
         if (f1 != fuel1Pos) { fuel1Pos = f1; changed = true; }
         if (f2 != fuel2Pos) { fuel2Pos = f2; changed = true; }
     }
-    else if (IsCaravan() && System.DateTime.UtcNow < _fuelSel1IgnoreFollowUntil)
+    else if (IsCaravan() && DateTime.UtcNow < _fuelSel1IgnoreFollowUntil)
     {
         // Caravan SEL1 grace — skip typing-over sync; keep current state
     }
@@ -628,17 +628,17 @@ private void UpdateFuelSelectorState()
 
     // Raw 2 targets 245°, raw 3 targets 113°, and anything else targets 0°. A negative current
     // angle means not yet set, so the first value snaps without animating.
-    float _targetAngle = _fuelTankSelector1 == 2 ? 245f : _fuelTankSelector1 == 3 ? 113f : 0f;
+    float targetAngle = _fuelTankSelector1 == 2 ? 245f : _fuelTankSelector1 == 3 ? 113f : 0f;
     // Init 3-way angle silently if not yet set, else smoothly interpolate to SimVar target
     if (_g3kFuelSelAngle < 0f)
     {
-        _g3kFuelSelAngle = _targetAngle;
-        _g3kFuelSelTargetAngle = _targetAngle;
+        _g3kFuelSelAngle = targetAngle;
+        _g3kFuelSelTargetAngle = targetAngle;
     }
-    else if (_targetAngle != _g3kFuelSelTargetAngle)
+    else if (targetAngle != _g3kFuelSelTargetAngle)
     {
         // A new target starts the animation timer; an unchanged target leaves it alone.
-        _g3kFuelSelTargetAngle = _targetAngle;
+        _g3kFuelSelTargetAngle = targetAngle;
         _g3kFuelSelLastPaint = DateTime.MinValue;
         _g3kFuelSelAnimTimer?.Start();
         changed = true;
