@@ -102,14 +102,14 @@ namespace SimConnect3
         }
 
         private void Simconnect_OnRecvOpen(
-            Microsoft.FlightSimulator.SimConnect.SimConnect sender,
-            Microsoft.FlightSimulator.SimConnect.SIMCONNECT_RECV_OPEN data)
+            SimConnect sender,
+            SIMCONNECT_RECV_OPEN data)
         {
             Console.WriteLine("SimConnect connection established");
             // A major version of 12 or higher is treated as MSFS 2024.
             _isMsfs2024 = data.dwApplicationVersionMajor >= 12;
             textBox21.Text = _isMsfs2024 ? "MSFS 2024" : "MSFS 2020";
-            textBox21.ForeColor = System.Drawing.Color.DodgerBlue;
+            textBox21.ForeColor = Color.DodgerBlue;
 
             // The connection is up, so pending reconnect attempts are cancelled.
             simReconnectPending = false;
@@ -129,9 +129,9 @@ namespace SimConnect3
             simconnect.RequestDataOnSimObject(
                 REQUESTS.RequestAircraftTitle,
                 DEFINITIONS.AircraftTitle,
-                Microsoft.FlightSimulator.SimConnect.SimConnect.SIMCONNECT_OBJECT_ID_USER,
-                Microsoft.FlightSimulator.SimConnect.SIMCONNECT_PERIOD.SECOND,
-                Microsoft.FlightSimulator.SimConnect.SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT,
+                SimConnect.SIMCONNECT_OBJECT_ID_USER,
+                SIMCONNECT_PERIOD.SECOND,
+                SIMCONNECT_DATA_REQUEST_FLAG.DEFAULT,
                 0,
                 0,
                 0);
@@ -139,13 +139,13 @@ namespace SimConnect3
         }
 
         private void Simconnect_OnRecvQuit(
-            Microsoft.FlightSimulator.SimConnect.SimConnect sender,
-            Microsoft.FlightSimulator.SimConnect.SIMCONNECT_RECV data)
+            SimConnect sender,
+            SIMCONNECT_RECV data)
         {
             Console.WriteLine("SimConnect connection closed");
 
             textBox21.Text = "waiting";
-            textBox21.ForeColor = System.Drawing.Color.Orange;
+            textBox21.ForeColor = Color.Orange;
 
             if (_aircraftTitleLbl != null) _aircraftTitleLbl.Text = "—";
             _currentAircraftTitle = "";
