@@ -166,7 +166,7 @@ namespace SimConnect3
                 // Flaps indicator strip
                 int calFlapsBaseY = 1594 + flapsIndYOffset;
                 int calFlapsH = 250;
-                var flapsStrip = new Rectangle(flapsIndX - 2, calFlapsBaseY - 2, ACCEL_MAX_PER_WINDOW, calFlapsH + 4);
+                var flapsStrip = new Rectangle(flapsIndX - 2, calFlapsBaseY - 2, 24, calFlapsH + 4);
                 if (flapsStrip.Contains(e.Location))
                 {
                     calibDragFlapsInd = true;
@@ -179,7 +179,7 @@ namespace SimConnect3
                 // Trim indicator strip
                 int calibTrimBaseY = 1537 + trimIndYOffset;
                 int calibTrimH = 459;
-                var trimStrip = new Rectangle(trimIndX - 2, calibTrimBaseY - 2, ACCEL_MAX_PER_WINDOW, calibTrimH + 4);
+                var trimStrip = new Rectangle(trimIndX - 2, calibTrimBaseY - 2, 24, calibTrimH + 4);
                 if (trimStrip.Contains(e.Location))
                 {
                     calibDragTrimInd = true;
@@ -273,7 +273,7 @@ namespace SimConnect3
 
                     // The resize handle overlaps the padded zone rectangle tested next, so it has
                     // to be checked first to be reachable.
-                    var g3kTrimResizeHandle = new Rectangle(_g3kTrimZone.Right - 7, _g3kTrimZone.Bottom - 7, TRI_HALF_WIDTH, TRI_HALF_WIDTH);
+                    var g3kTrimResizeHandle = new Rectangle(_g3kTrimZone.Right - 7, _g3kTrimZone.Bottom - 7, 14, 14);
                     if (g3kTrimResizeHandle.Contains(e.Location))
                     {
                         _calibResizeG3kTrimZone = true;
@@ -307,7 +307,7 @@ namespace SimConnect3
                         return;
                     }
                     // G3K rudder trim zone resize handle
-                    var g3kRudderTrimResizeHandle = new Rectangle(_g3kRudderTrimZone.Right - 7, _g3kRudderTrimZone.Bottom - 7, TRI_HALF_WIDTH, TRI_HALF_WIDTH);
+                    var g3kRudderTrimResizeHandle = new Rectangle(_g3kRudderTrimZone.Right - 7, _g3kRudderTrimZone.Bottom - 7, 14, 14);
                     if (g3kRudderTrimResizeHandle.Contains(e.Location))
                     {
                         _calibResizeG3kRudderTrimZone = true;
@@ -332,7 +332,7 @@ namespace SimConnect3
                 // Trim indicator (rudder) strip
                 int rudderTrimStripLeft  = 2760 + rudderTrimIndXOffset;
                 int rudderTrimStripRight = 3210 + rudderTrimIndXOffset;
-                var rudderTrimStrip = new Rectangle(rudderTrimStripLeft - 2, rudderTrimIndY - BTN_RADIUS, rudderTrimStripRight - rudderTrimStripLeft + ACCEL_MAX_PER_WINDOW, ACCEL_MAX_PER_WINDOW);
+                var rudderTrimStrip = new Rectangle(rudderTrimStripLeft - 2, rudderTrimIndY - 12, rudderTrimStripRight - rudderTrimStripLeft + 24, 24);
                 if (rudderTrimStrip.Contains(e.Location))
                 {
                     calibDragRudderTrimInd = true;

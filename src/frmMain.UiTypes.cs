@@ -302,7 +302,7 @@ namespace SimConnect3
                 new(BasePos.X - ((W - 15) / 2), BasePos.Y - ((H - 15) / 2), W - 15, H - 15);
 
             public Rectangle ResizeHandle => Resizable
-                ? new Rectangle(ClickRect.Right - BTN_RADIUS, ClickRect.Bottom - BTN_RADIUS, 16, 16)
+                ? new Rectangle(ClickRect.Right - 12, ClickRect.Bottom - 12, 16, 16)
                 : Rectangle.Empty;
 
             public Action? OnClick = null;
@@ -483,7 +483,7 @@ namespace SimConnect3
             public Rectangle Bounds => new(BasePos.X, BasePos.Y, (int)ZoomWidth, CalcH);
 
             public Rectangle ResizeHandle =>
-                new(Bounds.Right - BTN_RADIUS, Bounds.Bottom - BTN_RADIUS, 16, 16);
+                new(Bounds.Right - 12, Bounds.Bottom - 12, 16, 16);
 
             /// <summary>
             /// Only the drawn position moves by AnimOffsetY. Bounds and ResizeHandle stay at the
