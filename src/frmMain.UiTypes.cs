@@ -283,8 +283,8 @@ namespace SimConnect3
         {
             public string Name = "";
             public Point BasePos;
-            public int W = 85;
-            public int H = 65;
+            public int W = BTN_CLICK_W;
+            public int H = BTN_CLICK_H;
 
             public bool Resizable = false;
 
