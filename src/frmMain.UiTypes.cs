@@ -242,7 +242,7 @@ namespace SimConnect3
 
         // Returns true if any visible cover image (other than the SE selector cover)
         // covers at least half the area of the given bounds.
-        private static bool IsHiddenByClacCover(List<OverlayImage> list, ref CoverCheckRefs b)
+        private static bool IsHiddenByCoverInList(List<OverlayImage> list, ref CoverCheckRefs b)
         {
             foreach (var o in list)
             {
