@@ -201,19 +201,19 @@ namespace SimConnect3
                             // corner. Some lamps below use 0 or 2 px instead, so each one lines up
                             // with its own button.
                             int ix = r.Right + 5, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apHdgLock == 1)
                             {
                                 // The lit lamp is a 13 px translucent glow starting 3 px left of a
                                 // 7 px opaque core, both 53 px tall. The unlit lamp is a dark 7 px
                                 // bar with a 1 px outline.
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var aprOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_APR_HOLD");
@@ -221,18 +221,18 @@ namespace SimConnect3
                         {
                             var r = aprOv.Bounds;
                             int ix = r.Right + 5, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             // The APR lamp lights only when approach hold and glideslope hold are
                             // both 1. Approach hold on its own leaves it dark.
                             if (_apAprHold == 1 && _apGsHold == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var bcOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_BC");
@@ -240,16 +240,16 @@ namespace SimConnect3
                         {
                             var r = bcOv.Bounds;
                             int ix = r.Right, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apBcHold == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var bankOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_BANK_INC");
@@ -257,18 +257,18 @@ namespace SimConnect3
                         {
                             var r = bankOv.Bounds;
                             int ix = r.Right + 5, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             // The BANK lamp is lit while _apMaxBank is below 0.5, not when it
                             // equals 1 as the other lamps require.
                             if (_apMaxBank < 0.5)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var yawOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_YAW_DMPR");
@@ -276,16 +276,16 @@ namespace SimConnect3
                         {
                             var r = yawOv.Bounds;
                             int ix = r.Right, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apYawDamper == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var masterOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_MASTER");
@@ -295,16 +295,16 @@ namespace SimConnect3
                             // The master lamp uses a 2 px offset on both axes, unlike the 5 px
                             // used by the other lamps.
                             int ix = r.Right + 2, iy = r.Y + 2;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apMaster == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
 
@@ -337,16 +337,16 @@ namespace SimConnect3
                         {
                             var r = vnvOv.Bounds;
                             int ix = r.Right, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apVnavBtn == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
 
@@ -367,20 +367,20 @@ namespace SimConnect3
                             {
                                 var r = ov.Bounds;
                                 int ix = r.Right + xOff, iy = r.Y + 5;
-                                int iw = 53;
+                                int lampH = 53;
                                 if (ledOn)
                                 {
                                     using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200));
-                                    e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
+                                    e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
                                     using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220));
-                                    e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                    e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                                 }
                                 else
                                 {
                                     using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30));
-                                    e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
+                                    e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
                                     using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1);
-                                    e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                    e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                                 }
                             }
                         }
@@ -392,16 +392,16 @@ namespace SimConnect3
                             {
                                 var r = altOv.Bounds;
                                 int ix = r.Right + 5, iy = r.Y + 5;
-                                int iw = 53;
+                                int lampH = 53;
                                 if (_apAltLock == 1)
                                 {
-                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                                 }
                                 else
                                 {
-                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                                 }
                             }
                         }
@@ -413,16 +413,16 @@ namespace SimConnect3
                             {
                                 var r = fdOv.Bounds;
                                 int ix = r.Right + 5, iy = r.Y + 5;
-                                int iw = 53;
+                                int lampH = 53;
                                 if (_apFdActive == 1)
                                 {
-                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                                 }
                                 else
                                 {
-                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                                 }
                             }
                         }
@@ -434,16 +434,16 @@ namespace SimConnect3
                             {
                                 var r = navOv.Bounds;
                                 int ix = r.Right + 5, iy = r.Y + 5;
-                                int iw = 53;
+                                int lampH = 53;
                                 if (_apNav1Lock == 1)
                                 {
-                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                                 }
                                 else
                                 {
-                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                                 }
                             }
                         }
@@ -455,20 +455,19 @@ namespace SimConnect3
                             if (xfrOv != null)
                             {
                                 var r = xfrOv.Bounds;
-                                // The arrow depth ah is taken from ACCEL_MAX_CPS, so changing that
-                                // constant also changes the size of the XFR arrows. aw is the
-                                // arrow height.
-                                int ah = ACCEL_MAX_CPS, aw = 26;
+                                // arrowDepth is how far the arrow points out from the button.
+                                // arrowH is the arrow height.
+                                int arrowDepth = 22, arrowH = 26;
                                 // cy is the top of the arrow, placed so the 26 px arrow is centred
                                 // on the button vertically.
-                                int cy = r.Y + r.Height / 2 - aw / 2;
+                                int cy = r.Y + r.Height / 2 - arrowH / 2;
                                 // Fletxa L: base al costat esquerre del botó, vèrtex cap a l'esquerra.
                                 int lx0 = r.X - 5;
                                 var ptsL = new[]
                                 {
                                     new Point(lx0, cy),
-                                    new Point(lx0, cy + aw),
-                                    new Point(lx0 - ah, cy + aw / 2)
+                                    new Point(lx0, cy + arrowH),
+                                    new Point(lx0 - arrowDepth, cy + arrowH / 2)
                                 };
                                 int lxo = lx0 + 3;
                                 // The glow triangle extends 3 px past the arrow on every side. Its
@@ -477,8 +476,8 @@ namespace SimConnect3
                                 var ptsLOut = new[]
                                 {
                                     new Point(lxo, cy - 3),
-                                    new Point(lxo, cy + aw + 3),
-                                    new Point(lx0 - ah - 3, cy + aw / 2)
+                                    new Point(lxo, cy + arrowH + 3),
+                                    new Point(lx0 - arrowDepth - 3, cy + arrowH / 2)
                                 };
                                 // The left arrow lights when _xfrPushL is 0 and the right arrow
                                 // lights when it is 1, so exactly one is lit for those values. Any
@@ -502,15 +501,15 @@ namespace SimConnect3
                                 var ptsR = new[]
                                 {
                                     new Point(rx0, cy),
-                                    new Point(rx0, cy + aw),
-                                    new Point(rx0 + ah, cy + aw / 2)
+                                    new Point(rx0, cy + arrowH),
+                                    new Point(rx0 + arrowDepth, cy + arrowH / 2)
                                 };
                                 int rxo = rx0 - 3;
                                 var ptsROut = new[]
                                 {
                                     new Point(rxo, cy - 3),
-                                    new Point(rxo, cy + aw + 3),
-                                    new Point(rx0 + ah + 3, cy + aw / 2)
+                                    new Point(rxo, cy + arrowH + 3),
+                                    new Point(rx0 + arrowDepth + 3, cy + arrowH / 2)
                                 };
                                 if (_xfrPushL == 1)
                                 {
