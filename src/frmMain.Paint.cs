@@ -574,7 +574,7 @@ namespace SimConnect3
                         ltOv3k.AnimOffsetY = lgearHandleUp ? -50 : 7;
 
                     // Trim del G3K: vídeo + barra sense transparències (mateixa lògica que G1000)
-                    int trimPos3k = (int)trimFramePos % 26;
+                    int trimPos3k = (int)trimFramePos % TRIM_FRAME_COUNT;
                     // The frame index is the integer part of trimFramePos modulo 26, so the frame
                     // arrays need 26 entries. A negative trimFramePos gives a negative index.
                     var vframe3k = trimFrames[trimPos3k];
@@ -625,7 +625,7 @@ namespace SimConnect3
                     }
 
                     // Vídeo i indicador del trim de timó del G3K
-                    int ruddFramePos3k = ((int)rudderTrimFramePos) % 26;
+                    int ruddFramePos3k = ((int)rudderTrimFramePos) % RUDDER_TRIM_FRAME_COUNT;
                     var ruddFrame3k = rudderTrimFrames[ruddFramePos3k];
                     if (ruddFrame3k != null)
                     {
@@ -967,7 +967,7 @@ namespace SimConnect3
                 }
 
                 // Trim Slider (video + tall sense transparencia)
-                int trimPos = (int)trimFramePos % 26;
+                int trimPos = (int)trimFramePos % TRIM_FRAME_COUNT;
                 var frame = trimFrames[trimPos];
                 if (frame != null)
                 {
@@ -1006,7 +1006,7 @@ namespace SimConnect3
                 }
 
                 // Rudder trim: vídeo i indicador
-                int ruddPos = ((int)rudderTrimFramePos) % 26;
+                int ruddPos = ((int)rudderTrimFramePos) % RUDDER_TRIM_FRAME_COUNT;
                 var ruddFrame = rudderTrimFrames[ruddPos];
                 if (ruddFrame != null)
                 {
