@@ -567,7 +567,7 @@ namespace SimConnect3
                     // This shifts the image 30 px per unit of _g3kFlapsAnimDir, and 0 leaves it in
                     // place.
                     if (flpOv3k != null)
-                        flpOv3k.AnimOffsetY = _g3kFlapsAnimDir != 0 ? _g3kFlapsAnimDir * 30 : 0;
+                        flpOv3k.AnimOffsetY = _g3kFlapsAnimDir * 30;
 
                     var ltOv3k = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_LGEAR_SW");
                     if (ltOv3k != null)
@@ -686,7 +686,7 @@ namespace SimConnect3
                         // Drawing npos - 1 inner ticks plus the two end ticks gives npos + 1
                         // marks. Example: npos 4 gives a step of 48.25 and marks at 0, 48, 96, 144
                         // and 193 px down the track.
-                        float step3k = 193f / (float)npos;
+                        float step3k = 193f / npos;
                         for (int i = 1; i < npos; i++)
                         {
                             int ty = (int)(trackTopY + step3k * i);
@@ -875,8 +875,8 @@ namespace SimConnect3
                     // last marks fall at 445 + 1144 = 1589 and 1589 + 235 = 1824, the same places
                     // as the two fixed marks above. Example: 4 positions gives a step of 58.75 and
                     // marks at 1589, 1647, 1706, 1765 and 1824 (before flapsIndYOffset).
-                    int numTicks = flapsNumPositions - 1 + 1;
-                    float step = (float)235 / numTicks;
+                    int numTicks = flapsNumPositions;
+                    float step = 235f / numTicks;
                     for (int t = 0; t <= numTicks; t++)
                     {
                         int ty = (int)(445 + step * t) + 1144 + flapsIndYOffset;
@@ -891,7 +891,6 @@ namespace SimConnect3
                 // Cercle indicador de flaps
                 if (flapsNumPositions > 0)
                 {
-                    float poscPalanca = (float)flapsPoscPalanca;
                     int circleWidth = 20;
                     int circleHeight = 20;
                     // The flap circle centre travels from 1594 to 1824, a range of 230 px.
@@ -899,9 +898,9 @@ namespace SimConnect3
                     float Adalt = 1594;
                     float Abaix = 1824;
                     float range = Abaix - Adalt;
-                    float step = range / (float)flapsNumPositions;
+                    float step = range / flapsNumPositions;
 
-                    flapsCircleY_Target = Adalt + step * poscPalanca;
+                    flapsCircleY_Target = Adalt + step * flapsPoscPalanca;
 
                     // Inicia l'animació quan canvia la posició de la palanca
                     if (flapsPoscPalanca != flapsPoscPalanca_Last)
@@ -1047,7 +1046,7 @@ namespace SimConnect3
                 {
                     // The offset is stored in both the field and the SW_FLAPS overlay, and the
                     // overlay uses it through AnimatedBounds in the loop below.
-                    int fa = flapsAnimDir != 0 ? flapsAnimDir * 30 : 0;
+                    int fa = flapsAnimDir * 30;
                     flapsAnimOffsetY = fa;
                     var fOv = overlayImages.FirstOrDefault(o => o.Name == "SW_FLAPS");
                     if (fOv != null) fOv.AnimOffsetY = fa;
@@ -1091,7 +1090,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 27, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"FUEL TRANSF", font,
+                    e.Graphics.DrawString("FUEL TRANSF", font,
                         Brushes.White, daFuelOv.Bounds, fmt);
                 }
 
@@ -1105,7 +1104,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                        LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"STBY\nALT PWR", font,
+                    e.Graphics.DrawString("STBY\nALT PWR", font,
                         Brushes.White, genOv.Bounds, fmt);
                 }
 
@@ -1118,7 +1117,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                        LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"ESS\nBUS", font,
+                    e.Graphics.DrawString("ESS\nBUS", font,
                         Brushes.White, essOv.Bounds, fmt);
                 }
 
@@ -1163,7 +1162,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"MASTER", font,
+                    e.Graphics.DrawString("MASTER", font,
                         Brushes.White, daMtrOv.Bounds, fmt);
                 }
 
@@ -1184,7 +1183,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"MASTER", font,
+                    e.Graphics.DrawString("MASTER", font,
                         Brushes.White, daMtrOv2.Bounds, fmt);
                 }
                 var daMtrCov2 = overlayImages.FirstOrDefault(o => o.Name == "SW_DA62_MASTER_COVER_2");
@@ -1204,7 +1203,7 @@ namespace SimConnect3
                                                GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"Diamond DA-62", font,
+                    e.Graphics.DrawString("Diamond DA-62", font,
                         Brushes.White, daTlOv.Bounds, fmt);
                 }
 
@@ -1218,7 +1217,7 @@ namespace SimConnect3
                                                GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"Diamond DA40", font,
+                    e.Graphics.DrawString("Diamond DA40", font,
                         Brushes.White, da40TlOv.Bounds, fmt);
                 }
 
@@ -1232,7 +1231,7 @@ namespace SimConnect3
                                                GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"Cessna Caravan", font,
+                    e.Graphics.DrawString("Cessna Caravan", font,
                         Brushes.White, crTlOv.Bounds, fmt);
                 }
 
@@ -1246,7 +1245,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"GENE\nRATOR", font,
+                    e.Graphics.DrawString("GENE\nRATOR", font,
                         Brushes.White, cgOv.Bounds, fmt);
                 }
 
@@ -1311,7 +1310,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 48, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"FUEL TANK\nSELECTORS", font,
+                    e.Graphics.DrawString("FUEL TANK\nSELECTORS", font,
                         Brushes.White, seLblOv.Bounds, fmt);
                 }
 
@@ -1623,7 +1622,7 @@ namespace SimConnect3
 
                     foreach (var tri in audioTriangles)
                     {
-                        var rect = new Rectangle((int)tri.BasePos.X - 15, (int)tri.BasePos.Y - 10, 30, 20);
+                        var rect = new Rectangle(tri.BasePos.X - 15, tri.BasePos.Y - 10, 30, 20);
                         e.Graphics.FillRectangle(triFill, rect);
                         e.Graphics.DrawRectangle(pen, rect);
                         e.Graphics.DrawString(tri.Name, smallFont, textBrush, rect, fmt);
