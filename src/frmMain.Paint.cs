@@ -541,19 +541,19 @@ namespace SimConnect3
                         // that part. Because the shift is always less than one full dark+light
                         // pair, the first stripe drawn is always dark, so the pattern scrolls
                         // smoothly and does not flip.
-                        int ledTopY = g3kApSliderZone.Y - wheelMod;
+                        int stripeTopY = g3kApSliderZone.Y - wheelMod;
                         var state = e.Graphics.Save();
                         // SetClip replaces the current clip, including the demo-mode clip. Save
                         // and Restore bring that clip back afterwards. The clip rectangle is given
                         // in design coordinates, so it follows the current transform.
                         e.Graphics.SetClip(g3kApSliderZone);
-                        using var ledDark = new SolidBrush(Color.FromArgb(20, 20, 20));
-                        using var ledWhite = new SolidBrush(Color.FromArgb(220, 220, 220));
-                        int iy = ledTopY;
+                        using var stripeDark = new SolidBrush(Color.FromArgb(20, 20, 20));
+                        using var stripeLight = new SolidBrush(Color.FromArgb(220, 220, 220));
+                        int iy = stripeTopY;
                         int idx = 0;
                         while (iy < g3kApSliderZone.Bottom)
                         {
-                            e.Graphics.FillRectangle(idx % 2 == 0 ? ledDark : ledWhite,
+                            e.Graphics.FillRectangle(idx % 2 == 0 ? stripeDark : stripeLight,
                                 g3kApSliderZone.X, iy, g3kApSliderZone.Width, 10);
                             iy += 10;
                             idx++;
@@ -752,9 +752,9 @@ namespace SimConnect3
                                 _g3kFlapsCircleY_Current = _g3kFlapsCircleY_Target;
                             }
 
-                            int idyr = (int)Math.Round(_g3kFlapsCircleY_Current) - 8;
+                            int circleTopY = (int)Math.Round(_g3kFlapsCircleY_Current) - 8;
                             e.Graphics.FillEllipse(Brushes.White, new Rectangle(
-                                _g3kFlapsIndX, idyr, 17, 17));
+                                _g3kFlapsIndX, circleTopY, 17, 17));
 
                             if (calibrationMode)
                             {
@@ -949,8 +949,8 @@ namespace SimConnect3
                     // flapsIndYOffset is added only here, when the circle is drawn, and not in the
                     // animation target. Changing the offset moves the circle at once with no
                     // animation. In the G3K path the offset is already part of trackTopY instead.
-                    int iyd = (int)Math.Round(flapsCircleY_Current) - circleHeight / 2 + flapsIndYOffset;
-                    e.Graphics.FillEllipse(Brushes.White, new Rectangle(flapsIndX, iyd, circleWidth, circleHeight));
+                    int circleTopY = (int)Math.Round(flapsCircleY_Current) - circleHeight / 2 + flapsIndYOffset;
+                    e.Graphics.FillEllipse(Brushes.White, new Rectangle(flapsIndX, circleTopY, circleWidth, circleHeight));
 
                     if (calibrationMode)
                     {
@@ -1031,13 +1031,13 @@ namespace SimConnect3
                 }
                 if (calibrationMode)
                 {
-                    // ry holds the left x of the rudder track here, not a y value.
-                    int ry = rudLeftX + rudderTrimIndXOffset;
-                    int rh = rudRightX - rudLeftX + 20;
+                    // stripLeftX holds the left x of the rudder track.
+                    int stripLeftX = rudLeftX + rudderTrimIndXOffset;
+                    int stripW = rudRightX - rudLeftX + 20;
                     using var pen = new Pen(Color.Lime, 2);
                     using var font = new Font("Arial", 7);
-                    e.Graphics.DrawRectangle(pen, new Rectangle(ry - 2, rudderTrimIndY - 10, rh + 4, 20));
-                    e.Graphics.DrawString("RRI", font, Brushes.Lime, new PointF(ry, rudderTrimIndY - 28));
+                    e.Graphics.DrawRectangle(pen, new Rectangle(stripLeftX - 2, rudderTrimIndY - 10, stripW + 4, 20));
+                    e.Graphics.DrawString("RRI", font, Brushes.Lime, new PointF(stripLeftX, rudderTrimIndY - 28));
                     e.Graphics.DrawRectangle(pen, new Rectangle(rudderTrimZone.X - 2, rudderTrimZone.Y - 2, rudderTrimZone.Width + 4, rudderTrimZone.Height + 4));
                     e.Graphics.DrawString("RRZ", font, Brushes.Lime, new PointF(rudderTrimZone.X, rudderTrimZone.Y - 16));
                 }
