@@ -265,7 +265,7 @@ namespace SimConnect3
             return false;
         }
 
-        private async Task G3KTelem_ENG_START_RELEASE()
+        private async Task ReleaseStarter1AfterDelay()
         {
             // simconnect is read after the delay, so a connection gone during the wait skips the
             // send. The 0 data releases starter 1 four seconds later.
@@ -273,7 +273,7 @@ namespace SimConnect3
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.STARTER1_SET, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
 
-        private async Task G3KTelem_ENG_START_RELEASE2()
+        private async Task ReleaseStarter2AfterDelay()
         {
             await Task.Delay(4000);
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.STARTER2_SET, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
