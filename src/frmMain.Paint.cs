@@ -201,19 +201,19 @@ namespace SimConnect3
                             // corner. Some lamps below use 0 or 2 px instead, so each one lines up
                             // with its own button.
                             int ix = r.Right + 5, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apHdgLock == 1)
                             {
                                 // The lit lamp is a 13 px translucent glow starting 3 px left of a
                                 // 7 px opaque core, both 53 px tall. The unlit lamp is a dark 7 px
                                 // bar with a 1 px outline.
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var aprOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_APR_HOLD");
@@ -221,18 +221,18 @@ namespace SimConnect3
                         {
                             var r = aprOv.Bounds;
                             int ix = r.Right + 5, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             // The APR lamp lights only when approach hold and glideslope hold are
                             // both 1. Approach hold on its own leaves it dark.
                             if (_apAprHold == 1 && _apGsHold == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var bcOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_BC");
@@ -240,16 +240,16 @@ namespace SimConnect3
                         {
                             var r = bcOv.Bounds;
                             int ix = r.Right, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apBcHold == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var bankOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_BANK_INC");
@@ -257,18 +257,18 @@ namespace SimConnect3
                         {
                             var r = bankOv.Bounds;
                             int ix = r.Right + 5, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             // The BANK lamp is lit while _apMaxBank is below 0.5, not when it
                             // equals 1 as the other lamps require.
                             if (_apMaxBank < 0.5)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var yawOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_YAW_DMPR");
@@ -276,16 +276,16 @@ namespace SimConnect3
                         {
                             var r = yawOv.Bounds;
                             int ix = r.Right, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apYawDamper == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
                         var masterOv = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_AP_MASTER");
@@ -295,16 +295,16 @@ namespace SimConnect3
                             // The master lamp uses a 2 px offset on both axes, unlike the 5 px
                             // used by the other lamps.
                             int ix = r.Right + 2, iy = r.Y + 2;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apMaster == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
 
@@ -337,16 +337,16 @@ namespace SimConnect3
                         {
                             var r = vnvOv.Bounds;
                             int ix = r.Right, iy = r.Y + 5;
-                            int iw = 53;
+                            int lampH = 53;
                             if (_apVnavBtn == 1)
                             {
-                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                             }
                             else
                             {
-                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                             }
                         }
 
@@ -367,20 +367,20 @@ namespace SimConnect3
                             {
                                 var r = ov.Bounds;
                                 int ix = r.Right + xOff, iy = r.Y + 5;
-                                int iw = 53;
+                                int lampH = 53;
                                 if (ledOn)
                                 {
                                     using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200));
-                                    e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
+                                    e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
                                     using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220));
-                                    e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                    e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                                 }
                                 else
                                 {
                                     using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30));
-                                    e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
+                                    e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
                                     using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1);
-                                    e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                    e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                                 }
                             }
                         }
@@ -392,16 +392,16 @@ namespace SimConnect3
                             {
                                 var r = altOv.Bounds;
                                 int ix = r.Right + 5, iy = r.Y + 5;
-                                int iw = 53;
+                                int lampH = 53;
                                 if (_apAltLock == 1)
                                 {
-                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                                 }
                                 else
                                 {
-                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                                 }
                             }
                         }
@@ -413,16 +413,16 @@ namespace SimConnect3
                             {
                                 var r = fdOv.Bounds;
                                 int ix = r.Right + 5, iy = r.Y + 5;
-                                int iw = 53;
+                                int lampH = 53;
                                 if (_apFdActive == 1)
                                 {
-                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                                 }
                                 else
                                 {
-                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                                 }
                             }
                         }
@@ -434,16 +434,16 @@ namespace SimConnect3
                             {
                                 var r = navOv.Bounds;
                                 int ix = r.Right + 5, iy = r.Y + 5;
-                                int iw = 53;
+                                int lampH = 53;
                                 if (_apNav1Lock == 1)
                                 {
-                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, iw);
-                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, iw);
+                                    using var b1 = new SolidBrush(Color.FromArgb(80, 255, 255, 200)); e.Graphics.FillRectangle(b1, ix - 3, iy, 13, lampH);
+                                    using var b2 = new SolidBrush(Color.FromArgb(255, 255, 255, 220)); e.Graphics.FillRectangle(b2, ix, iy, 7, lampH);
                                 }
                                 else
                                 {
-                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, iw);
-                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, iw - 1);
+                                    using var b3 = new SolidBrush(Color.FromArgb(255, 35, 35, 30)); e.Graphics.FillRectangle(b3, ix, iy, 7, lampH);
+                                    using var pen = new Pen(Color.FromArgb(160, 100, 100, 90), 1); e.Graphics.DrawRectangle(pen, ix, iy, 6, lampH - 1);
                                 }
                             }
                         }
@@ -455,20 +455,19 @@ namespace SimConnect3
                             if (xfrOv != null)
                             {
                                 var r = xfrOv.Bounds;
-                                // The arrow depth ah is taken from ACCEL_MAX_CPS, so changing that
-                                // constant also changes the size of the XFR arrows. aw is the
-                                // arrow height.
-                                int ah = ACCEL_MAX_CPS, aw = 26;
+                                // arrowDepth is how far the arrow points out from the button.
+                                // arrowH is the arrow height.
+                                int arrowDepth = 22, arrowH = 26;
                                 // cy is the top of the arrow, placed so the 26 px arrow is centred
                                 // on the button vertically.
-                                int cy = r.Y + r.Height / 2 - aw / 2;
+                                int cy = r.Y + r.Height / 2 - arrowH / 2;
                                 // Fletxa L: base al costat esquerre del botó, vèrtex cap a l'esquerra.
                                 int lx0 = r.X - 5;
                                 var ptsL = new[]
                                 {
                                     new Point(lx0, cy),
-                                    new Point(lx0, cy + aw),
-                                    new Point(lx0 - ah, cy + aw / 2)
+                                    new Point(lx0, cy + arrowH),
+                                    new Point(lx0 - arrowDepth, cy + arrowH / 2)
                                 };
                                 int lxo = lx0 + 3;
                                 // The glow triangle extends 3 px past the arrow on every side. Its
@@ -477,8 +476,8 @@ namespace SimConnect3
                                 var ptsLOut = new[]
                                 {
                                     new Point(lxo, cy - 3),
-                                    new Point(lxo, cy + aw + 3),
-                                    new Point(lx0 - ah - 3, cy + aw / 2)
+                                    new Point(lxo, cy + arrowH + 3),
+                                    new Point(lx0 - arrowDepth - 3, cy + arrowH / 2)
                                 };
                                 // The left arrow lights when _xfrPushL is 0 and the right arrow
                                 // lights when it is 1, so exactly one is lit for those values. Any
@@ -502,15 +501,15 @@ namespace SimConnect3
                                 var ptsR = new[]
                                 {
                                     new Point(rx0, cy),
-                                    new Point(rx0, cy + aw),
-                                    new Point(rx0 + ah, cy + aw / 2)
+                                    new Point(rx0, cy + arrowH),
+                                    new Point(rx0 + arrowDepth, cy + arrowH / 2)
                                 };
                                 int rxo = rx0 - 3;
                                 var ptsROut = new[]
                                 {
                                     new Point(rxo, cy - 3),
-                                    new Point(rxo, cy + aw + 3),
-                                    new Point(rx0 + ah + 3, cy + aw / 2)
+                                    new Point(rxo, cy + arrowH + 3),
+                                    new Point(rx0 + arrowDepth + 3, cy + arrowH / 2)
                                 };
                                 if (_xfrPushL == 1)
                                 {
@@ -542,19 +541,19 @@ namespace SimConnect3
                         // that part. Because the shift is always less than one full dark+light
                         // pair, the first stripe drawn is always dark, so the pattern scrolls
                         // smoothly and does not flip.
-                        int ledTopY = g3kApSliderZone.Y - wheelMod;
+                        int stripeTopY = g3kApSliderZone.Y - wheelMod;
                         var state = e.Graphics.Save();
                         // SetClip replaces the current clip, including the demo-mode clip. Save
                         // and Restore bring that clip back afterwards. The clip rectangle is given
                         // in design coordinates, so it follows the current transform.
                         e.Graphics.SetClip(g3kApSliderZone);
-                        using var ledDark = new SolidBrush(Color.FromArgb(20, 20, 20));
-                        using var ledWhite = new SolidBrush(Color.FromArgb(220, 220, 220));
-                        int iy = ledTopY;
+                        using var stripeDark = new SolidBrush(Color.FromArgb(20, 20, 20));
+                        using var stripeLight = new SolidBrush(Color.FromArgb(220, 220, 220));
+                        int iy = stripeTopY;
                         int idx = 0;
                         while (iy < g3kApSliderZone.Bottom)
                         {
-                            e.Graphics.FillRectangle(idx % 2 == 0 ? ledDark : ledWhite,
+                            e.Graphics.FillRectangle(idx % 2 == 0 ? stripeDark : stripeLight,
                                 g3kApSliderZone.X, iy, g3kApSliderZone.Width, 10);
                             iy += 10;
                             idx++;
@@ -568,14 +567,14 @@ namespace SimConnect3
                     // This shifts the image 30 px per unit of _g3kFlapsAnimDir, and 0 leaves it in
                     // place.
                     if (flpOv3k != null)
-                        flpOv3k.AnimOffsetY = _g3kFlapsAnimDir != 0 ? _g3kFlapsAnimDir * 30 : 0;
+                        flpOv3k.AnimOffsetY = _g3kFlapsAnimDir * 30;
 
                     var ltOv3k = g3000OverlayImages.FirstOrDefault(o => o.Name == "G3K_LGEAR_SW");
                     if (ltOv3k != null)
                         ltOv3k.AnimOffsetY = lgearHandleUp ? -50 : 7;
 
                     // Trim del G3K: vídeo + barra sense transparències (mateixa lògica que G1000)
-                    int trimPos3k = (int)trimFramePos % 26;
+                    int trimPos3k = (int)trimFramePos % TRIM_FRAME_COUNT;
                     // The frame index is the integer part of trimFramePos modulo 26, so the frame
                     // arrays need 26 entries. A negative trimFramePos gives a negative index.
                     var vframe3k = trimFrames[trimPos3k];
@@ -626,7 +625,7 @@ namespace SimConnect3
                     }
 
                     // Vídeo i indicador del trim de timó del G3K
-                    int ruddFramePos3k = ((int)rudderTrimFramePos) % 26;
+                    int ruddFramePos3k = ((int)rudderTrimFramePos) % RUDDER_TRIM_FRAME_COUNT;
                     var ruddFrame3k = rudderTrimFrames[ruddFramePos3k];
                     if (ruddFrame3k != null)
                     {
@@ -687,7 +686,7 @@ namespace SimConnect3
                         // Drawing npos - 1 inner ticks plus the two end ticks gives npos + 1
                         // marks. Example: npos 4 gives a step of 48.25 and marks at 0, 48, 96, 144
                         // and 193 px down the track.
-                        float step3k = 193f / (float)npos;
+                        float step3k = 193f / npos;
                         for (int i = 1; i < npos; i++)
                         {
                             int ty = (int)(trackTopY + step3k * i);
@@ -753,9 +752,9 @@ namespace SimConnect3
                                 _g3kFlapsCircleY_Current = _g3kFlapsCircleY_Target;
                             }
 
-                            int idyr = (int)Math.Round(_g3kFlapsCircleY_Current) - 8;
+                            int circleTopY = (int)Math.Round(_g3kFlapsCircleY_Current) - 8;
                             e.Graphics.FillEllipse(Brushes.White, new Rectangle(
-                                _g3kFlapsIndX, idyr, 17, 17));
+                                _g3kFlapsIndX, circleTopY, 17, 17));
 
                             if (calibrationMode)
                             {
@@ -876,8 +875,8 @@ namespace SimConnect3
                     // last marks fall at 445 + 1144 = 1589 and 1589 + 235 = 1824, the same places
                     // as the two fixed marks above. Example: 4 positions gives a step of 58.75 and
                     // marks at 1589, 1647, 1706, 1765 and 1824 (before flapsIndYOffset).
-                    int numTicks = flapsNumPositions - 1 + 1;
-                    float step = (float)235 / numTicks;
+                    int numTicks = flapsNumPositions;
+                    float step = 235f / numTicks;
                     for (int t = 0; t <= numTicks; t++)
                     {
                         int ty = (int)(445 + step * t) + 1144 + flapsIndYOffset;
@@ -892,7 +891,6 @@ namespace SimConnect3
                 // Cercle indicador de flaps
                 if (flapsNumPositions > 0)
                 {
-                    float poscPalanca = (float)flapsPoscPalanca;
                     int circleWidth = 20;
                     int circleHeight = 20;
                     // The flap circle centre travels from 1594 to 1824, a range of 230 px.
@@ -900,9 +898,9 @@ namespace SimConnect3
                     float Adalt = 1594;
                     float Abaix = 1824;
                     float range = Abaix - Adalt;
-                    float step = range / (float)flapsNumPositions;
+                    float step = range / flapsNumPositions;
 
-                    flapsCircleY_Target = Adalt + step * poscPalanca;
+                    flapsCircleY_Target = Adalt + step * flapsPoscPalanca;
 
                     // Inicia l'animació quan canvia la posició de la palanca
                     if (flapsPoscPalanca != flapsPoscPalanca_Last)
@@ -951,8 +949,8 @@ namespace SimConnect3
                     // flapsIndYOffset is added only here, when the circle is drawn, and not in the
                     // animation target. Changing the offset moves the circle at once with no
                     // animation. In the G3K path the offset is already part of trackTopY instead.
-                    int iyd = (int)Math.Round(flapsCircleY_Current) - circleHeight / 2 + flapsIndYOffset;
-                    e.Graphics.FillEllipse(Brushes.White, new Rectangle(flapsIndX, iyd, circleWidth, circleHeight));
+                    int circleTopY = (int)Math.Round(flapsCircleY_Current) - circleHeight / 2 + flapsIndYOffset;
+                    e.Graphics.FillEllipse(Brushes.White, new Rectangle(flapsIndX, circleTopY, circleWidth, circleHeight));
 
                     if (calibrationMode)
                     {
@@ -968,7 +966,7 @@ namespace SimConnect3
                 }
 
                 // Trim Slider (video + tall sense transparencia)
-                int trimPos = (int)trimFramePos % 26;
+                int trimPos = (int)trimFramePos % TRIM_FRAME_COUNT;
                 var frame = trimFrames[trimPos];
                 if (frame != null)
                 {
@@ -1007,7 +1005,7 @@ namespace SimConnect3
                 }
 
                 // Rudder trim: vídeo i indicador
-                int ruddPos = ((int)rudderTrimFramePos) % 26;
+                int ruddPos = ((int)rudderTrimFramePos) % RUDDER_TRIM_FRAME_COUNT;
                 var ruddFrame = rudderTrimFrames[ruddPos];
                 if (ruddFrame != null)
                 {
@@ -1033,13 +1031,13 @@ namespace SimConnect3
                 }
                 if (calibrationMode)
                 {
-                    // ry holds the left x of the rudder track here, not a y value.
-                    int ry = rudLeftX + rudderTrimIndXOffset;
-                    int rh = rudRightX - rudLeftX + 20;
+                    // stripLeftX holds the left x of the rudder track.
+                    int stripLeftX = rudLeftX + rudderTrimIndXOffset;
+                    int stripW = rudRightX - rudLeftX + 20;
                     using var pen = new Pen(Color.Lime, 2);
                     using var font = new Font("Arial", 7);
-                    e.Graphics.DrawRectangle(pen, new Rectangle(ry - 2, rudderTrimIndY - 10, rh + 4, 20));
-                    e.Graphics.DrawString("RRI", font, Brushes.Lime, new PointF(ry, rudderTrimIndY - 28));
+                    e.Graphics.DrawRectangle(pen, new Rectangle(stripLeftX - 2, rudderTrimIndY - 10, stripW + 4, 20));
+                    e.Graphics.DrawString("RRI", font, Brushes.Lime, new PointF(stripLeftX, rudderTrimIndY - 28));
                     e.Graphics.DrawRectangle(pen, new Rectangle(rudderTrimZone.X - 2, rudderTrimZone.Y - 2, rudderTrimZone.Width + 4, rudderTrimZone.Height + 4));
                     e.Graphics.DrawString("RRZ", font, Brushes.Lime, new PointF(rudderTrimZone.X, rudderTrimZone.Y - 16));
                 }
@@ -1048,7 +1046,7 @@ namespace SimConnect3
                 {
                     // The offset is stored in both the field and the SW_FLAPS overlay, and the
                     // overlay uses it through AnimatedBounds in the loop below.
-                    int fa = flapsAnimDir != 0 ? flapsAnimDir * 30 : 0;
+                    int fa = flapsAnimDir * 30;
                     flapsAnimOffsetY = fa;
                     var fOv = overlayImages.FirstOrDefault(o => o.Name == "SW_FLAPS");
                     if (fOv != null) fOv.AnimOffsetY = fa;
@@ -1092,7 +1090,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 27, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"FUEL TRANSF", font,
+                    e.Graphics.DrawString("FUEL TRANSF", font,
                         Brushes.White, daFuelOv.Bounds, fmt);
                 }
 
@@ -1106,7 +1104,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                        LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"STBY\nALT PWR", font,
+                    e.Graphics.DrawString("STBY\nALT PWR", font,
                         Brushes.White, genOv.Bounds, fmt);
                 }
 
@@ -1119,7 +1117,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                        LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"ESS\nBUS", font,
+                    e.Graphics.DrawString("ESS\nBUS", font,
                         Brushes.White, essOv.Bounds, fmt);
                 }
 
@@ -1164,7 +1162,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"MASTER", font,
+                    e.Graphics.DrawString("MASTER", font,
                         Brushes.White, daMtrOv.Bounds, fmt);
                 }
 
@@ -1185,7 +1183,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"MASTER", font,
+                    e.Graphics.DrawString("MASTER", font,
                         Brushes.White, daMtrOv2.Bounds, fmt);
                 }
                 var daMtrCov2 = overlayImages.FirstOrDefault(o => o.Name == "SW_DA62_MASTER_COVER_2");
@@ -1205,7 +1203,7 @@ namespace SimConnect3
                                                GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"Diamond DA-62", font,
+                    e.Graphics.DrawString("Diamond DA-62", font,
                         Brushes.White, daTlOv.Bounds, fmt);
                 }
 
@@ -1219,7 +1217,7 @@ namespace SimConnect3
                                                GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"Diamond DA40", font,
+                    e.Graphics.DrawString("Diamond DA40", font,
                         Brushes.White, da40TlOv.Bounds, fmt);
                 }
 
@@ -1233,7 +1231,7 @@ namespace SimConnect3
                                                GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"Cessna Caravan", font,
+                    e.Graphics.DrawString("Cessna Caravan", font,
                         Brushes.White, crTlOv.Bounds, fmt);
                 }
 
@@ -1247,7 +1245,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 32, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"GENE\nRATOR", font,
+                    e.Graphics.DrawString("GENE\nRATOR", font,
                         Brushes.White, cgOv.Bounds, fmt);
                 }
 
@@ -1312,7 +1310,7 @@ namespace SimConnect3
                     using var font = new Font("Arial Narrow", 48, FontStyle.Bold, GraphicsUnit.Pixel);
                     using var fmt = new StringFormat { Alignment = StringAlignment.Center,
                                                         LineAlignment = StringAlignment.Center };
-                    e.Graphics.DrawString($"FUEL TANK\nSELECTORS", font,
+                    e.Graphics.DrawString("FUEL TANK\nSELECTORS", font,
                         Brushes.White, seLblOv.Bounds, fmt);
                 }
 
@@ -1624,7 +1622,7 @@ namespace SimConnect3
 
                     foreach (var tri in audioTriangles)
                     {
-                        var rect = new Rectangle((int)tri.BasePos.X - 15, (int)tri.BasePos.Y - 10, 30, 20);
+                        var rect = new Rectangle(tri.BasePos.X - 15, tri.BasePos.Y - 10, 30, 20);
                         e.Graphics.FillRectangle(triFill, rect);
                         e.Graphics.DrawRectangle(pen, rect);
                         e.Graphics.DrawString(tri.Name, smallFont, textBrush, rect, fmt);

@@ -242,7 +242,7 @@ namespace SimConnect3
 
         // Returns true if any visible cover image (other than the SE selector cover)
         // covers at least half the area of the given bounds.
-        private static bool IsHiddenByClacCover(List<OverlayImage> list, ref CoverCheckRefs b)
+        private static bool IsHiddenByCoverInList(List<OverlayImage> list, ref CoverCheckRefs b)
         {
             foreach (var o in list)
             {
@@ -265,7 +265,7 @@ namespace SimConnect3
             return false;
         }
 
-        private async Task G3KTelem_ENG_START_RELEASE()
+        private async Task ReleaseStarter1AfterDelay()
         {
             // simconnect is read after the delay, so a connection gone during the wait skips the
             // send. The 0 data releases starter 1 four seconds later.
@@ -273,7 +273,7 @@ namespace SimConnect3
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.STARTER1_SET, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
 
-        private async Task G3KTelem_ENG_START_RELEASE2()
+        private async Task ReleaseStarter2AfterDelay()
         {
             await Task.Delay(4000);
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.STARTER2_SET, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
@@ -283,8 +283,8 @@ namespace SimConnect3
         {
             public string Name = "";
             public Point BasePos;
-            public int W = 85;
-            public int H = 65;
+            public int W = BTN_CLICK_W;
+            public int H = BTN_CLICK_H;
 
             public bool Resizable = false;
 
@@ -302,7 +302,7 @@ namespace SimConnect3
                 new(BasePos.X - ((W - 15) / 2), BasePos.Y - ((H - 15) / 2), W - 15, H - 15);
 
             public Rectangle ResizeHandle => Resizable
-                ? new Rectangle(ClickRect.Right - BTN_RADIUS, ClickRect.Bottom - BTN_RADIUS, 16, 16)
+                ? new Rectangle(ClickRect.Right - 12, ClickRect.Bottom - 12, 16, 16)
                 : Rectangle.Empty;
 
             public Action? OnClick = null;
@@ -483,7 +483,7 @@ namespace SimConnect3
             public Rectangle Bounds => new(BasePos.X, BasePos.Y, (int)ZoomWidth, CalcH);
 
             public Rectangle ResizeHandle =>
-                new(Bounds.Right - BTN_RADIUS, Bounds.Bottom - BTN_RADIUS, 16, 16);
+                new(Bounds.Right - 12, Bounds.Bottom - 12, 16, 16);
 
             /// <summary>
             /// Only the drawn position moves by AnimOffsetY. Bounds and ResizeHandle stay at the
