@@ -75,12 +75,10 @@ namespace SimConnect3
                         MarkCommandSent();
                     }
 
-                    int thrMinY = _thrHandleLeftRail ? (_thrHandleLeftRailCenterY - 375) : (_thrHandleDefaultY - 170);
-                    int thrMaxY = _thrHandleLeftRail ? (_thrHandleLeftRailCenterY + 250) : (_thrHandleDefaultY + 150);
                     // Within 10 px of the top of the default rail: throttle -11000 and prop pitch
                     // 0. These checks test position, not crossing, so the commands repeat on every
                     // move while the handle stays in the band.
-                    if (!_thrHandleLeftRail && newY <= thrMinY + 10)
+                    if (!_thrHandleLeftRail && newY <= minY + 10)
                     {
                         _taxiPropActive = false;
                         _thrSliderFollow = false;
@@ -93,7 +91,7 @@ namespace SimConnect3
                     // Within 10 px of the bottom of the default rail, the condition lever cutoff
                     // and the engine 1 fuel valve are both written as 0, again on every move
                     // inside the band.
-                    if (!_thrHandleLeftRail && newY >= thrMaxY - 10)
+                    if (!_thrHandleLeftRail && newY >= maxY - 10)
                     {
                         _taxiPropActive = false;
                         _thrSliderFollow = false;
@@ -180,8 +178,8 @@ namespace SimConnect3
                     // The zone is always 100x507. The arrow positions are offsets from its origin
                     // and must move with it.
                     trimZone = new Rectangle(trimZoneBaseX, trimZoneBaseY, 100, 507);
-                    trimArrowUpPos = new Point(trimZoneBaseX + BTN_SHADOW_H, trimZoneBaseY + 465);
-                    trimArrowDownPos = new Point(trimZoneBaseX + BTN_SHADOW_H, trimZoneBaseY + 42);
+                    trimArrowUpPos = new Point(trimZoneBaseX + 50, trimZoneBaseY + 465);
+                    trimArrowDownPos = new Point(trimZoneBaseX + 50, trimZoneBaseY + 42);
                     pbMain.Invalidate();
                     return;
                 }
@@ -199,9 +197,9 @@ namespace SimConnect3
                 if (_calibResizeG3kTrimZone)
                 {
                     // Height follows the mouse, and width keeps the 119:603 ratio: 603 px high
-                    // gives 119 wide, 300 gives 59. Height never drops below BTN_SHADOW_H, width
+                    // gives 119 wide, 300 gives 59. Height never drops below 50, width
                     // never below 10.
-                    int newH = Math.Max(BTN_SHADOW_H, _calibResizeG3kTrimZoneStartH + (e.Y - _calibResizeG3kTrimZoneDragStart.Y));
+                    int newH = Math.Max(50, _calibResizeG3kTrimZoneStartH + (e.Y - _calibResizeG3kTrimZoneDragStart.Y));
                     int newW = Math.Max(10, (int)(newH * 119.0 / 603.0));
                     _g3kTrimZone = new Rectangle(_g3kTrimZoneBaseX, _g3kTrimZoneBaseY, newW, newH);
                     pbMain.Invalidate();
@@ -231,8 +229,8 @@ namespace SimConnect3
                 if (_calibResizeG3kRudderTrimZone)
                 {
                     // Width follows the mouse, and height keeps the 76:385 ratio: 385 px wide
-                    // gives 76 high, 200 gives 39. Width floor is BTN_SHADOW_H, height floor 10.
-                    int newW = Math.Max(BTN_SHADOW_H, _calibResizeG3kRudderTrimZoneStartW + (e.X - _calibResizeG3kRudderTrimZoneDragStart.X));
+                    // gives 76 high, 200 gives 39. Width floor is 50, height floor 10.
+                    int newW = Math.Max(50, _calibResizeG3kRudderTrimZoneStartW + (e.X - _calibResizeG3kRudderTrimZoneDragStart.X));
                     int newH = Math.Max(10, (int)(newW * 76.0 / 385.0));
                     _g3kRudderTrimZone = new Rectangle(_g3kRudderTrimZoneBaseX, _g3kRudderTrimZoneBaseY, newW, newH);
                     pbMain.Invalidate();
@@ -264,7 +262,7 @@ namespace SimConnect3
                 {
                     g3kApSliderInputBaseX = calibG3kApSliderInputStartX + (e.X - calibG3kApSliderInputDragStart.X);
                     g3kApSliderInputBaseY = calibG3kApSliderInputStartY + (e.Y - calibG3kApSliderInputDragStart.Y);
-                    g3kApSliderInputZone = new Rectangle(g3kApSliderInputBaseX, g3kApSliderInputBaseY, BTN_SHADOW_W, 300);
+                    g3kApSliderInputZone = new Rectangle(g3kApSliderInputBaseX, g3kApSliderInputBaseY, 70, 300);
                     pbMain.Invalidate();
                     return;
                 }
@@ -308,8 +306,8 @@ namespace SimConnect3
                     // Same layout as the elevator zone turned sideways: 507x100, with arrows at 42
                     // and 465 px along X.
                     rudderTrimZone = new Rectangle(rudderTrimZoneBaseX, rudderTrimZoneBaseY, 507, 100);
-                    rudderTrimArrowLeftPos = new Point(rudderTrimZoneBaseX + 42, rudderTrimZoneBaseY + BTN_SHADOW_H);
-                    rudderTrimArrowRightPos = new Point(rudderTrimZoneBaseX + 465, rudderTrimZoneBaseY + BTN_SHADOW_H);
+                    rudderTrimArrowLeftPos = new Point(rudderTrimZoneBaseX + 42, rudderTrimZoneBaseY + 50);
+                    rudderTrimArrowRightPos = new Point(rudderTrimZoneBaseX + 465, rudderTrimZoneBaseY + 50);
                     pbMain.Invalidate();
                     return;
                 }
@@ -404,21 +402,21 @@ namespace SimConnect3
                 trimLastMouseY = e.Y;
                 trimAccumulatedDelta += deltaY;
 
-                while (trimAccumulatedDelta >= 8)
+                while (trimAccumulatedDelta >= TRIM_TICK_PIXELS)
                 {
                     SendTrimTick(1);
-                    trimAccumulatedDelta -= 8;
+                    trimAccumulatedDelta -= TRIM_TICK_PIXELS;
                 }
-                while (trimAccumulatedDelta <= -8)
+                while (trimAccumulatedDelta <= -TRIM_TICK_PIXELS)
                 {
                     SendTrimTick(-1);
-                    trimAccumulatedDelta += 8;
+                    trimAccumulatedDelta += TRIM_TICK_PIXELS;
                 }
 
                 // The wheel animation advances one frame per 9 px, so it is not locked to the 8 px
                 // tick. The double modulo wraps negatives into 0..26: -3 becomes 23.
-                trimFramePos += deltaY / 9f;
-                trimFramePos = ((trimFramePos % 26) + 26) % 26;
+                trimFramePos += deltaY / TRIM_PIXELS_PER_FRAME;
+                trimFramePos = ((trimFramePos % TRIM_FRAME_COUNT) + TRIM_FRAME_COUNT) % TRIM_FRAME_COUNT;
                 if ((DateTime.UtcNow - _lastElevatorTrimInvalidate).TotalMilliseconds >= 50)
                 {
                     _lastElevatorTrimInvalidate = DateTime.UtcNow;
@@ -438,19 +436,19 @@ namespace SimConnect3
                 _g3kTrimLastMouseY = e.Y;
                 _g3kTrimAccumulatedDelta += deltaY;
 
-                while (_g3kTrimAccumulatedDelta >= 8)
+                while (_g3kTrimAccumulatedDelta >= TRIM_TICK_PIXELS)
                 {
                     SendTrimTick(1);
-                    _g3kTrimAccumulatedDelta -= 8;
+                    _g3kTrimAccumulatedDelta -= TRIM_TICK_PIXELS;
                 }
-                while (_g3kTrimAccumulatedDelta <= -8)
+                while (_g3kTrimAccumulatedDelta <= -TRIM_TICK_PIXELS)
                 {
                     SendTrimTick(-1);
-                    _g3kTrimAccumulatedDelta += 8;
+                    _g3kTrimAccumulatedDelta += TRIM_TICK_PIXELS;
                 }
 
-                trimFramePos += deltaY / 9f;
-                trimFramePos = ((trimFramePos % 26) + 26) % 26;
+                trimFramePos += deltaY / TRIM_PIXELS_PER_FRAME;
+                trimFramePos = ((trimFramePos % TRIM_FRAME_COUNT) + TRIM_FRAME_COUNT) % TRIM_FRAME_COUNT;
                 if ((DateTime.UtcNow - _lastElevatorTrimInvalidate).TotalMilliseconds >= 50)
                 {
                     _lastElevatorTrimInvalidate = DateTime.UtcNow;
@@ -475,15 +473,15 @@ namespace SimConnect3
                     SendRudderTrimTick(1);
                     _g3kRudderTrimAccumulatedDelta -= RUDDER_TRIM_TICK_PIXELS;
                 }
-                while (_g3kRudderTrimAccumulatedDelta <= -48)
+                while (_g3kRudderTrimAccumulatedDelta <= -RUDDER_TRIM_TICK_PIXELS)
                 {
                     SendRudderTrimTick(-1);
                     _g3kRudderTrimAccumulatedDelta += RUDDER_TRIM_TICK_PIXELS;
                 }
 
                 // The frame position runs against the motion, unlike the elevator wheels.
-                rudderTrimFramePos -= deltaX / 9f;
-                rudderTrimFramePos = ((rudderTrimFramePos % 26) + 26) % 26;
+                rudderTrimFramePos -= deltaX / RUDDER_TRIM_PIXELS_PER_FRAME;
+                rudderTrimFramePos = ((rudderTrimFramePos % RUDDER_TRIM_FRAME_COUNT) + RUDDER_TRIM_FRAME_COUNT) % RUDDER_TRIM_FRAME_COUNT;
                 if ((DateTime.UtcNow - _lastRudderTrimInvalidate).TotalMilliseconds >= 50)
                 {
                     _lastRudderTrimInvalidate = DateTime.UtcNow;
@@ -510,7 +508,7 @@ namespace SimConnect3
                     SendG3kApSliderTick(1);
                     g3kApSliderAccumDelta -= G3K_AP_SLIDER_TICK_PIXELS;
                 }
-                while (g3kApSliderAccumDelta <= -40)
+                while (g3kApSliderAccumDelta <= -G3K_AP_SLIDER_TICK_PIXELS)
                 {
                     SendG3kApSliderTick(-1);
                     g3kApSliderAccumDelta += G3K_AP_SLIDER_TICK_PIXELS;
@@ -540,14 +538,14 @@ namespace SimConnect3
                     SendRudderTrimTick(1);
                     rudderTrimAccumulatedDelta -= RUDDER_TRIM_TICK_PIXELS;
                 }
-                while (rudderTrimAccumulatedDelta <= -48)
+                while (rudderTrimAccumulatedDelta <= -RUDDER_TRIM_TICK_PIXELS)
                 {
                     SendRudderTrimTick(-1);
                     rudderTrimAccumulatedDelta += RUDDER_TRIM_TICK_PIXELS;
                 }
 
-                rudderTrimFramePos -= deltaX / 9f;
-                rudderTrimFramePos = ((rudderTrimFramePos % 26) + 26) % 26;
+                rudderTrimFramePos -= deltaX / RUDDER_TRIM_PIXELS_PER_FRAME;
+                rudderTrimFramePos = ((rudderTrimFramePos % RUDDER_TRIM_FRAME_COUNT) + RUDDER_TRIM_FRAME_COUNT) % RUDDER_TRIM_FRAME_COUNT;
                 if ((DateTime.UtcNow - _lastRudderTrimInvalidate).TotalMilliseconds >= 50)
                 {
                     _lastRudderTrimInvalidate = DateTime.UtcNow;
