@@ -189,9 +189,9 @@ namespace SimConnect3
         {
             using (Pen p = new Pen(Color.White, 3))
             {
-                // Insetting both ends by TRI_HALF_WIDTH keeps the 3-pixel strokes of the X clear
+                // Insetting both ends by 14 keeps the 3-pixel strokes of the X clear
                 // of the button edges.
-                int off = TRI_HALF_WIDTH;
+                int off = 14;
                 e.Graphics.DrawLine(p, off, off, _overlayGearBtn.Width  - off, _overlayGearBtn.Height - off);
                 e.Graphics.DrawLine(p, _overlayGearBtn.Width  - off, off, off, _overlayGearBtn.Height - off);
             }
@@ -203,7 +203,7 @@ namespace SimConnect3
             _panelVisible = !_panelVisible;   // toggle
 
             // Update the button appearance
-            _gearBtn.BackColor = _panelVisible ? Color.Red : Color.FromArgb(G3K_AP_SLIDER_TICK_PIXELS, G3K_AP_SLIDER_TICK_PIXELS, G3K_AP_SLIDER_TICK_PIXELS);
+            _gearBtn.BackColor = _panelVisible ? Color.Red : Color.FromArgb(40, 40, 40);
             // While the panel is shown the gear glyph is removed and the paint handler draws an X
             // instead.
             _gearBtn.Text      = _panelVisible ? "" : "⚙";
@@ -221,7 +221,7 @@ namespace SimConnect3
             if (!_panelVisible) return;   // only draw the line when editing
             using (Pen p = new Pen(Color.White, 3))
             {
-                int off = TRI_HALF_WIDTH;
+                int off = 14;
                 e.Graphics.DrawLine(p, off, off, _gearBtn.Width  - off, _gearBtn.Height - off);
                 e.Graphics.DrawLine(p, _gearBtn.Width  - off, off, off, _gearBtn.Height - off);
             }
@@ -269,9 +269,9 @@ namespace SimConnect3
         private void RepositionVolButtons()
         {
             _volUpBtn.Location   = new Point(_volGrpAnchor.X, _volGrpAnchor.Y);
-            // The down button always sits BTN_SHADOW_W pixels below the up button, so both follow
+            // The down button always sits 70 pixels below the up button, so both follow
             // the single anchor.
-            _volDownBtn.Location = new Point(_volGrpAnchor.X, _volGrpAnchor.Y + BTN_SHADOW_W);
+            _volDownBtn.Location = new Point(_volGrpAnchor.X, _volGrpAnchor.Y + 70);
         }
         internal static System.Diagnostics.Process? FindMSFSProcess()
         {

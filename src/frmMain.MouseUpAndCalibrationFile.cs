@@ -287,10 +287,10 @@ namespace SimConnect3
 			// keeps the defaults.
 			if (!File.Exists(userPath))
 			{
-				string exeDir = Path.Combine(Application.StartupPath, "calibration_export.txt");
-				if (File.Exists(exeDir))
+				string bundledPath = Path.Combine(Application.StartupPath, "calibration_export.txt");
+				if (File.Exists(bundledPath))
 				{
-					try { File.Copy(exeDir, userPath); } catch { }
+					try { File.Copy(bundledPath, userPath); } catch { }
 				}
 			}
 			return userPath;
@@ -477,8 +477,8 @@ namespace SimConnect3
 					// 465 from the top, symmetric within 507. The "up" arrow is the lower one
 					// because trim up draws a downward arrow.
 					trimZone = new Rectangle(trimZoneBaseX, trimZoneBaseY, 100, 507);
-					trimArrowUpPos = new Point(trimZoneBaseX + BTN_SHADOW_H, trimZoneBaseY + 465);
-					trimArrowDownPos = new Point(trimZoneBaseX + BTN_SHADOW_H, trimZoneBaseY + 42);
+					trimArrowUpPos = new Point(trimZoneBaseX + 50, trimZoneBaseY + 465);
+					trimArrowDownPos = new Point(trimZoneBaseX + 50, trimZoneBaseY + 42);
 				}
 				else if (type == "G3KAPZ")
 				{
@@ -504,15 +504,15 @@ namespace SimConnect3
 					// This is the horizontal mirror of the trim zone: 507×100, with arrows 42 and
 					// 465 from the left edge.
 					rudderTrimZone = new Rectangle(rudderTrimZoneBaseX, rudderTrimZoneBaseY, 507, 100);
-					rudderTrimArrowLeftPos = new Point(rudderTrimZoneBaseX + 42, rudderTrimZoneBaseY + BTN_SHADOW_H);
-					rudderTrimArrowRightPos = new Point(rudderTrimZoneBaseX + 465, rudderTrimZoneBaseY + BTN_SHADOW_H);
+					rudderTrimArrowLeftPos = new Point(rudderTrimZoneBaseX + 42, rudderTrimZoneBaseY + 50);
+					rudderTrimArrowRightPos = new Point(rudderTrimZoneBaseX + 465, rudderTrimZoneBaseY + 50);
 				}
 				else if (type == "CONFBTN") { if (_configBtn != null) _configBtn.Location = new Point(px, py); }
 				else if (type == "CLOSEBTN") { closeButton.Location = new Point(px, py); }
 				else if (type == "SHOWBTN") { _showAreasBtnPos = new Point(px, py); }
 				else if (type == "GEARBTN") { _gearBtn.Location = new Point(px, py); }
 				else if (type == "OVGEARBTN") { _overlayGearBtn.Location = new Point(px, py); }
-			else if (type == "VOLGRP") { _volGrpAnchor = new Point(px, py); _volUpBtn.Location = new Point(px, py); _volDownBtn.Location = new Point(px, py + BTN_SHADOW_W); }
+			else if (type == "VOLGRP") { _volGrpAnchor = new Point(px, py); _volUpBtn.Location = new Point(px, py); _volDownBtn.Location = new Point(px, py + 70); }
 				else if (type == "FSBTN") { _fullscreenBtn.Location = new Point(px, py); }
 				else if (type == "ENDBTN") { _msfsEndBtn.Location = new Point(px, py); }
 				else if (type == "FOCUSBTN") { _focusBtn.Location = new Point(px, py); }
