@@ -56,24 +56,24 @@ namespace SimConnect3
                                 // b0=BTN8_1 b1=BTN8_2 b2=BTN8_3 b3=BTN8_4 b4=BTN8_5
                                 // b7=BTN8_8 — 0-to-1 edge only.
                                 {
-                                    byte b1b1 = buf[1];
-                                    bool cur1 = (b1b1 & 0x01) != 0;
-                                    if (cur1 && !prevB1_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.COM_PUSH,  0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    byte byte1 = buf[1];
+                                    bool cur1 = (byte1 & 0x01) != 0;
+                                    if (cur1 && !prevB1_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.COM_PUSH,  0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB1_b = cur1;
-                                    bool cur2 = (b1b1 & 0x02) != 0;
-                                    if (cur2 && !prevB2_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.CRS_PUSH,   0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur2 = (byte1 & 0x02) != 0;
+                                    if (cur2 && !prevB2_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.CRS_PUSH,   0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB2_b = cur2;
-                                    bool cur3 = (b1b1 & 0x04) != 0;
-                                    if (cur3 && !prevB3_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.PAN_PUSH,  0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur3 = (byte1 & 0x04) != 0;
+                                    if (cur3 && !prevB3_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.PAN_PUSH,  0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB3_b = cur3;
-                                    bool cur4 = (b1b1 & 0x08) != 0;
-                                    if (cur4 && !prevB4_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.CRSR_MDF_PUSH,  0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur4 = (byte1 & 0x08) != 0;
+                                    if (cur4 && !prevB4_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.CRSR_MDF_PUSH,  0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB4_b = cur4;
-                                    bool cur5 = (b1b1 & 0x10) != 0;
-                                    if (cur5 && !prevB5_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.COM_SWITCH, 0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur5 = (byte1 & 0x10) != 0;
+                                    if (cur5 && !prevB5_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.COM_SWITCH, 0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB5_b = cur5;
-                                    bool cur8 = (b1b1 & 0x80) != 0;
-                                    if (cur8 && !prevB8_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.CDI, 0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur8 = (byte1 & 0x80) != 0;
+                                    if (cur8 && !prevB8_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.CDI, 0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB8_b = cur8;
                                 }
                                 // ── [8,2] Byte 2: GROUP0 CW/CCW mask ───────────────────
@@ -87,26 +87,26 @@ namespace SimConnect3
                                 // b7=BTN8_16 FMS_MFD_INNER_DEC
                                 if (len > 2)
                                 {
-                                    byte b2b = buf[2];
-                                    bool cur9  = (b2b & 0x01) != 0;
-                                    if (cur9 && !prevB9_b) { int _m9 = ComputeAccelMultiplier(ref _comInnerLastTick, ref _comInnerWindowStart, ref _comInnerAppliedInWindow); for (int _i=0;_i<_m9;_i++) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.COM_INNER_INC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); }   prevB9_b = cur9;
-                                    bool cur10 = (b2b & 0x02) != 0;
-                                    if (cur10 && !prevB10_b) { int _m10 = ComputeAccelMultiplier(ref _comInnerLastTick, ref _comInnerWindowStart, ref _comInnerAppliedInWindow); for (int _i=0;_i<_m10;_i++) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.COM_INNER_DEC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); } prevB10_b = cur10;
-                                    bool cur11 = (b2b & 0x04) != 0;
-                                    if (cur11 && !prevB11_b) { int _m11 = ComputeAccelMultiplier(ref _crsLastTick, ref _crsWindowStart, ref _crsAppliedInWindow); for (int _i=0;_i<_m11;_i++) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.CRS_INC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); }    prevB11_b = cur11;
-                                    bool cur12 = (b2b & 0x08) != 0;
-                                    if (cur12 && !prevB12_b) { int _m12 = ComputeAccelMultiplier(ref _crsLastTick, ref _crsWindowStart, ref _crsAppliedInWindow); for (int _i=0;_i<_m12;_i++) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.CRS_DEC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); } prevB12_b = cur12;
-                                    bool cur13 = (b2b & 0x10) != 0;
-                                    if (cur13 && !prevB13_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.MFD_RANGE_INC, 0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    byte byte2 = buf[2];
+                                    bool cur9  = (byte2 & 0x01) != 0;
+                                    if (cur9 && !prevB9_b) { int multiplier = ComputeAccelMultiplier(ref _comInnerLastTick, ref _comInnerWindowStart, ref _comInnerAppliedInWindow); for (int i=0;i<multiplier;i++) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.COM_INNER_INC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); }   prevB9_b = cur9;
+                                    bool cur10 = (byte2 & 0x02) != 0;
+                                    if (cur10 && !prevB10_b) { int multiplier = ComputeAccelMultiplier(ref _comInnerLastTick, ref _comInnerWindowStart, ref _comInnerAppliedInWindow); for (int i=0;i<multiplier;i++) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.COM_INNER_DEC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); } prevB10_b = cur10;
+                                    bool cur11 = (byte2 & 0x04) != 0;
+                                    if (cur11 && !prevB11_b) { int multiplier = ComputeAccelMultiplier(ref _crsLastTick, ref _crsWindowStart, ref _crsAppliedInWindow); for (int i=0;i<multiplier;i++) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.CRS_INC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); }    prevB11_b = cur11;
+                                    bool cur12 = (byte2 & 0x08) != 0;
+                                    if (cur12 && !prevB12_b) { int multiplier = ComputeAccelMultiplier(ref _crsLastTick, ref _crsWindowStart, ref _crsAppliedInWindow); for (int i=0;i<multiplier;i++) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.CRS_DEC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY); } prevB12_b = cur12;
+                                    bool cur13 = (byte2 & 0x10) != 0;
+                                    if (cur13 && !prevB13_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.MFD_RANGE_INC, 0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB13_b = cur13;
-                                    bool cur14 = (b2b & 0x20) != 0;
-                                    if (cur14 && !prevB14_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.MFD_RANGE_DEC, 0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur14 = (byte2 & 0x20) != 0;
+                                    if (cur14 && !prevB14_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.MFD_RANGE_DEC, 0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB14_b = cur14;
-                                    bool cur15 = (b2b & 0x40) != 0;
-                                    if (cur15 && !prevB15_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.FMS_MFD_INNER_INC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur15 = (byte2 & 0x40) != 0;
+                                    if (cur15 && !prevB15_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FMS_MFD_INNER_INC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB15_b = cur15;
-                                    bool cur16 = (b2b & 0x80) != 0;
-                                    if (cur16 && !prevB16_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.FMS_MFD_INNER_DEC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur16 = (byte2 & 0x80) != 0;
+                                    if (cur16 && !prevB16_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FMS_MFD_INNER_DEC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB16_b = cur16;
                                 }
                                 // ── [8,3] Byte 3: GROUP0 CW/CCW mask ───────────────────
@@ -120,30 +120,30 @@ namespace SimConnect3
                                 // b7=BTN8_24 FMS_MFD_OUTER_DEC
                                 if (len > 3)
                                 {
-                                    byte b3b = buf[3];
-                                    bool cur17 = (b3b & 0x01) != 0;
-                                    if (cur17 && !prevB17_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.COM_OUTER_INC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    byte byte3 = buf[3];
+                                    bool cur17 = (byte3 & 0x01) != 0;
+                                    if (cur17 && !prevB17_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.COM_OUTER_INC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB17_b = cur17;
-                                    bool cur18 = (b3b & 0x02) != 0;
-                                    if (cur18 && !prevB18_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.COM_OUTER_DEC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur18 = (byte3 & 0x02) != 0;
+                                    if (cur18 && !prevB18_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.COM_OUTER_DEC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB18_b = cur18;
-                                    bool cur19 = (b3b & 0x04) != 0;
-                                    if (cur19 && !prevB19_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.BARO_INC,       1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur19 = (byte3 & 0x04) != 0;
+                                    if (cur19 && !prevB19_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.BARO_INC,       1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB19_b = cur19;
-                                    bool cur20 = (b3b & 0x08) != 0;
-                                    if (cur20 && !prevB20_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.BARO_DEC,       1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur20 = (byte3 & 0x08) != 0;
+                                    if (cur20 && !prevB20_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.BARO_DEC,       1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB20_b = cur20;
-                                    bool cur21 = (b3b & 0x10) != 0;
-                                    if (cur21 && !prevB21_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.MFD_PAN_RIGHT,  0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur21 = (byte3 & 0x10) != 0;
+                                    if (cur21 && !prevB21_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.MFD_PAN_RIGHT,  0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB21_b = cur21;
-                                    bool cur22 = (b3b & 0x20) != 0;
-                                    if (cur22 && !prevB22_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.MFD_PAN_LEFT,   0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur22 = (byte3 & 0x20) != 0;
+                                    if (cur22 && !prevB22_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.MFD_PAN_LEFT,   0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB22_b = cur22;
-                                    bool cur23 = (b3b & 0x40) != 0;
-                                    if (cur23 && !prevB23_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.FMS_MFD_OUTER_INC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur23 = (byte3 & 0x40) != 0;
+                                    if (cur23 && !prevB23_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FMS_MFD_OUTER_INC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB23_b = cur23;
-                                    bool cur24 = (b3b & 0x80) != 0;
-                                    if (cur24 && !prevB24_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.FMS_MFD_OUTER_DEC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur24 = (byte3 & 0x80) != 0;
+                                    if (cur24 && !prevB24_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FMS_MFD_OUTER_DEC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB24_b = cur24;
                                 }
                                 // ── [8,3] Byte 4: GROUP0 BARO + PAN bits ─────────────────
@@ -153,18 +153,18 @@ namespace SimConnect3
                                 // b5=BTN8_30 MFD_PAN_DOWN
                                 if (len > 4)
                                 {
-                                    byte b4b = buf[4];
-                                    bool cur27 = (b4b & 0x04) != 0;
-                                    if (cur27 && !prevB27_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.BARO_STD,  0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    byte byte4 = buf[4];
+                                    bool cur27 = (byte4 & 0x04) != 0;
+                                    if (cur27 && !prevB27_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.BARO_STD,  0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB27_b = cur27;
-                                    bool cur28 = (b4b & 0x08) != 0;
-                                    if (cur28 && !prevB28_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.BARO_SET,  0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur28 = (byte4 & 0x08) != 0;
+                                    if (cur28 && !prevB28_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.BARO_SET,  0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB28_b = cur28;
-                                    bool cur29 = (b4b & 0x10) != 0;
-                                    if (cur29 && !prevB29_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.MFD_PAN_UP, 0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur29 = (byte4 & 0x10) != 0;
+                                    if (cur29 && !prevB29_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.MFD_PAN_UP, 0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB29_b = cur29;
-                                    bool cur30 = (b4b & 0x20) != 0;
-                                    if (cur30 && !prevB30_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.MFD_PAN_DOWN, 0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur30 = (byte4 & 0x20) != 0;
+                                    if (cur30 && !prevB30_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.MFD_PAN_DOWN, 0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB30_b = cur30;
                                 }
                                 // ── [8,3] Byte 5: GROUP0 FMS PFD + CRSR rings ────────────
@@ -175,21 +175,21 @@ namespace SimConnect3
                                 // b5=BTN8_38 CRSR_PFD_PUSH
                                 if (len > 5)
                                 {
-                                    byte b5b = buf[5];
-                                    bool cur34 = (b5b & 0x02) != 0;
-                                    if (cur34 && !prevB34_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.FMS_PFD_INNER_INC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    byte byte5 = buf[5];
+                                    bool cur34 = (byte5 & 0x02) != 0;
+                                    if (cur34 && !prevB34_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FMS_PFD_INNER_INC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB34_b = cur34;
-                                    bool cur35 = (b5b & 0x04) != 0;
-                                    if (cur35 && !prevB35_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.FMS_PFD_INNER_DEC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur35 = (byte5 & 0x04) != 0;
+                                    if (cur35 && !prevB35_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FMS_PFD_INNER_DEC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB35_b = cur35;
-                                    bool cur36 = (b5b & 0x08) != 0;
-                                    if (cur36 && !prevB36_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.FMS_PFD_OUTER_INC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur36 = (byte5 & 0x08) != 0;
+                                    if (cur36 && !prevB36_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FMS_PFD_OUTER_INC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB36_b = cur36;
-                                    bool cur37 = (b5b & 0x10) != 0;
-                                    if (cur37 && !prevB37_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.FMS_PFD_OUTER_DEC, 1, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur37 = (byte5 & 0x10) != 0;
+                                    if (cur37 && !prevB37_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FMS_PFD_OUTER_DEC, 1, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB37_b = cur37;
-                                    bool cur38 = (b5b & 0x20) != 0;
-                                    if (cur38 && !prevB38_b) simconnect?.TransmitClientEvent(0, (SIMCONNECT_EVENTS)SIMCONNECT_EVENTS.CRSR_PFD_PUSH, 0, (SIMCONNECT_GROUPS)SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                                    bool cur38 = (byte5 & 0x20) != 0;
+                                    if (cur38 && !prevB38_b) simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.CRSR_PFD_PUSH, 0, SIMCONNECT_GROUPS.GROUP0, Microsoft.FlightSimulator.SimConnect.SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                                     prevB38_b = cur38;
                                 }
                             }
