@@ -105,7 +105,7 @@ namespace SimConnect3
             if (handle == null) return;
 
             int targetX = _thrHandleLeftRail ? 3694 : 3734;
-            handle.BasePos = new System.Drawing.Point(targetX, targetY);
+            handle.BasePos = new Point(targetX, targetY);
             pbMain.Invalidate();
         }
 
@@ -333,8 +333,8 @@ namespace SimConnect3
 
             // Both valves are sent on every call, so the sim always ends up matching the
             // RPM-derived state, even if nothing changed.
-            simconnect.TransmitClientEvent(0, (SIMCONNECT_EVENTS)(fuel1Pos == 1 ? SIMCONNECT_EVENTS.DA62_L_FUEL_EN_ON : SIMCONNECT_EVENTS.DA62_L_FUEL_EN_OFF), 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
-            simconnect.TransmitClientEvent(0, (SIMCONNECT_EVENTS)(fuel2Pos == 1 ? SIMCONNECT_EVENTS.DA62_R_FUEL_EN_ON : SIMCONNECT_EVENTS.DA62_R_FUEL_EN_OFF), 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect.TransmitClientEvent(0, fuel1Pos == 1 ? SIMCONNECT_EVENTS.DA62_L_FUEL_EN_ON : SIMCONNECT_EVENTS.DA62_L_FUEL_EN_OFF, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect.TransmitClientEvent(0, fuel2Pos == 1 ? SIMCONNECT_EVENTS.DA62_R_FUEL_EN_ON : SIMCONNECT_EVENTS.DA62_R_FUEL_EN_OFF, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
 
             pbMain.Invalidate();
         }
