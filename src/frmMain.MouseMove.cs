@@ -53,16 +53,16 @@ namespace SimConnect3
                     if (_thrHandleLeftRail)
                     {
                         // 左側軌道：依把手位置換算油門軸值
-                        int ri = _thrHandleLeftRailCenterY - newY;
+                        int pxAboveCenter = _thrHandleLeftRailCenterY - newY;
                         int axisVal;
                         // Above the rail center the axis runs linearly from -16383 at the center
                         // to 16383 at 375 px up. Below it, 250 px down reaches -21350. Example:
                         // 187 px up gives -16383 + 187*32766/375 = -44; 125 px down gives -16383 -
                         // 2483 = -18866, because the division truncates toward zero.
-                        if (ri >= 0)
-                            axisVal = -16383 + (int)((long)ri * 32766 / 375);
+                        if (pxAboveCenter >= 0)
+                            axisVal = -16383 + (int)((long)pxAboveCenter * 32766 / 375);
                         else
-                            axisVal = -16383 + (int)((long)ri * 4967 / 250);
+                            axisVal = -16383 + (int)((long)pxAboveCenter * 4967 / 250);
                         // The bounds equal the values at the two rail ends, so the sent value
                         // stays within the rail's range.
                         axisVal = Math.Max(-21350, Math.Min(16383, axisVal));
@@ -331,8 +331,8 @@ namespace SimConnect3
                     string targetKey = calibResizeOverlay.TypeKey;
 
                     // 組合兩個清單，找出同 TypeKey 的所有圖片一起縮放
-                    var activeList = overlayImages.Concat(g3000OverlayImages).Where(o => o.TypeKey == targetKey);
-                    foreach (var img in activeList)
+                    var sameTypeImages = overlayImages.Concat(g3000OverlayImages).Where(o => o.TypeKey == targetKey);
+                    foreach (var img in sameTypeImages)
                     {
                         img.ZoomWidth = newWidth;
                         if (img.IsRound)
