@@ -14,167 +14,167 @@ namespace SimConnect3
             // With simconnect?. every send is a no-op while there is no connection. Object 0 is
             // the user aircraft. With GROUPID_IS_PRIORITY, SimConnect reads the group argument as
             // a priority rather than a group ID. Every send in this file uses the same pattern.
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_3, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_3, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey4()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_4, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_4, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey5()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_5, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_5, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey6()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_6, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_6, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey7()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_7, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_7, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey8()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_8, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_8, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey9()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_9, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_9, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey10()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_10, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_10, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey11()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_11, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_11, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressPfdSoftkey12()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_12, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_SK_12, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey1()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_1, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_1, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey2()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_2, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_2, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey3()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_3, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_3, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey4()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_4, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_4, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey5()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_5, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_5, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey6()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_6, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_6, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey7()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_7, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_7, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey8()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_8, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_8, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey9()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_9, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_9, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey10()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_10, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_10, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey11()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_11, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_11, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressMfdSoftkey12()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_12, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MFD_SK_12, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTsc1Softkey1()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_SK_1, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_SK_1, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTsc1Softkey2()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_SK_2, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_SK_2, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTsc1Softkey3()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_SK_3, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_SK_3, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTsc2Softkey1()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC2_SK_1, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC2_SK_1, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTsc2Softkey2()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC2_SK_2, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC2_SK_2, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTsc2Softkey3()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC2_SK_3, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC2_SK_3, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApMaster()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_MASTER, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_MASTER, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApHeadingHold()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_HDG_HOLD, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_HDG_HOLD, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApNavHold()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_NAV1_HOLD, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_NAV1_HOLD, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApApproachHold()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_APR_HOLD, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_APR_HOLD, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTransfer()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_XFR, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_XFR, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApVerticalSpeedHold()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_VS_HOLD, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_VS_HOLD, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApFlightLevelChange()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_FLC, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_FLC, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleFlightDirector()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_FD, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_FD, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApAltitudeHold()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_ALT, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_ALT, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApVnav()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_VNV, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_VNV, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApBackCourse()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_BC, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_BC, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleApMach()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_MACH_TOGGLE, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_MACH_TOGGLE, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void ToggleYawDamper()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_YAW_DAMPER, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_YAW_DAMPER, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void EngageWingLeveler()
         {
@@ -182,42 +182,42 @@ namespace SimConnect3
             // engaged sends nothing. This method never disengages it.
             if (_apWingLeveler == 0)
             {
-                simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_LVL, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+                simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_LVL, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
             }
         }
         private void ToggleApBankLimit()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_BANK_INC, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_AP_BANK_INC, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void SyncHeadingBug()
         {
             // The current heading goes out as the event data. Math.Round rounds halves to even, so
             // 270.5 sends 270 and 271.5 sends 272.
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_HDG_SYNC, (uint)Math.Round(_headingIndicator), (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_HDG_SYNC, (uint)Math.Round(_headingIndicator), SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void SetCourse1Direct()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_CRS1_DIR, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_CRS1_DIR, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void SetCourse2Direct()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_CRS2_DIR, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_CRS2_DIR, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTsc1TopKnob()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_TKP, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_TKP, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void PressTsc1BottomKnob()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_BKP, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_TSC1_BKP, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void AcknowledgeMasterWarning()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MASTER_WARN, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MASTER_WARN, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void AcknowledgeMasterCaution()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MASTER_CAUT, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.G3K_MASTER_CAUT, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void TrimAileronRight()
         {
@@ -249,7 +249,7 @@ namespace SimConnect3
         }
         private void ToggleAirframeDeice()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.SWITCH_DEICE, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.SWITCH_DEICE, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private bool IsDeiceOn()
         {
@@ -396,8 +396,8 @@ namespace SimConnect3
         {
             // The repaint happens right away, but the indicator reads pbrakeActive through
             // IsParkingBrakeSet, and this method does not change that flag.
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.SWITCH_PBRAKE, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
-            ((Control)pbMain).Invalidate();
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.SWITCH_PBRAKE, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            pbMain.Invalidate();
         }
         private bool IsParkingBrakeSet()
         {
@@ -406,11 +406,11 @@ namespace SimConnect3
         }
         private void GearUp()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.LGEAR_UP, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.LGEAR_UP, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private void GearDown()
         {
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.LGEAR_DN, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.LGEAR_DN, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
         private bool IsGearInTransit()
         {
@@ -435,8 +435,8 @@ namespace SimConnect3
             // press even when simconnect is null and nothing is sent. Here -1 marks an up press, 1
             // a down press and 0 none.
             _g3kFlapsAnimDir = -1;
-            ((Control)pbMain).Invalidate();
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.FLAPS_SWITCH_UP, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            pbMain.Invalidate();
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.FLAPS_SWITCH_UP, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
             // The continuation runs on a pool thread, so the reset goes back through BeginInvoke
             // before touching pbMain. The direction returns to 0 after 150 ms. A second press
             // inside that window is ended by the first press's timer, so the arrow can clear
@@ -444,7 +444,7 @@ namespace SimConnect3
             Task.Delay(150).ContinueWith((Task _) => BeginInvoke(new Action(() =>
             {
                 _g3kFlapsAnimDir = 0;
-                ((Control)pbMain).Invalidate();
+                pbMain.Invalidate();
             })));
         }
         /// <summary>
@@ -455,20 +455,20 @@ namespace SimConnect3
             return BeginInvoke(new Action(() =>
             {
                 _g3kFlapsAnimDir = 0;
-                ((Control)pbMain).Invalidate();
+                pbMain.Invalidate();
             }));
         }
         private void FlapsDown()
         {
             _g3kFlapsAnimDir = 1;
-            ((Control)pbMain).Invalidate();
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.FLAPS_SWITCH_DN, 0u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            pbMain.Invalidate();
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.FLAPS_SWITCH_DN, 0u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
             // This uses the same timing as FlapsUp: the direction is cleared 150 ms later on the
             // UI thread.
             Task.Delay(150).ContinueWith((Task _) => BeginInvoke(new Action(() =>
             {
                 _g3kFlapsAnimDir = 0;
-                ((Control)pbMain).Invalidate();
+                pbMain.Invalidate();
             })));
         }
         /// <summary>
@@ -480,7 +480,7 @@ namespace SimConnect3
             return BeginInvoke(new Action(() =>
             {
                 _g3kFlapsAnimDir = 0;
-                ((Control)pbMain).Invalidate();
+                pbMain.Invalidate();
             }));
         }
         private bool IsMasterCautionActive()
@@ -495,7 +495,7 @@ namespace SimConnect3
         private void SetFuelSelectorPosition2()
         {
             // The selector position travels as the event data. This method always sends 2.
-            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.FUEL_SELECTOR_SET, 2u, (Enum)SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
+            simconnect?.TransmitClientEvent(0u, SIMCONNECT_EVENTS.FUEL_SELECTOR_SET, 2u, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
     }
 }
