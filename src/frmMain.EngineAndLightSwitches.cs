@@ -836,10 +836,10 @@ bool Has3PosCenterUi_ForPump1PlaceholderOnly()
 
 void FuelPump1DownClick()
 {
-    // Every aircraft that uses the pump 1 3-state UI steps through StepFuelPumpBaron with pump
+    // Every aircraft that uses the pump 1 3-state UI steps through StepThreeStateFuelPump with pump
     // index 1, not only the Baron.
     if (UsesPump1_3StateUi())
-        StepFuelPumpBaron(1, -1);
+        StepThreeStateFuelPump(1, -1);
 }
 
 bool Has3PosCenterUi_ForPump1PlaceholderOnly1444()
@@ -850,7 +850,7 @@ bool Has3PosCenterUi_ForPump1PlaceholderOnly1444()
 void FuelPump1UpClick()
 {
     if (UsesPump1_3StateUi())
-        StepFuelPumpBaron(1, +1);
+        StepThreeStateFuelPump(1, +1);
 }
 
 bool Has3PosCenterUi_ForPump2DownOnly()
@@ -861,7 +861,7 @@ bool Has3PosCenterUi_ForPump2DownOnly()
 void FuelPump2DownClick()
 {
     if (IsBaronG58() && _isMsfs2024)
-        StepFuelPumpBaron(2, -1);
+        StepThreeStateFuelPump(2, -1);
 }
 
 bool Has3PosCenterUi_ForPump2UpOnly()
@@ -872,7 +872,7 @@ bool Has3PosCenterUi_ForPump2UpOnly()
 void FuelPump2UpClick()
 {
     if (IsBaronG58() && _isMsfs2024)
-        StepFuelPumpBaron(2, +1);
+        StepThreeStateFuelPump(2, +1);
 }
 
 /// <summary>
@@ -880,7 +880,7 @@ void FuelPump2UpClick()
 /// (dir -1) moves toward 2. Clicks within 250 ms on the same pump are dropped, as in
 /// StepCaravanStarter1. The state is kept only locally, so nothing changes without a connection.
 /// </summary>
-void StepFuelPumpBaron(int pump, int dir)
+void StepThreeStateFuelPump(int pump, int dir)
 {
     if (simconnect == null) return;
     var now = DateTime.UtcNow;
