@@ -805,10 +805,9 @@ namespace SimConnect3
             if (_isMsfs2024)
             {
                 // DA40/C172/Cirrus/C400: UP = 2 = PUMP2
-                uint v = 2u;
                 // Pump 2 shares the pump-1 event pair here and is told apart only by the value 2.
                 simconnect?.TransmitClientEvent(
-                    0, fuelpump2Active ? SIMCONNECT_EVENTS.FUEL_PUMP1_TOGGLE : SIMCONNECT_EVENTS.FUEL_PUMP1_SET, v,
+                    0, fuelpump2Active ? SIMCONNECT_EVENTS.FUEL_PUMP1_TOGGLE : SIMCONNECT_EVENTS.FUEL_PUMP1_SET, 2,
                     SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY
                 );
                 return;

@@ -449,9 +449,7 @@ namespace SimConnect3
             if (!_thrHandleLeftRail && (atLeft || aligned))
             {
                 _thrHandleLeftRail = true;
-                int cy = taxiOv.BasePos.Y + taxiOv.Bounds.Height / 2;
-                int clampY = cy - handleOv.Bounds.Height / 2;
-                _thrHandleLeftRailCenterY = clampY;
+                _thrHandleLeftRailCenterY = taxiOv.BasePos.Y + taxiOv.Bounds.Height / 2 - handleOv.Bounds.Height / 2;
             }
 
             // Also runs when already on the left rail, so a repeated click resends the taxi
@@ -459,14 +457,14 @@ namespace SimConnect3
             if (_thrHandleLeftRail)
             {
                 // Taxi: prop pitch 8250, throttle fully at idle, handle centred on the taxi slider.
-                int clampY = taxiOv.BasePos.Y + taxiOv.Bounds.Height / 2 - handleOv.Bounds.Height / 2;
+                int handleTopY = taxiOv.BasePos.Y + taxiOv.Bounds.Height / 2 - handleOv.Bounds.Height / 2;
                 _taxiPropActive = true;
                 _thrSliderFollow = true;
                 _thrIgnoreRightRailUntil = DateTime.UtcNow.AddMilliseconds(800);
                 // Prop pitch is sent before the throttle goes to idle.
                 simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.PROP_PITCH_SET, 8250, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                 simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.AXIS_THROTTLE_SET, 0xFFFFC001, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
-                MoveThrHandle(clampY);
+                MoveThrHandle(handleTopY);
             }
         }
 
