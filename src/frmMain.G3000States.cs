@@ -436,10 +436,9 @@ namespace SimConnect3
 
             int handleY = handleOv.BasePos.Y + handleOv.Bounds.Height / 2;
             int leftRailY = _thrHandleDefaultY - 170;
-            // Worked example with default Y 1000, handle height 60 and shadow 10: the rail line is
-            // 830, so a centre at or above 870 counts. A handle placed at 830 has centre 860 and
-            // qualifies.
-            bool atLeft = handleY <= leftRailY + handleOv.Bounds.Height / 2 + BTN_SHADOW_H;
+            // Worked example with default Y 1000 and handle height 60: the rail line is 830, so a
+            // centre at or above 910 counts. A handle placed at 830 has centre 860 and qualifies.
+            bool atLeft = handleY <= leftRailY + handleOv.Bounds.Height / 2 + 50;
             // Also accepts a handle within 20 px of the low-idle marker centre. With no marker
             // this is false.
             bool aligned = lowIdle != null && Math.Abs(handleY - (lowIdle.BasePos.Y + lowIdle.Bounds.Height / 2)) <= 20;
