@@ -436,10 +436,9 @@ namespace SimConnect3
 
             int handleY = handleOv.BasePos.Y + handleOv.Bounds.Height / 2;
             int leftRailY = _thrHandleDefaultY - 170;
-            // Worked example with default Y 1000, handle height 60 and shadow 10: the rail line is
-            // 830, so a centre at or above 870 counts. A handle placed at 830 has centre 860 and
-            // qualifies.
-            bool atLeft = handleY <= leftRailY + handleOv.Bounds.Height / 2 + BTN_SHADOW_H;
+            // Worked example with default Y 1000 and handle height 60: the rail line is 830, so a
+            // centre at or above 910 counts. A handle placed at 830 has centre 860 and qualifies.
+            bool atLeft = handleY <= leftRailY + handleOv.Bounds.Height / 2 + 50;
             // Also accepts a handle within 20 px of the low-idle marker centre. With no marker
             // this is false.
             bool aligned = lowIdle != null && Math.Abs(handleY - (lowIdle.BasePos.Y + lowIdle.Bounds.Height / 2)) <= 20;
@@ -449,9 +448,7 @@ namespace SimConnect3
             if (!_thrHandleLeftRail && (atLeft || aligned))
             {
                 _thrHandleLeftRail = true;
-                int cy = taxiOv.BasePos.Y + taxiOv.Bounds.Height / 2;
-                int clampY = cy - handleOv.Bounds.Height / 2;
-                _thrHandleLeftRailCenterY = clampY;
+                _thrHandleLeftRailCenterY = taxiOv.BasePos.Y + taxiOv.Bounds.Height / 2 - handleOv.Bounds.Height / 2;
             }
 
             // Also runs when already on the left rail, so a repeated click resends the taxi
@@ -459,14 +456,14 @@ namespace SimConnect3
             if (_thrHandleLeftRail)
             {
                 // Taxi: prop pitch 8250, throttle fully at idle, handle centred on the taxi slider.
-                int clampY = taxiOv.BasePos.Y + taxiOv.Bounds.Height / 2 - handleOv.Bounds.Height / 2;
+                int handleTopY = taxiOv.BasePos.Y + taxiOv.Bounds.Height / 2 - handleOv.Bounds.Height / 2;
                 _taxiPropActive = true;
                 _thrSliderFollow = true;
                 _thrIgnoreRightRailUntil = DateTime.UtcNow.AddMilliseconds(800);
                 // Prop pitch is sent before the throttle goes to idle.
                 simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.PROP_PITCH_SET, 8250, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
                 simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.AXIS_THROTTLE_SET, 0xFFFFC001, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
-                MoveThrHandle(clampY);
+                MoveThrHandle(handleTopY);
             }
         }
 
