@@ -163,14 +163,14 @@ public partial class frmMain : Form
         // The panel keeps its own mute flag instead of reading the simulator. It flips on every
         // press, even with no connection, so it records presses rather than the simulator's state.
         // ON carries data 1 and OFF carries 0.
-        if (!MKRmute_bool)
+        if (!mkrMutePressed)
         {
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.AUDIO_MKR_MUTE_ON, 1, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
-            MKRmute_bool = true;
+            mkrMutePressed = true;
             return;
         }
         simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.AUDIO_MKR_MUTE_OFF, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
-        MKRmute_bool = false;
+        mkrMutePressed = false;
     }
 
     private void Nav1Button()
@@ -195,9 +195,9 @@ public partial class frmMain : Form
 
     private void DisplayBackupButton()
     {
-        // This method only reads displayBackupActive_bool and never flips it, unlike the marker
+        // This method only reads displayBackupActive and never flips it, unlike the marker
         // mute. Repeated presses send the same event until that flag changes. ON carries data 1.
-        if (!displayBackupActive_bool)
+        if (!displayBackupActive)
         {
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.AUDIO_DISPLAY_BKUP_ON, 1, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
             return;

@@ -39,67 +39,67 @@ namespace SimConnect3
             Art("SW_CARAVAN_GENERATOR_ON", "sw_toggle", toggle, 500, 1200, CaravanGeneratorOnState);
             Spot("SW_ALTGEN1_RESET", 540, 1240, 80, 80, IsAltGen1ResetEnabled, OnAltGen1Reset);
             Spot("SW_ALTGEN1_TRIP", 540, 1320, 80, 80, IsAltGen1OffEnabled, OnAltGen1Off);
-            Box("SW_CARAVAN_ALTGEN1_LBL_RESET", "lbl_pos", 585, 1205, 75, 30, IsCaravanUiArea2);
-            Box("SW_CARAVAN_ALTGEN1_LBL_ON", "lbl_pos", 585, 1265, 75, 30, IsCaravanUiArea3);
-            Box("SW_CARAVAN_ALTGEN1_LBL_TRIP", "lbl_pos", 585, 1325, 75, 30, IsCaravanUiArea4);
-            Box("SW_CARAVAN_GENERATOR_LBL", "lbl_2line", 470, 1370, 140, 80, CaravanButtonVisible);
+            Box("SW_CARAVAN_ALTGEN1_LBL_RESET", "lbl_pos", 585, 1205, 75, 30, IsCaravanAltGen1ResetLabelVisible);
+            Box("SW_CARAVAN_ALTGEN1_LBL_ON", "lbl_pos", 585, 1265, 75, 30, IsCaravanAltGen1OnLabelVisible);
+            Box("SW_CARAVAN_ALTGEN1_LBL_TRIP", "lbl_pos", 585, 1325, 75, 30, IsCaravanAltGen1TripLabelVisible);
+            Box("SW_CARAVAN_GENERATOR_LBL", "lbl_2line", 470, 1370, 140, 80, IsCaravanGeneratorLabelVisible);
             Art("SW_ALT2", "sw_toggle", toggle, 670, 1200, AltGen2OffState, OnAltGen2Toggle);
-            Box("SW_CARAVAN_ALTGEN2_LBL", "lbl_2line", 640, 1370, 140, 80, IsCaravanUiArea1);
-            Box("SW_DA40_ESSBUS_LBL", "lbl_2line", 640, 1370, 140, 80, IsDA40UiArea2);
+            Box("SW_CARAVAN_ALTGEN2_LBL", "lbl_2line", 640, 1370, 140, 80, IsCaravanAltGen2LabelVisible);
+            Box("SW_DA40_ESSBUS_LBL", "lbl_2line", 640, 1370, 140, 80, IsDA40EssBusLabelVisible);
             Art("SW_AVIONICS1", "sw_toggle", toggle, 840, 1200, Avionics1OffState, Avionics1Button);
             Art("SW_AVIONICS2", "sw_toggle", toggle, 1010, 1200, Avionics2OffState, Avionics2Button, IsAvionics2Available);
 
             // Row 2: engine masters (ignition on the Caravan), starters and fuel pumps.
-            Art("SW_ENGINE_MASTER1", "sw_toggle", toggle, 330, 1510, IsStarter1IgnitionOn, DA62IgnitionToggle, HasCustomIgnition1Ui);
-            Box("SW_DA62_MASTER_COVER", "cover_switch", 300, 1460, 140, 45, IsDA62OrDA40UiArea2);
-            Box("SW_DA62_MASTER_LBL", "lbl_switch", 300, 1680, 140, 45, IsDA62OrDA40UiArea1);
-            Box("SW_CARAVAN_IGNITION1_LBL_ON", "lbl_pos", 415, 1515, 75, 30, IsCaravanUiArea11);
-            Box("SW_CARAVAN_IGNITION1_LBL_NORM", "lbl_pos", 415, 1635, 75, 30, IsCaravanUiArea12);
-            Art("SW_ENGINE_MASTER2", "sw_toggle", toggle, 500, 1510, IsStarter2IgnitionOn, DA62Ignition2Toggle);
-            Box("SW_DA62_MASTER_COVER_2", "cover_switch", 470, 1460, 140, 45, IsDA62UiArea2);
-            Box("SW_DA62_MASTER_LBL_2", "lbl_switch", 470, 1680, 140, 45, IsDA62UiArea1);
+            Art("SW_ENGINE_MASTER1", "sw_toggle", toggle, 330, 1510, IsStarter1IgnitionOn, EngineMaster1Toggle, HasCustomIgnition1Ui);
+            Box("SW_DA62_MASTER_COVER", "cover_switch", 300, 1460, 140, 45, IsMaster1CoverVisible);
+            Box("SW_DA62_MASTER_LBL", "lbl_switch", 300, 1680, 140, 45, IsMaster1LabelVisible);
+            Box("SW_CARAVAN_IGNITION1_LBL_ON", "lbl_pos", 415, 1515, 75, 30, IsCaravanIgnitionOnLabelVisible);
+            Box("SW_CARAVAN_IGNITION1_LBL_NORM", "lbl_pos", 415, 1635, 75, 30, IsCaravanIgnitionNormLabelVisible);
+            Art("SW_ENGINE_MASTER2", "sw_toggle", toggle, 500, 1510, IsStarter2IgnitionOn, EngineMaster2Toggle);
+            Box("SW_DA62_MASTER_COVER_2", "cover_switch", 470, 1460, 140, 45, IsDA62Master2CoverVisible);
+            Box("SW_DA62_MASTER_LBL_2", "lbl_switch", 470, 1680, 140, 45, IsDA62Master2LabelVisible);
 
             Image starter = LoadOverlayImage("sw_starter.png");
             Art("SW_STARTER1", "sw_starter", starter, 660, 1540, StarterUsesNormalToggle, ActivateStarter1Button, IsStarter1Enabled);
             Art("SW_CARAVAN_STARTER1_POS2", "sw_toggle", toggle, 670, 1510, IsStarter1UpActive);
             Art("SW_CARAVAN_STARTER1_POS1", "sw_toggle", toggle, 670, 1510, IsStarter1DownActive);
             Spot("SW_CARAVAN_STARTER_LEFT", 710, 1550, 100, 80, IsCaravan3PosStarterUi, CaravanStarterLeft);
-            Spot("SW_CARAVAN_STARTER_RIGHT", 710, 1630, 100, 80, IsCaravan1777, CaravanStarterRight);
-            Box("SW_CARAVAN_STARTER1_LBL_START", "lbl_pos", 765, 1515, 75, 30, IsCaravanUiArea8);
-            Box("SW_CARAVAN_STARTER1_LBL_OFF", "lbl_pos", 765, 1575, 75, 30, IsCaravanUiArea9);
-            Box("SW_CARAVAN_STARTER1_LBL_MOTOR", "lbl_pos", 765, 1635, 75, 30, IsCaravanUiArea10);
+            Spot("SW_CARAVAN_STARTER_RIGHT", 710, 1630, 100, 80, IsCaravanStarterRightEnabled, CaravanStarterRight);
+            Box("SW_CARAVAN_STARTER1_LBL_START", "lbl_pos", 765, 1515, 75, 30, IsCaravanStarterStartLabelVisible);
+            Box("SW_CARAVAN_STARTER1_LBL_OFF", "lbl_pos", 765, 1575, 75, 30, IsCaravanStarterOffLabelVisible);
+            Box("SW_CARAVAN_STARTER1_LBL_MOTOR", "lbl_pos", 765, 1635, 75, 30, IsCaravanStarterMotorLabelVisible);
             Art("SW_STARTER2", "sw_starter", starter, 860, 1540, null, ActivateStarter2Button, IsStarter2Enabled);
 
             // Pumps: a toggle over the whole switch, or up/down halves for the 3-state schemes
             // (state 0 up, 1 centre, 2 down). The labels read top to bottom.
             Art("SW_FUELPUMP1", "sw_toggle", toggle, 1010, 1510, IsFuelPump1DownActive, ActivateFuelPump1Button, IsFuelPump1ToggleEnabled);
             Art("SW_FUELPUMP1_MID", "sw_toggle", toggle, 1010, 1510, IsFuelPump1NeutralActive);
-            Spot("SW_FUELPUMP1_UP", 1050, 1550, 80, 80, Has3PosCenterUi_ForPump1PlaceholderOnly1444, FuelPump1UpClick);
-            Spot("SW_FUELPUMP1_DN", 1050, 1630, 80, 80, Has3PosCenterUi_ForPump1PlaceholderOnly, FuelPump1DownClick);
-            Box("SW_CARAVAN_FUELBOOST_LBL", "lbl_wide", 980, 1460, 200, 45, IsCaravanUiArea5);
-            Box("SW_BONANZA_FUELPUMP_LBL_HI", "lbl_pos", 1095, 1515, 75, 30, IsBonanzaG36Msfs2024UiArea1);
-            Box("SW_BONANZA_FUELPUMP_LBL_LO", "lbl_pos", 1095, 1575, 75, 30, IsBonanzaG36Msfs2024UiArea2);
-            Box("SW_BONANZA_FUELPUMP_LBL_OFF", "lbl_pos", 1095, 1635, 75, 30, IsBonanzaG36Msfs2024UiArea3);
-            Box("SW_BARON_FUELPUMP1_LBL_HI", "lbl_pos", 1095, 1515, 75, 30, IsBaronG58Msfs2024UiArea1);
-            Box("SW_BARON_FUELPUMP1_LBL_LO", "lbl_pos", 1095, 1575, 75, 30, IsBaronG58Msfs2024UiArea2);
-            Box("SW_BARON_FUELPUMP1_LBL_OFF", "lbl_pos", 1095, 1635, 75, 30, IsBaronG58Msfs2024UiArea3);
-            Box("SW_CIRRUS_FUELPUMP_LBL_BOOST", "lbl_pos", 1095, 1515, 75, 30, IsCirrusUiArea1);
-            Box("SW_CIRRUS_FUELPUMP_LBL_OFF", "lbl_pos", 1095, 1575, 75, 30, IsCirrusUiArea2);
-            Box("SW_CIRRUS_FUELPUMP_LBL_PRIME", "lbl_pos", 1095, 1635, 75, 30, IsCirrusUiArea3);
-            Box("SW_CARAVAN_FUELBOOST_LBL_ON", "lbl_pos", 1095, 1515, 75, 30, falseCaravan727_F_PUmp_1_up);
-            Box("SW_CARAVAN_FUELBOOST_LBL_NORM", "lbl_pos", 1095, 1575, 75, 30, IsCaravanUiArea7);
-            Box("SW_CARAVAN_FUELBOOST_LBL_OFF", "lbl_pos", 1095, 1635, 75, 30, caravan_F_PUmp_1_down_Down_FromDownPanel_20_281_31_70_538_602);
+            Spot("SW_FUELPUMP1_UP", 1050, 1550, 80, 80, IsFuelPump1UpEnabled, FuelPump1UpClick);
+            Spot("SW_FUELPUMP1_DN", 1050, 1630, 80, 80, IsFuelPump1DownEnabled, FuelPump1DownClick);
+            Box("SW_CARAVAN_FUELBOOST_LBL", "lbl_wide", 980, 1460, 200, 45, IsCaravanFuelBoostLabelVisible);
+            Box("SW_BONANZA_FUELPUMP_LBL_HI", "lbl_pos", 1095, 1515, 75, 30, IsBonanzaPumpHiLabelVisible);
+            Box("SW_BONANZA_FUELPUMP_LBL_LO", "lbl_pos", 1095, 1575, 75, 30, IsBonanzaPumpLoLabelVisible);
+            Box("SW_BONANZA_FUELPUMP_LBL_OFF", "lbl_pos", 1095, 1635, 75, 30, IsBonanzaPumpOffLabelVisible);
+            Box("SW_BARON_FUELPUMP1_LBL_HI", "lbl_pos", 1095, 1515, 75, 30, IsBaronPump1HiLabelVisible);
+            Box("SW_BARON_FUELPUMP1_LBL_LO", "lbl_pos", 1095, 1575, 75, 30, IsBaronPump1LoLabelVisible);
+            Box("SW_BARON_FUELPUMP1_LBL_OFF", "lbl_pos", 1095, 1635, 75, 30, IsBaronPump1OffLabelVisible);
+            Box("SW_CIRRUS_FUELPUMP_LBL_BOOST", "lbl_pos", 1095, 1515, 75, 30, IsCirrusPumpBoostLabelVisible);
+            Box("SW_CIRRUS_FUELPUMP_LBL_OFF", "lbl_pos", 1095, 1575, 75, 30, IsCirrusPumpOffLabelVisible);
+            Box("SW_CIRRUS_FUELPUMP_LBL_PRIME", "lbl_pos", 1095, 1635, 75, 30, IsCirrusPumpPrimeLabelVisible);
+            Box("SW_CARAVAN_FUELBOOST_LBL_ON", "lbl_pos", 1095, 1515, 75, 30, IsCaravanFuelBoostOnLabelVisible);
+            Box("SW_CARAVAN_FUELBOOST_LBL_NORM", "lbl_pos", 1095, 1575, 75, 30, IsCaravanFuelBoostNormLabelVisible);
+            Box("SW_CARAVAN_FUELBOOST_LBL_OFF", "lbl_pos", 1095, 1635, 75, 30, IsCaravanFuelBoostOffLabelVisible);
             Art("SW_FUELPUMP2", "sw_toggle", toggle, 1200, 1510, IsFuelPump2DownActive, ActivateFuelPump2Button, IsFuelPump2ToggleEnabled);
             Art("SW_FUELPUMP2_MID", "sw_toggle", toggle, 1200, 1510, IsFuelPump2NeutralActive);
-            Spot("SW_FUELPUMP2_UP", 1240, 1550, 80, 80, Has3PosCenterUi_ForPump2UpOnly, FuelPump2UpClick);
-            Spot("SW_FUELPUMP2_DN", 1240, 1630, 80, 80, Has3PosCenterUi_ForPump2DownOnly, FuelPump2DownClick);
-            Box("SW_BARON_FUELPUMP2_LBL_HI", "lbl_pos", 1285, 1515, 75, 30, IsBaronG58Msfs2024UiArea4);
-            Box("SW_BARON_FUELPUMP2_LBL_LO", "lbl_pos", 1285, 1575, 75, 30, IsBaronG58Msfs2024UiArea5);
-            Box("SW_BARON_FUELPUMP2_LBL_OFF", "lbl_pos", 1285, 1635, 75, 30, IsBaronG58Msfs2024UiArea6);
-            Box("SW_DA40_FUELTRANSF_LBL", "lbl_wide", 1140, 1680, 200, 45, DA40_Fuel_Sel_22_205_412_45_384_413);
+            Spot("SW_FUELPUMP2_UP", 1240, 1550, 80, 80, IsFuelPump2UpEnabled, FuelPump2UpClick);
+            Spot("SW_FUELPUMP2_DN", 1240, 1630, 80, 80, IsFuelPump2DownEnabled, FuelPump2DownClick);
+            Box("SW_BARON_FUELPUMP2_LBL_HI", "lbl_pos", 1285, 1515, 75, 30, IsBaronPump2HiLabelVisible);
+            Box("SW_BARON_FUELPUMP2_LBL_LO", "lbl_pos", 1285, 1575, 75, 30, IsBaronPump2LoLabelVisible);
+            Box("SW_BARON_FUELPUMP2_LBL_OFF", "lbl_pos", 1285, 1635, 75, 30, IsBaronPump2OffLabelVisible);
+            Box("SW_DA40_FUELTRANSF_LBL", "lbl_wide", 1140, 1680, 200, 45, IsDA40FuelTransferLabelVisible);
             // The Caravan has no second pump: its switch and labels are covered.
-            Box("SW_CARAVAN_COVER_1", "cover_caravan", 1190, 1500, 100, 180, falseCaravan700_F_PUmp_2_up);
-            Box("SW_CARAVAN_COVER_2", "cover_caravan", 1285, 1500, 100, 180, falseCaravan700_F_PUmp_2_down);
+            Box("SW_CARAVAN_COVER_1", "cover_caravan", 1190, 1500, 100, 180, IsCaravanPump2Cover1Visible);
+            Box("SW_CARAVAN_COVER_2", "cover_caravan", 1285, 1500, 100, 180, IsCaravanPump2Cover2Visible);
 
             // Row 3: lights, pitot heat, de-ice and cowl flaps.
             Art("SW_BEACON", "sw_toggle", toggle, 330, 1780, CanActivateBeacon, ActivateBeaconButton);
@@ -108,37 +108,37 @@ namespace SimConnect3
             Art("SW_NAV", "sw_toggle", toggle, 720, 1780, CanActivateNav, ActivateNavButton);
             Art("SW_STROBE", "sw_toggle", toggle, 850, 1780, CanActivateStrobe, ActivateStrobeButton);
             Art("SW_RECOGN", "sw_toggle", toggle, 980, 1780, CanActivateRecogn, ActivateRecognButton);
-            Art("SW_PANEL_LIGHT", "sw_toggle", toggle, 1110, 1780, IsPanelLightingOn, HandleNav1588Click, SupportsNavSwitchUi);
-            Art("SW_PITOT", "sw_toggle", toggle, 1240, 1780, IsPitotHeatOn, HandlePitotHeatSwitchClick, SupportsPitotHeatSwitch_UiArea_309_383_116_210);
+            Art("SW_PANEL_LIGHT", "sw_toggle", toggle, 1110, 1780, IsPanelLightingOn, HandlePanelLightSwitchClick, SupportsPanelLightSwitch);
+            Art("SW_PITOT", "sw_toggle", toggle, 1240, 1780, IsPitotHeatOn, HandlePitotHeatSwitchClick, SupportsPitotHeatSwitch);
             Art("SW_DEICE_BG", "sw_deice_bg", LoadOverlayImage("sw_deice_bg.png"), 1360, 1770, SupportsDeiceBackgroundSprite);
             Art("SW_DEICE", "sw_toggle", toggle, 1370, 1780, IsDeiceDrawnOn, HandleDeiceSwitchClick);
             // Cowl flaps: closed is the panel itself; the upper half opens a step, the lower closes.
             Art("SW_COWL_L_MID", "sw_toggle", toggle, 1500, 1780, IsCowlFlapAutoClosed);
             Art("SW_COWL_L_OPEN", "sw_toggle", toggle, 1500, 1780, IsCowlFlapOpen);
-            Spot("SW_COWL_L_UP", 1540, 1820, 80, 80, SupportsCowlFlapLeftOpenClosed_UiArea_428_583_49_106, CowlFlapLeftAutoClosedClick);
-            Spot("SW_COWL_L_DN", 1540, 1900, 80, 80, SupportsCowlFlapLeftOpenClosed_UiArea_428_583_49_106, CowlFlapLeftOpenClosedClick);
+            Spot("SW_COWL_L_UP", 1540, 1820, 80, 80, SupportsCowlFlapLeft, CowlFlapLeftAutoClosedClick);
+            Spot("SW_COWL_L_DN", 1540, 1900, 80, 80, SupportsCowlFlapLeft, CowlFlapLeftOpenClosedClick);
             Art("SW_COWL_R_MID", "sw_toggle", toggle, 1630, 1780, IsCowlFlapRightAutoClosed);
             Art("SW_COWL_R_OPEN", "sw_toggle", toggle, 1630, 1780, IsCowlFlapRightOpen);
-            Spot("SW_COWL_R_UP", 1670, 1820, 80, 80, SupportsCowlFlapRightAutoClosed_UiArea_428_583_131_189, CowlFlapRightAutoClosedClick);
-            Spot("SW_COWL_R_DN", 1670, 1900, 80, 80, SupportsCowlFlapRightOpenClosed_UiArea_428_583_205_270, CowlFlapRightOpenClosedClick);
+            Spot("SW_COWL_R_UP", 1670, 1820, 80, 80, SupportsCowlFlapRightUp, CowlFlapRightAutoClosedClick);
+            Spot("SW_COWL_R_DN", 1670, 1900, 80, 80, SupportsCowlFlapRightDown, CowlFlapRightOpenClosedClick);
 
             // Fuel: two selector knobs for the twins and the Caravan, one tank selector (under its
             // cover) for the listed single-engine types.
-            Box("SW_SE_SELECTOR_COVER", "cover_se", 1650, 1150, 600, 430, IsDA40SeTwinSwitchUi666);
-            Box("SW_CARAVAN_FUELTANK_SELECTORS_LBL", "lbl_fueltank", 1780, 1175, 440, 110, IsCaravanUiArea13);
-            Art("SW_FUEL1", "sw_knob", knob, 1800, 1330, UnlistedAircraftVisible1);
-            Art("SW_FUEL2", "sw_knob", knob, 2040, 1330, UnlistedAircraftVisible2);
+            Box("SW_SE_SELECTOR_COVER", "cover_se", 1650, 1150, 600, 430, IsSeSelectorCoverVisible);
+            Box("SW_CARAVAN_FUELTANK_SELECTORS_LBL", "lbl_fueltank", 1780, 1175, 440, 110, IsCaravanFuelTankLabelVisible);
+            Art("SW_FUEL1", "sw_knob", knob, 1800, 1330, IsFuelSelector1Visible);
+            Art("SW_FUEL2", "sw_knob", knob, 2040, 1330, IsFuelSelector2Visible);
             Spot("SW_FUEL1_LEFT", 1840, 1410, 80, 160, IsFuel1LeftEnabled, OnFuel1Left);
             Spot("SW_FUEL1_RIGHT", 1920, 1410, 80, 160, IsFuel1RightEnabled, OnFuel1Right);
             Spot("SW_FUEL2_LEFT", 2080, 1410, 80, 160, IsFuel2LeftEnabled, OnFuel2Left);
             Spot("SW_FUEL2_RIGHT", 2160, 1410, 80, 160, IsFuel2RightEnabled, OnFuel2Right);
-            Art("SW_SE_SELECTOR", "sw_knob", knob, 1800, 1330, IsDA40SeTwinSwitchUi);
-            Spot("SW_SE_LEFT", 1840, 1410, 80, 160, ListedAircraftVisible5, StepSeSelectorLeft);
-            Spot("SW_SE_RIGHT", 1920, 1410, 80, 160, ListedAircraftVisible6, StepSeSelectorRight);
-            Box("SW_SE_LBL_1", "lbl_se", 1680, 1225, 170, 34, ListedAircraftVisible1);
-            Box("SW_SE_LBL_2", "lbl_se", 1795, 1170, 170, 34, ListedAircraftVisible2);
-            Box("SW_SE_LBL_3", "lbl_se", 1910, 1225, 170, 34, ListedAircraftVisible3);
-            Box("SW_SE_TITLE_LBL", "lbl_se_title", 1660, 1525, 440, 45, ListedAircraftVisible4);
+            Art("SW_SE_SELECTOR", "sw_knob", knob, 1800, 1330, IsSeSelectorVisible);
+            Spot("SW_SE_LEFT", 1840, 1410, 80, 160, IsSeSelectorLeftEnabled, StepSeSelectorLeft);
+            Spot("SW_SE_RIGHT", 1920, 1410, 80, 160, IsSeSelectorRightEnabled, StepSeSelectorRight);
+            Box("SW_SE_LBL_1", "lbl_se", 1680, 1225, 170, 34, IsSeSelectorLabel1Visible);
+            Box("SW_SE_LBL_2", "lbl_se", 1795, 1170, 170, 34, IsSeSelectorLabel2Visible);
+            Box("SW_SE_LBL_3", "lbl_se", 1910, 1225, 170, 34, IsSeSelectorLabel3Visible);
+            Box("SW_SE_TITLE_LBL", "lbl_se_title", 1660, 1525, 440, 45, IsSeSelectorTitleVisible);
 
             // Flaps lever and landing gear handle, moved by their upper and lower halves.
             Art("SW_FLAPS", "sw_flaps", LoadOverlayImage("sw_flaps.png"), 2300, 1560, null);
@@ -155,19 +155,19 @@ namespace SimConnect3
             Art("SW_PBRAKE_LAMP", "sw_lamp", lamp, 3340, 1325, ParkingBrakeState);
 
             // Type titles.
-            Box("SW_DA62_TITLE_LBL", "lbl_title", 3000, 1650, 440, 70, IsDA62UiArea3);
-            Box("SW_DA40_TITLE_LBL", "lbl_title", 3000, 1650, 440, 70, IsDA40UiArea3);
-            Box("SW_CARAVAN_TITLE_LBL", "lbl_title", 3000, 1650, 440, 70, IsCaravanUiArea6);
+            Box("SW_DA62_TITLE_LBL", "lbl_title", 3000, 1650, 440, 70, IsDA62TitleVisible);
+            Box("SW_DA40_TITLE_LBL", "lbl_title", 3000, 1650, 440, 70, IsDA40TitleVisible);
+            Box("SW_CARAVAN_TITLE_LBL", "lbl_title", 3000, 1650, 440, 70, IsCaravanTitleVisible);
 
             // Relief covers over the controls a type lacks, drawn above everything else.
             Box("SW_DA62_COVER_RELIEF", "relief_pair", 90, 1190, 200, 430, IsDA62);
             Box("SW_DA40_COVER_RELIEF", "relief_pair", 90, 1190, 200, 430, IsDA40);
-            Box("SW_DA40_COVER_RELIEF_3", "relief_switch", 480, 1500, 120, 180, SupportFuelUp_FromDownPanel_20_281_31_70_470_526);
-            Box("SW_DA40_COVER_RELIEF_4", "relief_switch", 850, 1500, 120, 180, SupportFuelDown_FromDownPanel_20_281_31_70_538_602);
-            Box("SW_C172_ALTGEN2_COVER", "relief_switch", 650, 1190, 120, 180, IsC172UiArea1);
+            Box("SW_DA40_COVER_RELIEF_3", "relief_switch", 480, 1500, 120, 180, IsDA40Master2CoverVisible);
+            Box("SW_DA40_COVER_RELIEF_4", "relief_switch", 850, 1500, 120, 180, IsDA40Starter2CoverVisible);
+            Box("SW_C172_ALTGEN2_COVER", "relief_switch", 650, 1190, 120, 180, IsC172AltGen2CoverVisible);
             Box("SW_CIRRUS_COVER_RELIEF", "relief_masters", 290, 1455, 330, 280, IsCirrusC400C172OrBonanzaUi);
             Box("SW_CIRRUS_COVER_RELIEF_2", "relief_knob", 90, 1440, 200, 180, IsBonanzaCaravanCirrusC400OrC172Ui);
-            Box("SW_CARAVAN_COVER_IGNITION_R", "relief_knob", 90, 1190, 200, 180, IsCaravanUiArea14);
+            Box("SW_CARAVAN_COVER_IGNITION_R", "relief_knob", 90, 1190, 200, 180, IsCaravanIgnition2CoverVisible);
             Box("SW_BONANZA_FUELSEL_R_COVER", "relief_knob", 2020, 1300, 200, 180, IsBonanzaG36);
 
             // Trim wheels and the flaps and trim indicators beside them.

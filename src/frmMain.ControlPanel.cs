@@ -13,7 +13,7 @@ namespace SimConnect3
         /// Subtracting 1 from width and height keeps the right and bottom edges of a 1-pixel pen
         /// inside the client area. DrawRectangle covers Width + 1 pixels.
         /// </summary>
-        private void OverlayToggleBtn_Paint(object s, PaintEventArgs e)
+        private void OverlayPanel_Paint(object s, PaintEventArgs e)
         {
             using Pen p = new Pen(Color.Orange, 1);
             e.Graphics.DrawRectangle(p, 0, 0, _overlayPanel.Width - 1, _overlayPanel.Height - 1);
@@ -62,21 +62,21 @@ namespace SimConnect3
         private void fsConn_MouseDown(object s, MouseEventArgs e)
         {
             if (!calibrationMode) return;
-            _tb21Dragging = true;
-            _tb21DragOffset = e.Location;
+            _fsConnDragging = true;
+            _fsConnDragOffset = e.Location;
         }
         private void fsConn_MouseMove(object s, MouseEventArgs e)
         {
-            if (!_tb21Dragging) return;
+            if (!_fsConnDragging) return;
             // The sender is the panel or its title label, and e.Location is in its coordinates.
             Point screenPos  = ((Control)s).PointToScreen(e.Location);
             Point overlayPos = _overlayPanel.PointToClient(screenPos);
-            _fsConnPanel.Location = new Point(overlayPos.X - _tb21DragOffset.X,
-                                              overlayPos.Y - _tb21DragOffset.Y);
+            _fsConnPanel.Location = new Point(overlayPos.X - _fsConnDragOffset.X,
+                                              overlayPos.Y - _fsConnDragOffset.Y);
         }
         private void fsConn_MouseUp(object s, MouseEventArgs e)
         {
-            _tb21Dragging = false;
+            _fsConnDragging = false;
             try { ExportCalibrationPositions(true); } catch { }
         }
         /// <summary>
@@ -86,12 +86,12 @@ namespace SimConnect3
         private void fsConnLabel_MouseDown(object s, MouseEventArgs e)
         {
             if (!calibrationMode) return;
-            _tb21Dragging   = true;
-            _tb21DragOffset = e.Location + (Size)_aircraftTitleLbl.Location;
+            _fsConnDragging   = true;
+            _fsConnDragOffset = e.Location + (Size)_aircraftTitleLbl.Location;
         }
         private void fsConnLabel_MouseUp(object s, MouseEventArgs e)
         {
-            _tb21Dragging = false;
+            _fsConnDragging = false;
             try { ExportCalibrationPositions(true); } catch { }
         }
         private void appVersionLabel_MouseDown(object s, MouseEventArgs e)
@@ -158,7 +158,7 @@ namespace SimConnect3
             _g1000BtnDragging = false;
             try { ExportCalibrationPositions(true); } catch { }
         }
-        private void RefreshBtn_Click(object s, EventArgs e)
+        private void ThrQuadrantBtn_Click(object s, EventArgs e)
         {
             if (calibrationMode) return;
             // Each press flips the throttle quadrant on or off. pbMain is invalidated so the
@@ -260,7 +260,7 @@ namespace SimConnect3
             _mainOverlayCard.Visible = false;
             // No action — time elapsed normally; do NOT set FirstConfigShown
         }
-        private void MainOverlayCenterBtn_Click(object s, EventArgs e)
+        private void MainOverlayPrimaryBtn_Click(object s, EventArgs e)
         {
             _mainOverlayCard.Visible = false;
             // The callback is optional. When it is null the press just dismisses the card.

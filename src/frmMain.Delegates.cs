@@ -374,11 +374,11 @@ namespace SimConnect3
         {
             // The lights test lights this whatever the sim value is. 0.5 is the on threshold for
             // the sim value.
-            return _isDeiceAirframe >= 0.5 || _ltsTestActive;
+            return _airframeDeice >= 0.5 || _ltsTestActive;
         }
         private bool IsAirframeDeice2Lit()
         {
-            return _isDeiceAirframe2 >= 0.5 || _ltsTestActive;
+            return _airframeDeice2 >= 0.5 || _ltsTestActive;
         }
         private bool IsPropDeiceLit()
         {

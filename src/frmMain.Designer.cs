@@ -226,24 +226,24 @@ namespace SimConnect3
         /// </summary>
         private void InitializeComponent()
         {
-            textBox21 = new System.Windows.Forms.TextBox();
+            simStatusTextBox = new System.Windows.Forms.TextBox();
             closeButton = new System.Windows.Forms.Button();
             pbMain = new System.Windows.Forms.PictureBox();
             ((System.ComponentModel.ISupportInitialize)pbMain).BeginInit();
             SuspendLayout();
             // 
-            // textBox21
+            // simStatusTextBox
             // 
-            textBox21.BackColor = System.Drawing.Color.FromArgb(40, 40, 40);
-            textBox21.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            textBox21.Font = new System.Drawing.Font("Segoe UI Emoji", 17.5F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point);
-            textBox21.ForeColor = System.Drawing.Color.Cyan;
-            textBox21.Location = new System.Drawing.Point(510, 260);
-            textBox21.Multiline = true;
-            textBox21.Name = "textBox21";
-            textBox21.Size = new System.Drawing.Size(353, 55);
-            textBox21.TabIndex = 34;
-            textBox21.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
+            simStatusTextBox.BackColor = System.Drawing.Color.FromArgb(40, 40, 40);
+            simStatusTextBox.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            simStatusTextBox.Font = new System.Drawing.Font("Segoe UI Emoji", 17.5F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point);
+            simStatusTextBox.ForeColor = System.Drawing.Color.Cyan;
+            simStatusTextBox.Location = new System.Drawing.Point(510, 260);
+            simStatusTextBox.Multiline = true;
+            simStatusTextBox.Name = "simStatusTextBox";
+            simStatusTextBox.Size = new System.Drawing.Size(353, 55);
+            simStatusTextBox.TabIndex = 34;
+            simStatusTextBox.TextAlign = System.Windows.Forms.HorizontalAlignment.Center;
             // 
             // closeButton
             // 

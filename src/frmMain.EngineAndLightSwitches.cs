@@ -45,7 +45,7 @@ namespace SimConnect3
             }));
         }
 
-        bool IsDA40SeTwinSwitchUi()
+        bool IsSeSelectorVisible()
         {
             return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408();
         }
@@ -63,10 +63,10 @@ namespace SimConnect3
 
 
           /// <summary>
-          /// This lists the same aircraft as IsDA40SeTwinSwitchUi; a change to one list has to be
+          /// This lists the same aircraft as IsSeSelectorVisible; a change to one list has to be
           /// made in the other too.
           /// </summary>
-          bool IsDA40SeTwinSwitchUi666()
+          bool IsSeSelectorCoverVisible()
         {
             return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408();
         }
@@ -185,7 +185,7 @@ namespace SimConnect3
             if (IsCaravan()) StepCaravanStarter1(-1);
         }
 
-        bool IsCaravan1777()
+        bool IsCaravanStarterRightEnabled()
         {
             return IsCaravan();
         }
@@ -195,7 +195,7 @@ namespace SimConnect3
             if (IsCaravan()) StepCaravanStarter1(+1);
         }
 
-        void DA62IgnitionToggle()
+        void EngineMaster1Toggle()
         {
             if (IsDA62())
             {
@@ -331,7 +331,7 @@ namespace SimConnect3
 
 
 
-        void DA62Ignition2Toggle()
+        void EngineMaster2Toggle()
         {
             if (IsDA62())
             {
@@ -363,14 +363,14 @@ namespace SimConnect3
             );
         }
 
-        bool SupportsNavSwitchUi()
+        bool SupportsPanelLightSwitch()
         {
             // The nav/panel light switch is hidden for the C408, and for the C172 only under
             // MSFS2024.
             return !(IsC408() || (IsC172() && _isMsfs2024));
         }
 
-        void HandleNav1588Click()
+        void HandlePanelLightSwitchClick()
         {
             if (IsC172() && !_isMsfs2024)
             {
@@ -415,7 +415,7 @@ namespace SimConnect3
 
             if (IsCirrusSR22() || (IsCaravan() && _isMsfs2024))
             {
-                // Writing 0 when deiceActive is true is consistent with IsDeiceOn treating
+                // Writing 0 when deiceActive is true is consistent with IsDeiceDrawnOn treating
                 // deiceActive as the inverse of on.
                 int newVal = deiceActive ? 0 : 1;
                 SendGenericRpn($"{newVal} (>L:XMLVAR_DEICE_MASTER)");
@@ -463,7 +463,7 @@ namespace SimConnect3
             );
         }
 
-        bool SupportsPitotHeatSwitch_UiArea_309_383_116_210()
+        bool SupportsPitotHeatSwitch()
         {
             return !IsDA62()
                 && !IsDA40()
@@ -489,7 +489,7 @@ namespace SimConnect3
             );
         }
 
-        bool SupportsCowlFlapLeftOpenClosed_UiArea_428_583_49_106()
+        bool SupportsCowlFlapLeft()
         {
             return !IsDA62()
                 && !IsDA40()
@@ -514,7 +514,7 @@ namespace SimConnect3
             );
         }
 
-        bool SupportsCowlFlapRightAutoClosed_UiArea_428_583_131_189()
+        bool SupportsCowlFlapRightUp()
         {
             // This excludes the Bonanza G36 as well as the aircraft excluded for the left flap, so
             // the Bonanza keeps only the left cowl flap areas.
@@ -543,7 +543,7 @@ namespace SimConnect3
             );
         }
 
-        bool SupportsCowlFlapRightOpenClosed_UiArea_428_583_205_270()
+        bool SupportsCowlFlapRightDown()
         {
             return !IsDA62()
                 && !IsDA40()
@@ -828,7 +828,7 @@ bool IsFuelPump2NeutralActive()
     return IsBaronG58() && _fuelPump2State3 == 1;
 }
 
-bool Has3PosCenterUi_ForPump1PlaceholderOnly()
+bool IsFuelPump1DownEnabled()
 {
     return UsesPump1_3StateUi();
 }
@@ -841,7 +841,7 @@ void FuelPump1DownClick()
         StepThreeStateFuelPump(1, -1);
 }
 
-bool Has3PosCenterUi_ForPump1PlaceholderOnly1444()
+bool IsFuelPump1UpEnabled()
 {
     return UsesPump1_3StateUi();
 }
@@ -852,7 +852,7 @@ void FuelPump1UpClick()
         StepThreeStateFuelPump(1, +1);
 }
 
-bool Has3PosCenterUi_ForPump2DownOnly()
+bool IsFuelPump2DownEnabled()
 {
     return IsBaronG58() && _isMsfs2024;
 }
@@ -863,7 +863,7 @@ void FuelPump2DownClick()
         StepThreeStateFuelPump(2, -1);
 }
 
-bool Has3PosCenterUi_ForPump2UpOnly()
+bool IsFuelPump2UpEnabled()
 {
     return IsBaronG58() && _isMsfs2024;
 }
@@ -909,77 +909,77 @@ void StepThreeStateFuelPump(int pump, int dir)
     pbMain.Invalidate();
 }
 
-bool SupportFuelUp_FromDownPanel_20_281_31_70_470_526()
+bool IsDA40Master2CoverVisible()
 {
     return IsDA40();
 }
 
-bool falseCaravan727_F_PUmp_1_up()
+bool IsCaravanFuelBoostOnLabelVisible()
 {
     return IsCaravan();
 }
 
-bool SupportFuelDown_FromDownPanel_20_281_31_70_538_602()
+bool IsDA40Starter2CoverVisible()
 {
     return IsDA40();
 }
 
-bool caravan_F_PUmp_1_down_Down_FromDownPanel_20_281_31_70_538_602()
+bool IsCaravanFuelBoostOffLabelVisible()
 {
     return IsCaravan();
 }
 
-bool falseCaravan700_F_PUmp_2_up()
+bool IsCaravanPump2Cover1Visible()
 {
     return IsCaravan();
 }
 
-bool falseCaravan700_F_PUmp_2_down()
+bool IsCaravanPump2Cover2Visible()
 {
     return IsCaravan();
 }
 
-        bool IsCaravanUiArea1()
+        bool IsCaravanAltGen2LabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea2()
+        bool IsCaravanAltGen1ResetLabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsDA62UiArea1()
+        bool IsDA62Master2LabelVisible()
         {
             return IsDA62();
         }
 
-        bool IsDA62UiArea2()
+        bool IsDA62Master2CoverVisible()
         {
             return IsDA62();
         }
 
-        bool IsDA62OrDA40UiArea1()
+        bool IsMaster1LabelVisible()
         {
             return IsDA62() || IsDA40();
         }
 
-        bool IsDA62OrDA40UiArea2()
+        bool IsMaster1CoverVisible()
         {
             return IsDA62() || IsDA40();
         }
 
-        bool IsDA62UiArea3()
+        bool IsDA62TitleVisible()
         {
             return IsDA62();
         }
 
-        bool DA40_Fuel_Sel_22_205_412_45_384_413()
+        bool IsDA40FuelTransferLabelVisible()
         {
             return IsDA40();
         }
 
-        bool IsCaravanUiArea3()
+        bool IsCaravanAltGen1OnLabelVisible()
         {
             return IsCaravan();
         }
@@ -989,12 +989,12 @@ bool falseCaravan700_F_PUmp_2_down()
             return IsDA62() || IsDA40() || IsC408() || IsCaravan();
         }
 
-        bool IsDA40UiArea2()
+        bool IsDA40EssBusLabelVisible()
         {
             return IsDA40();
         }
 
-        bool IsDA40UiArea3()
+        bool IsDA40TitleVisible()
         {
             return IsDA40();
         }
@@ -1004,7 +1004,7 @@ bool falseCaravan700_F_PUmp_2_down()
             return IsCirrusSR22() || IsC400() || IsC172() || IsBonanzaG36();
         }
 
-        bool IsCaravanUiArea4()
+        bool IsCaravanAltGen1TripLabelVisible()
         {
             return IsCaravan();
         }
@@ -1014,37 +1014,37 @@ bool falseCaravan700_F_PUmp_2_down()
             return IsCirrusSR22() || IsC400() || IsC172() || IsBaronG58() || IsBonanzaG36();
         }
 
-        bool IsC172UiArea1()
+        bool IsC172AltGen2CoverVisible()
         {
             return IsC172();
         }
 
-        bool IsCirrusUiArea1()
+        bool IsCirrusPumpBoostLabelVisible()
         {
             return IsCirrusSR22();
         }
 
-        bool IsCirrusUiArea2()
+        bool IsCirrusPumpOffLabelVisible()
         {
             return IsCirrusSR22();
         }
 
-        bool IsCirrusUiArea3()
+        bool IsCirrusPumpPrimeLabelVisible()
         {
             return IsCirrusSR22();
         }
 
-        bool IsCaravanUiArea5()
+        bool IsCaravanFuelBoostLabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea6()
+        bool IsCaravanTitleVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea7()
+        bool IsCaravanFuelBoostNormLabelVisible()
         {
             return IsCaravan();
         }
@@ -1054,82 +1054,82 @@ bool falseCaravan700_F_PUmp_2_down()
             return IsBonanzaG36() || IsCaravan() || IsCirrusSR22() || IsC400() || IsC172();
         }
 
-        bool IsBonanzaG36Msfs2024UiArea1()
+        bool IsBonanzaPumpHiLabelVisible()
         {
             return IsBonanzaG36() && _isMsfs2024;
         }
 
-        bool IsBonanzaG36Msfs2024UiArea2()
+        bool IsBonanzaPumpLoLabelVisible()
         {
             return IsBonanzaG36() && _isMsfs2024;
         }
 
-        bool IsBonanzaG36Msfs2024UiArea3()
+        bool IsBonanzaPumpOffLabelVisible()
         {
             return IsBonanzaG36() && _isMsfs2024;
         }
 
-        bool IsBaronG58Msfs2024UiArea1()
+        bool IsBaronPump1HiLabelVisible()
         {
             return IsBaronG58() && _isMsfs2024;
         }
 
-        bool IsBaronG58Msfs2024UiArea2()
+        bool IsBaronPump1LoLabelVisible()
         {
             return IsBaronG58() && _isMsfs2024;
         }
 
-        bool IsBaronG58Msfs2024UiArea3()
+        bool IsBaronPump1OffLabelVisible()
         {
             return IsBaronG58() && _isMsfs2024;
         }
 
-        bool IsBaronG58Msfs2024UiArea4()
+        bool IsBaronPump2HiLabelVisible()
         {
             return IsBaronG58() && _isMsfs2024;
         }
 
-        bool IsBaronG58Msfs2024UiArea5()
+        bool IsBaronPump2LoLabelVisible()
         {
             return IsBaronG58() && _isMsfs2024;
         }
 
-        bool IsBaronG58Msfs2024UiArea6()
+        bool IsBaronPump2OffLabelVisible()
         {
             return IsBaronG58() && _isMsfs2024;
         }
 
-        bool IsCaravanUiArea8()
+        bool IsCaravanStarterStartLabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea9()
+        bool IsCaravanStarterOffLabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea10()
+        bool IsCaravanStarterMotorLabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea11()
+        bool IsCaravanIgnitionOnLabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea12()
+        bool IsCaravanIgnitionNormLabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea13()
+        bool IsCaravanFuelTankLabelVisible()
         {
             return IsCaravan();
         }
 
-        bool IsCaravanUiArea14()
+        bool IsCaravanIgnition2CoverVisible()
         {
             return IsCaravan();
         }

@@ -59,11 +59,11 @@ namespace SimConnect3
                 Art(apKeys[i].name, "G3K_APKEY", "g3k_ap_key.png", i < 7 ? 880 + 135 * i : 2040 + 135 * (i - 7), 365, apKeys[i].click);
             Art("G3K_XFR", "G3K_ROUNDKEY", "g3k_round_key.png", 3010, 327, PressTransfer, round: true);
             Art("G3K_CRS2_PUSH", "G3K_ROUNDKEY", "g3k_round_key.png", 3150, 327, SetCourse2Direct, round: true);
-            Hotspot("G3K_AP_WHEEL_UP", "G3K_APWHEEL_HOT", 1885, 365, 70, 60, G3KTelem_AP_KAP140_AP_VS);
-            Hotspot("G3K_AP_WHEEL_DN", "G3K_APWHEEL_HOT", 1885, 745, 70, 60, G3KTelem_AP_KAP140_AP_VS2);
+            Hotspot("G3K_AP_WHEEL_UP", "G3K_APWHEEL_HOT", 1885, 365, 70, 60, G3kApWheelUp);
+            Hotspot("G3K_AP_WHEEL_DN", "G3K_APWHEEL_HOT", 1885, 745, 70, 60, G3kApWheelDown);
 
             // Softkeys under the PFD and the MFD (PFD2), twelve to a screen.
-            Action[] pfd1Keys = { G3kSoftKey1, G3kSoftKey2, PressPfdSoftkey3, PressPfdSoftkey4, PressPfdSoftkey5, PressPfdSoftkey6,
+            Action[] pfd1Keys = { PressPfdSoftkey1, PressPfdSoftkey2, PressPfdSoftkey3, PressPfdSoftkey4, PressPfdSoftkey5, PressPfdSoftkey6,
                                   PressPfdSoftkey7, PressPfdSoftkey8, PressPfdSoftkey9, PressPfdSoftkey10, PressPfdSoftkey11, PressPfdSoftkey12 };
             Action[] pfd2Keys = { PressMfdSoftkey1, PressMfdSoftkey2, PressMfdSoftkey3, PressMfdSoftkey4, PressMfdSoftkey5, PressMfdSoftkey6,
                                   PressMfdSoftkey7, PressMfdSoftkey8, PressMfdSoftkey9, PressMfdSoftkey10, PressMfdSoftkey11, PressMfdSoftkey12 };
@@ -141,8 +141,8 @@ namespace SimConnect3
             // tank and sizes it from its image, so calibration moves it but does not resize it.
             // Each position is a hotspot where the knob points for it.
             Art("G3K_FSEL_SW", "G3K_FSEL_SW", "g3k_fuel_selector.png", 2645, 1780, round: true).NoResize = true;
-            Hotspot("G3K_FSEL_OFF", "G3K_FSEL_HOT", 2670, 1705, 70, 70, G3KFuelSelector_Set0);
-            Hotspot("G3K_FSEL_RIGHT", "G3K_FSEL_HOT", 2592, 1838, 70, 70, G3KFuelSelector_Set3);
+            Hotspot("G3K_FSEL_OFF", "G3K_FSEL_HOT", 2670, 1705, 70, 70, SetFuelSelectorPosition0);
+            Hotspot("G3K_FSEL_RIGHT", "G3K_FSEL_HOT", 2592, 1838, 70, 70, SetFuelSelectorPosition3);
             Hotspot("G3K_FSEL_LEFT", "G3K_FSEL_HOT", 2747, 1841, 70, 70, SetFuelSelectorPosition2);
 
             // Throttle quadrant right of the MFD. The handle runs on the right rail (X 3734)

@@ -18,20 +18,20 @@ namespace SimConnect3
     {
         // ==================== Dynamic Button States ====================
 
-        private bool CaravanButtonVisible() { return IsCaravan(); }
-        private bool ListedAircraftVisible1() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
-        private bool ListedAircraftVisible2() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
-        private bool ListedAircraftVisible3() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
-        private bool ListedAircraftVisible4() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
-        private bool ListedAircraftVisible5() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
-        private bool ListedAircraftVisible6() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
+        private bool IsCaravanGeneratorLabelVisible() { return IsCaravan(); }
+        private bool IsSeSelectorLabel1Visible() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
+        private bool IsSeSelectorLabel2Visible() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
+        private bool IsSeSelectorLabel3Visible() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
+        private bool IsSeSelectorTitleVisible() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
+        private bool IsSeSelectorLeftEnabled() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
+        private bool IsSeSelectorRightEnabled() { return IsDA40() || IsC400() || IsC172() || IsBonanzaG36() || IsCirrusSR22() || IsC408(); }
 
         /// <summary>
         /// Exact complement of the listed-aircraft test (De Morgan), so for any aircraft only one
         /// of the two button sets is visible.
         /// </summary>
-        private bool UnlistedAircraftVisible1() { return !IsDA40() && !IsC400() && !IsC172() && !IsBonanzaG36() && !IsCirrusSR22() && !IsC408(); }
-        private bool UnlistedAircraftVisible2() { return !IsDA40() && !IsC400() && !IsC172() && !IsBonanzaG36() && !IsCirrusSR22() && !IsC408(); }
+        private bool IsFuelSelector1Visible() { return !IsDA40() && !IsC400() && !IsC172() && !IsBonanzaG36() && !IsCirrusSR22() && !IsC408(); }
+        private bool IsFuelSelector2Visible() { return !IsDA40() && !IsC400() && !IsC172() && !IsBonanzaG36() && !IsCirrusSR22() && !IsC408(); }
         
         private bool MasterBatteryOffState() { return masterBatteryOff; }
         private bool Avionics1OffState() { return avionics1Off; }
@@ -469,12 +469,12 @@ namespace SimConnect3
 
         // ==================== G3000 Soft Keys ====================
 
-        private void G3kSoftKey1()
+        private void PressPfdSoftkey1()
         {
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.G3K_SK_1, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
 
-        private void G3kSoftKey2()
+        private void PressPfdSoftkey2()
         {
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.G3K_SK_2, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }

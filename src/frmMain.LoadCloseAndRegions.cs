@@ -215,7 +215,7 @@ namespace SimConnect3
                             ("You have 10 minutes to explore the app. This demo runs in a resizable window — resize it or move it to any monitor you like.", FontStyle.Regular)));
                         panel.Controls.Add(WelcomeLine(16,
                             ("The full version runs full-screen, fixed to your fenleFen panel.", FontStyle.Italic)));
-                        panel.Controls.Add(WelcomeLine(ACCEL_MAX_PER_WINDOW,
+                        panel.Controls.Add(WelcomeLine(24,
                             ("IMPORTANT: Before testing this demo, please download our SFS Link add-on from our website and install it in your MSFS Community folder. You can find it in the ", FontStyle.Regular),
                             ("fenleFen", FontStyle.Bold),
                             (" Downloads tab.", FontStyle.Regular)));
@@ -227,7 +227,7 @@ namespace SimConnect3
                             BackColor = Color.FromArgb(235, 91, 37),
                             ForeColor = Color.White,
                             Font = new Font("Segoe UI", 14, FontStyle.Bold),
-                            Size = new Size(160, RUDDER_TRIM_TICK_PIXELS),
+                            Size = new Size(160, 48),
                             DialogResult = DialogResult.OK
                         };
                         okBtn.FlatAppearance.BorderSize = 0;
@@ -415,7 +415,7 @@ namespace SimConnect3
                                 Text = "fenleFen App - verification failed",
                                 AutoSize = true,
                                 Font = new Font("Segoe UI", 24, FontStyle.Bold),
-                                ForeColor = Color.FromArgb(ACCEL_MAX_CPS, 32, 42),
+                                ForeColor = Color.FromArgb(22, 32, 42),
                                 Margin = new Padding(0, 0, 0, 20)
                             });
                         // These three must stay assigned before the first InlineBoldLine or
@@ -425,7 +425,7 @@ namespace SimConnect3
                         bodyFont = new Font("Segoe UI", 14);
                         bodyBoldFont = new Font("Segoe UI", 14, FontStyle.Bold);
                         bodyColor = Color.FromArgb(60, 60, 60);
-                        panel.Controls.Add(InlineBoldLine("If you own a ", "fenleFen", " panel, please ensure that:", TRI_HALF_WIDTH));
+                        panel.Controls.Add(InlineBoldLine("If you own a ", "fenleFen", " panel, please ensure that:", 14));
                         panel.Controls.Add(BulletLine("1.  The fenleFen screen is powered ON.", indent: 0, gapBelowPrev: 2));
                         panel.Controls.Add(BulletLine("2.  The fenleFen USB \"touch\" cable is connected to the computer.", indent: 0, gapBelowPrev: 2));
                         panel.Controls.Add(BulletLine("3.  The RotAIR module USB cables are connected to the computer.", indent: 0, gapBelowPrev: 20));
@@ -439,7 +439,7 @@ namespace SimConnect3
                             BackColor = Color.FromArgb(235, 91, 37),
                             ForeColor = Color.White,
                             Font = new Font("Segoe UI", 14, FontStyle.Bold),
-                            Size = new Size(160, RUDDER_TRIM_TICK_PIXELS),
+                            Size = new Size(160, 48),
                             DialogResult = DialogResult.OK
                         };
                         okBtn.FlatAppearance.BorderSize = 0;
@@ -700,8 +700,8 @@ namespace SimConnect3
             if (simconnect == null)
             {
                 // Shown as waiting until a reconnect succeeds.
-                textBox21.Text = "waiting";
-                textBox21.ForeColor = Color.Orange;
+                simStatusTextBox.Text = "waiting";
+                simStatusTextBox.ForeColor = Color.Orange;
                 simReconnectPending = true;
                 simReconnectTimer.Start();
             }

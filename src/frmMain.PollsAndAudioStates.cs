@@ -256,13 +256,13 @@ namespace SimConnect3
         /// <summary>
         /// Picks the G3000 region when that layout is active, otherwise the PFD region.
         /// </summary>
-        private void ApplyRegion_Handler1(object s, EventArgs e)
+        private void ApplyRegionOnShown(object s, EventArgs e)
         { if (_g3000Active) ApplyG3000Region(); else ApplyPfdRegion(); }
 
         /// <summary>
-        /// Makes the same choice as ApplyRegion_Handler1.
+        /// Makes the same choice as ApplyRegionOnShown.
         /// </summary>
-        private void ApplyRegion_Handler2(object s, EventArgs e)
+        private void ApplyRegionOnMoveOrResize(object s, EventArgs e)
         { if (_g3000Active) ApplyG3000Region(); else ApplyPfdRegion(); }
 
         /// <summary>

@@ -108,8 +108,8 @@ namespace SimConnect3
             Console.WriteLine("SimConnect connection established");
             // A major version of 12 or higher is treated as MSFS 2024.
             _isMsfs2024 = data.dwApplicationVersionMajor >= 12;
-            textBox21.Text = _isMsfs2024 ? "MSFS 2024" : "MSFS 2020";
-            textBox21.ForeColor = Color.DodgerBlue;
+            simStatusTextBox.Text = _isMsfs2024 ? "MSFS 2024" : "MSFS 2020";
+            simStatusTextBox.ForeColor = Color.DodgerBlue;
 
             // The connection is up, so pending reconnect attempts are cancelled.
             simReconnectPending = false;
@@ -144,8 +144,8 @@ namespace SimConnect3
         {
             Console.WriteLine("SimConnect connection closed");
 
-            textBox21.Text = "waiting";
-            textBox21.ForeColor = Color.Orange;
+            simStatusTextBox.Text = "waiting";
+            simStatusTextBox.ForeColor = Color.Orange;
 
             if (_aircraftTitleLbl != null) _aircraftTitleLbl.Text = "—";
             _currentAircraftTitle = "";

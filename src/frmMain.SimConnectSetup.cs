@@ -1352,14 +1352,14 @@ namespace SimConnect3
             {
                 // A missing simulator is an expected state at start-up, so it is reported in the
                 // status box instead of being allowed to escape the method.
-                textBox21.Text = "waiting";
-                textBox21.ForeColor = System.Drawing.Color.Orange;
-                // When _suppressCloseOnConnectFail is set, a failed attempt only shows "waiting"
+                simStatusTextBox.Text = "waiting";
+                simStatusTextBox.ForeColor = System.Drawing.Color.Orange;
+                // When _suppressRetryOnConnectFail is set, a failed attempt only shows "waiting"
                 // and schedules nothing. Otherwise the retry flag is raised and the timer started,
                 // so another attempt can follow once the simulator is up. This handler runs for a
                 // COMException from any call in the try, not only from the constructor. A failure
                 // partway through therefore skips every registration after the failing call.
-                if (!_suppressCloseOnConnectFail) { simReconnectPending = true; simReconnectTimer.Start(); }
+                if (!_suppressRetryOnConnectFail) { simReconnectPending = true; simReconnectTimer.Start(); }
             }
         }
 

@@ -690,9 +690,9 @@ namespace SimConnect3
       else if (data.dwRequestID == (uint) REQUESTS.RequestDisplayBackupActive)
       {
         bool flag = ((LightNumberStruct) data.dwData[0]).value > 0.5;
-        if (flag == this.displayBackupActive_bool)
+        if (flag == this.displayBackupActive)
           return;
-        this.displayBackupActive_bool = flag;
+        this.displayBackupActive = flag;
         this.pbMain.Invalidate();
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestElecSourceSwitch)
@@ -858,17 +858,17 @@ namespace SimConnect3
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
         // On the 2024 simulator the TBM's airframe deice comes from requests 55 and 56.
-        if (this.IsTBM930() && this._isMsfs2024 || num == this._isDeiceAirframe)
+        if (this.IsTBM930() && this._isMsfs2024 || num == this._airframeDeice)
           return;
-        this._isDeiceAirframe = num;
+        this._airframeDeice = num;
         this.pbMain.Invalidate();
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestIsDeiceAirframe2)
       {
         double num = ((LightNumberStruct) data.dwData[0]).value;
-        if (this.IsTBM930() && this._isMsfs2024 || num == this._isDeiceAirframe2)
+        if (this.IsTBM930() && this._isMsfs2024 || num == this._airframeDeice2)
           return;
-        this._isDeiceAirframe2 = num;
+        this._airframeDeice2 = num;
         this.pbMain.Invalidate();
       }
       else if (data.dwRequestID == (uint) REQUESTS.RequestParkingBrake)
@@ -1278,9 +1278,9 @@ namespace SimConnect3
         if (this.IsTBM930() && this._isMsfs2024)
         {
           double num = ((TbmDeiceCycle1_2024Struct) data.dwData[0]).value >= 0.5 ? 1.0 : 0.0;
-          if (num != this._isDeiceAirframe)
+          if (num != this._airframeDeice)
           {
-            this._isDeiceAirframe = num;
+            this._airframeDeice = num;
             this.pbMain.Invalidate();
           }
         }
@@ -1290,9 +1290,9 @@ namespace SimConnect3
         if (this.IsTBM930() && this._isMsfs2024)
         {
           double num = ((TbmDeiceCycle2_2024Struct) data.dwData[0]).value >= 0.5 ? 1.0 : 0.0;
-          if (num != this._isDeiceAirframe2)
+          if (num != this._airframeDeice2)
           {
-            this._isDeiceAirframe2 = num;
+            this._airframeDeice2 = num;
             this.pbMain.Invalidate();
           }
         }

@@ -112,7 +112,7 @@ namespace SimConnect3
             {
                 // The flag is held only for this attempt, and finally clears it even if connecting
                 // throws.
-                _suppressCloseOnConnectFail = true;
+                _suppressRetryOnConnectFail = true;
                 // Errors while tearing down the old connection are ignored so that a dead link
                 // cannot block the new connect.
                 try { DisconnectFromSimConnect(); } catch { }
@@ -123,8 +123,8 @@ namespace SimConnect3
                 {
                     simReconnectPending = false;
                     simReconnectTimer.Stop();
-                    textBox21.Text      = "MSFS";
-                    textBox21.ForeColor = Color.DodgerBlue;
+                    simStatusTextBox.Text      = "MSFS";
+                    simStatusTextBox.ForeColor = Color.DodgerBlue;
                     try { File.AppendAllText("panelAIR_App_crash.txt", "\r\n[SimConnect] Reconnected OK."); } catch { }
                 }
                 else
@@ -135,14 +135,14 @@ namespace SimConnect3
                     // succeeds.
                     if (!simReconnectTimer.Enabled)
                         simReconnectTimer.Start();
-                    textBox21.Text      = "waiting";
-                    textBox21.ForeColor = Color.Orange;
+                    simStatusTextBox.Text      = "waiting";
+                    simStatusTextBox.ForeColor = Color.Orange;
                 }
             }
             catch { }
             finally
             {
-                _suppressCloseOnConnectFail = false;
+                _suppressRetryOnConnectFail = false;
             }
         }
 
@@ -175,8 +175,8 @@ namespace SimConnect3
                         // A COMException here means the link dropped. The panel is marked as
                         // waiting and the reconnect timer is started instead of letting the
                         // exception escape WndProc.
-                        textBox21.Text      = "waiting";
-                        textBox21.ForeColor = Color.Orange;
+                        simStatusTextBox.Text      = "waiting";
+                        simStatusTextBox.ForeColor = Color.Orange;
                         simReconnectPending = true;
                         simReconnectTimer.Start();
                     }

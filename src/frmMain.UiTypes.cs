@@ -11,17 +11,17 @@ namespace SimConnect3
 {
     public partial class frmMain : Form
     {
-        private void G3KFuelSelector_Set3()
+        private void SetFuelSelectorPosition3()
         {
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FUEL_SELECTOR_SET, 3, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
 
-        private void G3KFuelSelector_Set0()
+        private void SetFuelSelectorPosition0()
         {
             simconnect?.TransmitClientEvent(0, SIMCONNECT_EVENTS.FUEL_SELECTOR_SET, 0, SIMCONNECT_GROUPS.GROUP0, SIMCONNECT_EVENT_FLAG.GROUPID_IS_PRIORITY);
         }
 
-        private void G3KTelem_AP_KAP140_AP_VS()
+        private void G3kApWheelUp()
         {
             // In VS hold the wheel steps the KAP140 up. In FLC it lowers speed. Otherwise both the
             // VS-increase and speed-decrease events go out together.
@@ -39,7 +39,7 @@ namespace SimConnect3
             pbMain.Invalidate();
         }
 
-        private void G3KTelem_AP_KAP140_AP_VS2()
+        private void G3kApWheelDown()
         {
             // Mirror of the upward wheel handler. Every event is inverted, so keep the two in
             // step.
@@ -56,7 +56,7 @@ namespace SimConnect3
             pbMain.Invalidate();
         }
 
-        private void uiAnimTimer_Tick(object? sender, EventArgs e)
+        private void uiSurfaceTimer_Tick(object? sender, EventArgs e)
         {
             DateTime now = DateTime.UtcNow;
             bool needRefresh = false;

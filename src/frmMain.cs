@@ -49,7 +49,7 @@ namespace SimConnect3
         private DateTime _flapsActiveReadUntilUtc;
         private System.Windows.Forms.Timer _elevatorTrimActiveReadTimer;
         private System.Windows.Forms.Timer _rudderTrimActiveReadTimer;
-        private bool _suppressCloseOnConnectFail;
+        private bool _suppressRetryOnConnectFail;
         private bool showAllClickAreas;
         private UiSurface mainSurface;
         private bool sfsMonitorRunning;
@@ -94,8 +94,8 @@ namespace SimConnect3
 
         private bool com1Tx;
         private bool com2Tx;
-        private bool displayBackupActive_bool;
-        private bool MKRmute_bool;
+        private bool displayBackupActive;
+        private bool mkrMutePressed;
         private bool com1Active;
         private bool com2Active;
         private bool comReceiveAll;
@@ -115,8 +115,8 @@ namespace SimConnect3
         private bool deiceActive;
         private bool propDeiceActive;
         private bool antiIceEng1Active;
-        private double _isDeiceAirframe;
-        private double _isDeiceAirframe2;
+        private double _airframeDeice;
+        private double _airframeDeice2;
         private bool _ltsTestActive;
         private bool pitotHeatLActive;
         private bool pitotHeatRActive;
@@ -513,8 +513,8 @@ namespace SimConnect3
         private Button _g1000Btn;
         private bool _g1000BtnDragging;
         private Point _g1000BtnDragOffset;
-        private bool _tb21Dragging;
-        private Point _tb21DragOffset;
+        private bool _fsConnDragging;
+        private Point _fsConnDragOffset;
         private DateTime _lastRepaint;
         private DateTime _lastElevatorTrimInvalidate;
         private DateTime _lastRudderTrimInvalidate;
@@ -627,7 +627,7 @@ namespace SimConnect3
         private int _demoCompositeBgAlpha;
 
         private System.ComponentModel.IContainer components;
-        private TextBox textBox21;
+        private TextBox simStatusTextBox;
         private Button closeButton;
         private PictureBox pbMain;
 
@@ -658,7 +658,7 @@ namespace SimConnect3
                 ClientSize = new Size(1600, 900);
                 pbMain.Dock = DockStyle.Fill;
                 Shown += FrmMain_ShownDebug;
-                LocationChanged += ApplyRegion_Handler2;
+                LocationChanged += ApplyRegionOnMoveOrResize;
             }
             else
             {
@@ -684,7 +684,7 @@ namespace SimConnect3
             pbMain.MouseMove += PbMainTranslated_MouseMove;
             pbMain.MouseUp += PbMainTranslated_MouseUp;
             uiSurfaceTimer = new System.Windows.Forms.Timer { Interval = 30 };
-            uiSurfaceTimer.Tick += uiAnimTimer_Tick;
+            uiSurfaceTimer.Tick += uiSurfaceTimer_Tick;
             uiSurfaceTimer.Start();
             calibExportBtnRect = new Rectangle(10, 10, 180, 60);
             _showAreasBtnPos = new Point(3767, 2087);
@@ -706,8 +706,8 @@ namespace SimConnect3
             // Form events and keys: F12 toggles calibration, ProcessCmdKey takes the arrows.
             Load += frmMain_Load;
             Shown += frmMain_Shown;
-            Shown += ApplyRegion_Handler1;
-            SizeChanged += ApplyRegion_Handler2;
+            Shown += ApplyRegionOnShown;
+            SizeChanged += ApplyRegionOnMoveOrResize;
             KeyPreview = true;
             KeyDown += (s, e) => HandleCalibrationToggleKey(e);
 
@@ -741,7 +741,7 @@ namespace SimConnect3
                 TransparencyKey = Color.Black,
                 KeyPreview = true
             };
-            _overlayPanel.Paint += OverlayToggleBtn_Paint;
+            _overlayPanel.Paint += OverlayPanel_Paint;
             _overlayPanel.KeyDown += (s, e) => HandleCalibrationToggleKey(e);
             _overlayPanel.VisibleChanged += (s, e) => { if (_overlayPanel.Visible) _overlayPanel.Bounds = RectangleToScreen(ClientRectangle); };
 
@@ -757,12 +757,12 @@ namespace SimConnect3
             _fsConnPanel.MouseDown += fsConn_MouseDown;
             _fsConnPanel.MouseMove += fsConn_MouseMove;
             _fsConnPanel.MouseUp += fsConn_MouseUp;
-            textBox21.Location = new Point(5, 5);
+            simStatusTextBox.Location = new Point(5, 5);
             _aircraftTitleLbl = new Label { Text = "—", Location = new Point(5, 65), Size = new Size(353, 40), ForeColor = Color.White, TextAlign = ContentAlignment.MiddleCenter };
             _aircraftTitleLbl.MouseDown += fsConnLabel_MouseDown;
             _aircraftTitleLbl.MouseMove += fsConn_MouseMove;
             _aircraftTitleLbl.MouseUp += fsConnLabel_MouseUp;
-            _fsConnPanel.Controls.Add(textBox21);
+            _fsConnPanel.Controls.Add(simStatusTextBox);
             _fsConnPanel.Controls.Add(_aircraftTitleLbl);
 
             _appVersionPanel = new Panel { Location = new Point(3650, 90), Size = new Size(180, 40), BackColor = Color.FromArgb(40, 40, 40) };
@@ -777,7 +777,7 @@ namespace SimConnect3
             _thrQuadrantBtn = MakeBtn("THR");
             _thrQuadrantBtn.Location = new Point(3740, 300);
             _thrQuadrantBtn.Visible = false;
-            _thrQuadrantBtn.Click += RefreshBtn_Click;
+            _thrQuadrantBtn.Click += ThrQuadrantBtn_Click;
 
             _volUpBtn = MakeBtn("🔊");
             _volDownBtn = MakeBtn("🔉");
@@ -814,7 +814,7 @@ namespace SimConnect3
             _mainOverlayCard.Paint += MainOverlayCard_Paint;
             _mainOverlayMsgLbl = new Label { Location = new Point(40, 30), Size = new Size(1320, 400), Font = new Font("Segoe UI", 18), ForeColor = Color.Black };
             _mainOverlayPrimaryBtn = new Button { Location = new Point(760, 460), Size = new Size(360, 63), BackColor = Color.FromArgb(235, 91, 37), ForeColor = Color.White, FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 14, FontStyle.Bold) };
-            _mainOverlayPrimaryBtn.Click += MainOverlayCenterBtn_Click;
+            _mainOverlayPrimaryBtn.Click += MainOverlayPrimaryBtn_Click;
             _mainOverlaySecondaryBtn = new Button { Text = "Close", Location = new Point(1140, 460), Size = new Size(220, 63), FlatStyle = FlatStyle.Flat, Font = new Font("Segoe UI", 14) };
             _mainOverlaySecondaryBtn.Click += (s, e) => _mainOverlayCard.Visible = false;
             _mainOverlayCard.Controls.AddRange(new Control[] { _mainOverlayMsgLbl, _mainOverlayPrimaryBtn, _mainOverlaySecondaryBtn });
